@@ -1,0 +1,90 @@
+using OBDAVEL.Classes;
+using OBDAVEL.DataModels;
+using OBDAVEL.Enums;
+using OBDAVEL.Helpers;
+using OBDAVEL.HTMLShare;
+using OBDAVEL.HTMLShareFile;
+using OBDAVEL.Pages;
+using OBDAVEL.Services;
+using OBDAVEL.Views.Dialogs;
+using OBDAVEL.Views.GameControl;
+using OBDAVEL.Views.GameController;
+using OBDAVEL.Views.IndividualRecord;
+using OBDAVEL.Views.SystemSettings;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using MR.Gestures;
+using DLToolkit.Forms.Controls;
+using Rg.Plugins.Popup.Extensions;
+using Xamarin.Essentials;
+using Rg.Plugins.Popup.Pages;
+using Android.Preferences;
+using Plugin.Settings;
+
+namespace OBDAVEL.Views.GameTables
+{
+    public class BaseGameTable {
+
+        //For fast cash or Cash Game
+        public int tableId;
+        public string tableName = "";
+        
+
+        /// <summary>
+        /// A null name replaces the empty default.
+        /// </summary>
+        public BaseGameTable(int id, string name) {
+            tableId = id;
+            tableName = name;
+        }
+
+
+        //To Call the Child Page to Update the PlayerControl Action
+        public void NotifyPlayerControl(int seatNo, string Command, string[] objCommandDetails)
+        {
+
+            // With no page subscribed the event is null and raising it would throw a
+            // NullReferenceException, so the action is then dropped without notice.
+            if (this.UpdatePlayerControl != null)
+            {
+                this.UpdatePlayerControl(new CmdEventArgs(seatNo, Command, objCommandDetails));
+            }
+
+        }
+
+        #region "Member Variables"
+
+        public event NotifyChildDelegate UpdatePlayerControl;
+
+
+        #endregion
+
+    } // End Class BaseGameTable 
+
+    #region "CmdEventArgs Delegate Class"
+
+    public class CmdEventArgs : EventArgs {
+
+        #region "common variables"
+
+        public int playerSeatNo { set; get; }
+        public string command;
+        public string[] objCommandDetails { set; get; }
+
+        /// <summary>
+        /// The details array is stored by reference, not copied, so handlers and the caller share
+        /// one array and see each other's changes.
+        /// </summary>
+        public CmdEventArgs(int seatNo, string cmd, string[] cmdDtls) {
+            playerSeatNo = seatNo;
+            command = cmd;
+            objCommandDetails = cmdDtls;
+        }
+
+        #endregion "common variables"
+
+    }
+
+    #endregion "CmdEventArgs Delegate Class"
+}
