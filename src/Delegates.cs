@@ -14,3 +14,8 @@ public delegate void TouchViewCompletedHandler(TouchView sender, TouchCompletedE
 public delegate void TouchViewStateChangedHandler(TouchView sender, TouchStateChangedEventArgs args);
 
 public delegate void TouchViewStatusChangedHandler(TouchView sender, TouchStatusChangedEventArgs args);
+
+/// <summary>
+/// Hands a table's or a player's data on to the screen that shows it.
+/// </summary>
+public delegate void NotifyChildDelegate(dynamic objData);

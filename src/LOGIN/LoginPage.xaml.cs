@@ -178,8 +178,8 @@ namespace OBDAVEL.Views.LOGIN
                         }
                         else
                         {
-                            if (Navigation.ModalStack.Count == 0 || Navigation.ModalStack.Last().GetType() != typeof(RegisterPage))
-                                Navigation.PushModalAsync(new RegisterPage());
+                            if (Navigation.ModalStack.Count == 0 || Navigation.ModalStack.Last().GetType() != typeof(IPhoneRegister))
+                                Navigation.PushModalAsync(new IPhoneRegister());
                         }
                     }
                     catch (Exception ex) { ModCommon.TraceLog("Error Login-Register_Tapped[INNER] " + ex.Message); }

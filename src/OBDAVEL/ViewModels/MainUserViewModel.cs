@@ -1,0 +1,253 @@
+using System;
+using System.Globalization;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using OBDAVEL.UtilityClasses;
+using Xamarin.Forms;
+
+namespace OBDAVEL.ViewModels
+{
+    /// <summary>
+    /// The logged-in player and the lobby connection, shared by every page through
+    /// App.objMainUserViewModel.
+    /// </summary>
+    public class MainUserViewModel : ChangePropertyClass
+    {
+        #region Events
+        public event Action OpenGameLobby;
+        public event Action<string> InvalidLoginMsg;
+        public event Action<string> DisplayAdminMessages;
+        #endregion
+
+        public AsyncSocketClient objAsyncSocketClient = new AsyncSocketClient();
+        public ICommand OpenLobby { get; private set; }
+        public ICommand ChangePassword { get; private set; }
+        private TaskCompletionSource<bool> LogoutReply;
+
+        #region Properties
+        private bool _isBusy;
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            set { SetProperty(ref _isBusy, value, "IsBusy"); }
+        }
+
+        private bool _tapped;
+        public bool Tapped
+        {
+            get { return _tapped; }
+            set { SetProperty(ref _tapped, value, "Tapped"); }
+        }
+
+        private bool _isEnableLogin;
+        public bool IsEnableLogin
+        {
+            get { return _isEnableLogin; }
+            set { SetProperty(ref _isEnableLogin, value, "IsEnableLogin"); }
+        }
+
+        private bool _isCaptureVisible;
+        public bool IsCaptureVisible
+        {
+            get { return _isCaptureVisible; }
+            set { SetProperty(ref _isCaptureVisible, value, "IsCaptureVisible"); }
+        }
+
+        private string _userEmail;
+        public string UserEmail
+        {
+            get { return _userEmail; }
+            set { SetProperty(ref _userEmail, value, "UserEmail"); }
+        }
+
+        private string _password;
+        public string Password
+        {
+            get { return _password; }
+            set { SetProperty(ref _password, value, "Password"); }
+        }
+
+        private string _loginChangePasswordMessage;
+        public string LoginChangePasswordMessage
+        {
+            get { return _loginChangePasswordMessage; }
+            set { SetProperty(ref _loginChangePasswordMessage, value, "LoginChangePasswordMessage"); }
+        }
+
+        public bool IsTourney { get; set; }
+        public bool IsSitNGo { get; set; }
+        public bool isBackBtnVisible { get; set; }
+        public bool IsFreeChipPopupClosed { get; set; }
+
+        private int _userId;
+        public int UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, "UserId"); }
+        }
+
+        private int _skinID;
+        public int SkinID
+        {
+            get { return _skinID; }
+            set { SetProperty(ref _skinID, value, "SkinID"); }
+        }
+
+        private double _playerChip;
+        public double PlayerChip
+        {
+            get { return _playerChip; }
+            set { SetProperty(ref _playerChip, value, "PlayerChip"); }
+        }
+
+        private double _playerTourneyChips;
+        public double PlayerTourneyChips
+        {
+            get { return _playerTourneyChips; }
+            set { SetProperty(ref _playerTourneyChips, value, "PlayerTourneyChips"); }
+        }
+
+        private double _vipChips;
+        public double VIPChips
+        {
+            get { return _vipChips; }
+            set { SetProperty(ref _vipChips, value, "VIPChips"); }
+        }
+
+        private bool _isEmailVerified;
+        public bool IsEmailVerified
+        {
+            get { return _isEmailVerified; }
+            set { SetProperty(ref _isEmailVerified, value, "IsEmailVerified"); }
+        }
+        #endregion
+
+        public MainUserViewModel()
+        {
+            OpenLobby = new Command(OnOpenLobby);
+            objAsyncSocketClient.CommandReceived += OnCommandReceived;
+            LoadRememberedUser();
+        }
+
+        #region LoadRememberedUser()
+        /// <summary>
+        /// While remember-me is on, the saved App_Id fills the user name and password.
+        /// </summary>
+        private void LoadRememberedUser()
+        {
+            try
+            {
+                if (SettingsImplementationChanges.IsRememberMe && !string.IsNullOrEmpty(SettingsImplementationChanges.App_Id))
+                {
+                    string[] Saved = new Encryption().Decrypt(SettingsImplementationChanges.App_Id).Split('|');
+                    UserEmail = Saved[0];
+                    Password = Saved[1];
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-LoadRememberedUser " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
+        public async void GetMyIP()
+        {
+            await ModCommon.GetMyIPAddress();
+        }
+
+        public void ConnectToSocket()
+        {
+            try
+            {
+                objAsyncSocketClient.Connect(ModCommon.IP_ADDRESS, ModCommon.PORT);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-ConnectToSocket " + ex.Message.ToString());
+            }
+        }
+
+        public void GetVersion()
+        {
+            objAsyncSocketClient.SendCommand.Execute("GETVERSION\t" + ModCommon.CurrentDevice + "\n");
+        }
+
+        #region OnOpenLobby()
+        private void OnOpenLobby()
+        {
+            try
+            {
+                IsBusy = true;
+                Tapped = true;
+                if (!objAsyncSocketClient.IsConnected)
+                    ConnectToSocket();
+                objAsyncSocketClient.SendCommand.Execute(string.Format("LOGIN\t{0}\t{1}\t{2}\t{3}\t{4}\n",
+                    UserEmail, Password, ModCommon.MyIPAddress, ModCommon.CurrentDevice, ModCommon.CurrentVersion));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-OnOpenLobby " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
+        public async Task SendLogout()
+        {
+            LogoutReply = new TaskCompletionSource<bool>();
+            objAsyncSocketClient.SendCommand.Execute("LOGOUT\t" + UserEmail + "\n");
+            await Task.WhenAny(LogoutReply.Task, Task.Delay(3000));
+        }
+
+        public void CloseSocketConnection()
+        {
+            objAsyncSocketClient.Close();
+        }
+
+        #region OnCommandReceived()
+        /// <summary>
+        /// A line from the lobby server, split into its fields; the first names the command.
+        /// </summary>
+        public void OnCommandReceived(string[] Fields)
+        {
+            try
+            {
+                switch (Fields[0])
+                {
+                    case "LOGINSUCCESS":
+                        UserId = Convert.ToInt32(Fields[1]);
+                        SkinID = Convert.ToInt32(Fields[3]);
+                        PlayerChip = Convert.ToDouble(Fields[4], CultureInfo.InvariantCulture);
+                        PlayerTourneyChips = Convert.ToDouble(Fields[5], CultureInfo.InvariantCulture);
+                        VIPChips = Convert.ToDouble(Fields[6], CultureInfo.InvariantCulture);
+                        ModCommon.IsPlayMoneyUser = Fields[7] == "Y";
+                        IsEmailVerified = Fields[9] == "Y";
+                        ModCommon.IsUserLogin = true;
+                        OpenGameLobby?.Invoke();
+                        MessagingCenter.Send((App)Application.Current, "LoadValuesAfterLogin");
+                        break;
+                    case "LOGINFAILED":
+                        IsBusy = false;
+                        InvalidLoginMsg?.Invoke(Fields[1]);
+                        break;
+                    case "CREDITINFO":
+                        PlayerChip = Convert.ToDouble(Fields[1], CultureInfo.InvariantCulture);
+                        PlayerTourneyChips = Convert.ToDouble(Fields[2], CultureInfo.InvariantCulture);
+                        VIPChips = Convert.ToDouble(Fields[3], CultureInfo.InvariantCulture);
+                        break;
+                    case "LOGOUTSUCCESS":
+                        LogoutReply?.TrySetResult(true);
+                        break;
+                    case "ADMINMESSAGE":
+                        DisplayAdminMessages?.Invoke(Fields[1]);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-OnCommandReceived " + ex.Message.ToString());
+            }
+        }
+        #endregion
+    }
+}
