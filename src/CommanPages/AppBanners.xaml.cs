@@ -1,12 +1,8 @@
 using System;
-using Obdavel.Models;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using Xamarin.Forms.Xaml;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.Views.Layouts;
-using OBDAVEL.UI;
-using OBDAVEL.Rummy.RummyPokerAssets.Containers;
 
 namespace OBDAVEL.Views.CommanPages
 {
@@ -15,8 +11,8 @@ namespace OBDAVEL.Views.CommanPages
     {
         public event FromCallChangeEvent CallChange;
         /// <summary>
-        /// Registered as "CallFrom" with default "TopBanner". The change callback is empty, so
-        /// setting CallFrom later does not reload the banner.
+        /// Registered as "CallFrom" with default "TopBanner". Setting CallFrom later loads that
+        /// banner.
         /// </summary>
         public static readonly BindableProperty PlayerChipValueProperty = BindableProperty.Create("CallFrom", typeof(string),
             typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, OnPlayerChipValueChanged);
@@ -29,8 +25,8 @@ namespace OBDAVEL.Views.CommanPages
                 CallFrom = "TopBanner";
             }
             // Attribute values from XAML are applied after the constructor, so this call normally
-            // sees the default "TopBanner". The bottom page loads only if LoadContent is called
-            // again with "BottomBanner".
+            // sees the default "TopBanner"; CallFrom="BottomBanner" then reloads through the change
+            // callback.
             LoadContent(CallFrom);
         }
 
@@ -43,6 +39,7 @@ namespace OBDAVEL.Views.CommanPages
         }
 
         static void OnPlayerChipValueChanged(BindableObject bindable, object oldValue, object newValue) {
+            ((AppBanners)bindable).LoadContent((string)newValue);
         }
 
         /// <summary>

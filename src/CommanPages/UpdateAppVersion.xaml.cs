@@ -5,8 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TouchEffect;
 using TouchEffect.EventArgs;
-using ScanbotSDK.Xamarin.Forms;
-using Android.Content.PM;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.Models;
 
@@ -60,7 +58,7 @@ namespace OBDAVEL.Views.CommanPages
                 ImgUpdate.IsEnabled = false;
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    Uri uri = new Uri(ModCommon.UpdateURL + "/obdavel.apk");
+                    Uri uri = new Uri(ModCommon.UpdateURL.TrimEnd('/') + "/obdavel.apk");
                     openURL(uri.ToString());
                     // Logout failures are logged and swallowed so the app still closes.
                     try

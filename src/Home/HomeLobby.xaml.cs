@@ -42,7 +42,9 @@ namespace OBDAVEL.Views.Home
         HtmlWebViewSource htmlSource;
 
         bool disposed = false;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // The handle owns nothing: owning IntPtr.Zero, its Dispose would close descriptor 0 on
+        // Linux-based systems, whatever file or socket holds that number by then.
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         #endregion
 
@@ -72,6 +74,8 @@ namespace OBDAVEL.Views.Home
             // activity indicator resolve against vm.
             BindingContext = vm;
             InitializeComponent();
+            // The menu closes itself once an entry is chosen.
+            MenuOption.OnMenuClicked += (IsShow) => MenuOption.IsVisible = IsShow;
             // The work below waits for the login message, because the banner request uses the
             // user's email and skin ID, and the reward and notification calls need a logged-in
             // user.
@@ -79,6 +83,9 @@ namespace OBDAVEL.Views.Home
            {
                try
                {
+                    // BaseURL is the server's only after login, so the default rewards page is
+                    // taken from it here.
+                    RewardsURL = ModCommon.BaseURL + "app/rewards.asp";
                     SetLeaderBoardPage();
                     // Rewards and the notification popup are loaded only for real-money users.
                     if (!ModCommon.IsPlayMoneyUser)
@@ -205,6 +212,20 @@ namespace OBDAVEL.Views.Home
 
 
 
+        #region MENU BUTTON CLICK
+        void OnMenuTap(object sender, EventArgs args)
+        {
+            try
+            {
+                MenuOption.IsVisible = !MenuOption.IsVisible;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error HomePage OnMenuTap " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
         #region NOTIFICATION BUTTON CLICKS
 
         async void OnBellTap(object sender, EventArgs args)
@@ -242,7 +263,7 @@ namespace OBDAVEL.Views.Home
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error HomePage OnBellTap " + ex.Message.ToString());
+                ModCommon.TraceLog("Error HomePage OnGiftTap " + ex.Message.ToString());
             }
         }
         #endregion

@@ -47,6 +47,15 @@ namespace OBDAVEL
             MainPage = new LoginPage(new MainTabPage());
         }
 
+        /// <summary>
+        /// The navigation of the tab shown after login: pages opened from the lobbies are pushed
+        /// on it.
+        /// </summary>
+        public INavigation HomePage
+        {
+            get { return ((MainPage as MultiPage<Page>)?.CurrentPage ?? MainPage).Navigation; }
+        }
+
         protected override void OnSleep()
         {
             ModCommon.IsAppActive = false;

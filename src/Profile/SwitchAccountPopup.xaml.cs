@@ -1,8 +1,5 @@
-using OBDAVEL.Droid;
 using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.ViewModels.User;
-using OBDAVEL.Views.Settings;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;

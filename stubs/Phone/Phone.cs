@@ -42,6 +42,8 @@ namespace OBDAVEL.Phone
                 ModCommon.WebAPi = serverBaseUrl;
             }
             phone.Watch();
+            // A new phone: no message subscriptions of an earlier run's pages are left.
+            typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             phone.App = new App();
             phone.Attach(phone.App);
             phone.Show(phone.App.MainPage);
@@ -131,13 +133,24 @@ namespace OBDAVEL.Phone
             Enable(page);
             page.Layout(new Rectangle(0, 0, 360, 640));
             Print("page: " + Current(page).GetType().Name);
-            if (page is NavigationPage nav)
+            var tabs = page is MultiPage<Page> multi ? multi.Children.ToList() : new List<Page>();
+            foreach (var nav in new[] { page }.Concat(tabs).OfType<NavigationPage>())
             {
                 nav.Pushed += (s, e) => { Print("page: " + e.Page.GetType().Name); e.Page.SendAppearing(); };
                 nav.Popped += (s, e) => { Print("page gone: " + e.Page.GetType().Name); e.Page.SendDisappearing(); };
             }
-            if (page is MultiPage<Page> multi)
-                multi.CurrentPageChanged += (s, e) => Print("tab: " + Current(multi).GetType().Name);
+            if (page is MultiPage<Page> tabbed)
+            {
+                // As a tab bar does: the tab left disappears, the tab chosen appears.
+                Page shownTab = tabbed.CurrentPage;
+                tabbed.CurrentPageChanged += (s, e) =>
+                {
+                    shownTab?.SendDisappearing();
+                    shownTab = tabbed.CurrentPage;
+                    Print("tab: " + Current(tabbed).GetType().Name);
+                    shownTab?.SendAppearing();
+                };
+            }
             page.SendAppearing();
         }
 

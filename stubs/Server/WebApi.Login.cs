@@ -1,5 +1,7 @@
-// The game server stand-in, login area of the web API: the client's settings and its address.
+// The game server stand-in, login area of the web API: the client's settings and its address, registration,
+// forgotten password.
 using System;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using OBDAVEL.UtilityClasses;
 
@@ -37,6 +39,60 @@ namespace OBDAVEL.Server
                 Server.BaseUrl + "ios"                         // 10 IOSDownloadLink
             };
             return encryption.Encrypt(string.Join("|", fields));
+        }
+
+        /// <summary>A text field of a JSON request object, trimmed; "" when missing.</summary>
+        private static string LoginText(JToken request, string name) =>
+            request is JObject obj && obj[name] != null && obj[name].Type != JTokenType.Null ? ((string)obj[name]).Trim() : "";
+
+        private static object LoginAnswer(bool ok, string message) => new { Status = ok ? "Y" : "N", Message = message };
+
+        /// <summary>
+        /// RegisterPlayer {UserName, Password, SkinName, Device} -> {Status Y|N, Message}. A new play-money
+        /// player of the skin, with the settings' RefillAmount as chips; a user name with "@" is also the e-mail.
+        /// </summary>
+        public object RegisterPlayer(JToken request, string[] pathArgs)
+        {
+            string user = LoginText(request, "UserName"), password = LoginText(request, "Password");
+            JObject settings = State.Settings;
+            if (!string.Equals(LoginText(request, "SkinName"), (string)settings["SkinName"], StringComparison.OrdinalIgnoreCase))
+                return LoginAnswer(false, "Unknown skin");
+            if (user.Length < 4 || user.Length > 30 || user.Any(char.IsWhiteSpace))
+                return LoginAnswer(false, "The user name must have 4 to 30 characters and no spaces");
+            if (password.Length < 6)
+                return LoginAnswer(false, "The password must have at least 6 characters");
+            if (State.FindPlayer(user) != null)
+                return LoginAnswer(false, "The user name " + user + " is already taken");
+            JArray players = State.Table("players");
+            int userId = players.OfType<JObject>().Select(p => (int?)p["UserId"] ?? 0).DefaultIfEmpty(100).Max() + 1;
+            players.Add(new JObject
+            {
+                ["UserId"] = userId.ToString(), ["UserName"] = user, ["Email"] = user.Contains("@") ? user : "",
+                ["Password"] = password, ["SkinID"] = settings["SkinID"], ["PlayerChip"] = settings["RefillAmount"],
+                ["PlayerTourneyChips"] = 0, ["VIPChips"] = 0, ["IsPlayMoney"] = true, ["IsEmailVerified"] = false,
+                ["Blocked"] = false, ["Device"] = LoginText(request, "Device")
+            });
+            return LoginAnswer(true, "Welcome " + user + ", your account is ready: please log in");
+        }
+
+        /// <summary>
+        /// ForgotPassword {UserName (or e-mail), SkinName} -> {Status Y|N, Message}. A known player with an
+        /// e-mail gets a reset link there (kept in the table "passwordresets").
+        /// </summary>
+        public object ForgotPassword(JToken request, string[] pathArgs)
+        {
+            string user = LoginText(request, "UserName");
+            JObject player = State.FindPlayer(user);
+            if (player == null)
+                return LoginAnswer(false, "No account found for " + user);
+            if (Lobby.YN(player["Blocked"]) == "Y")
+                return LoginAnswer(false, "Your account is blocked, please contact support");
+            string email = (string)player["Email"] ?? "";
+            int at = email.IndexOf('@');
+            if (at < 1)
+                return LoginAnswer(false, "No e-mail address is registered for this account, please contact support");
+            State.Table("passwordresets").Add(new JObject { ["UserId"] = player["UserId"], ["Email"] = email, ["Time"] = DateTime.UtcNow });
+            return LoginAnswer(true, "A link to reset your password has been sent to " + email[0] + new string('*', at - 1) + email.Substring(at));
         }
 
         /// <summary>GetMyIP: the caller's address as a JSON string.</summary>

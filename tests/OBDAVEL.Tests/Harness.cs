@@ -17,12 +17,20 @@ namespace OBDAVEL.Tests
     {
         public readonly GameServer Server;
         public readonly OBDAVEL.Phone.Phone Phone;
-        private readonly string SettingsFile = Path.Combine(Path.GetTempPath(), "obdavel-test-" + Guid.NewGuid().ToString("N") + ".json");
+        public readonly string SettingsFile;
+        private readonly bool KeepSettings;
 
-        public Harness(bool keepSettings = false)
+        /// <summary>
+        /// keepSettings leaves the settings file for a later start given it as settingsFile (the same
+        /// phone started again); seed changes the server's state before the phone starts.
+        /// </summary>
+        public Harness(bool keepSettings = false, string settingsFile = null, Action<State> seed = null)
         {
+            SettingsFile = settingsFile ?? Path.Combine(Path.GetTempPath(), "obdavel-test-" + Guid.NewGuid().ToString("N") + ".json");
+            KeepSettings = keepSettings;
             Environment.SetEnvironmentVariable("OBDAVEL_SETTINGS", SettingsFile);
             Server = GameServer.Start();
+            seed?.Invoke(Server.State);
             Phone = OBDAVEL.Phone.Phone.Boot(Server.BaseUrl);
             Assert.True(Phone.RunUntil(() => App.objMainUserViewModel.IsEnableLogin), "login was not enabled");
         }
@@ -33,7 +41,7 @@ namespace OBDAVEL.Tests
             Phone.Do("type Email " + user);
             Phone.Do("type Password " + password);
             Phone.Do("tap btnLogin");
-            Assert.True(Phone.WaitFor("page: MainTabPage"), string.Join("\n", Phone.Lines));
+            Assert.True(Phone.RunUntil(() => Xamarin.Forms.Application.Current.MainPage is OBDAVEL.Views.Lobby.MainTabPage), string.Join("\n", Phone.Lines));
         }
 
         public bool Saw(string line) => Phone.Lines.Contains(line);
@@ -42,7 +50,7 @@ namespace OBDAVEL.Tests
         {
             App.objMainUserViewModel?.CloseSocketConnection();
             Server.Stop();
-            File.Delete(SettingsFile);
+            if (!KeepSettings) File.Delete(SettingsFile);
         }
     }
 }

@@ -607,6 +607,7 @@ namespace OBDAVEL.UtilityClasses
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "RemoveLoadingPage");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "SetMenuOptionTabActive");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "OpenCashierPage");
+                MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "OpenBonusPage");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "AddGameLoadingPage");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "RemoveGameLoadingPage");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "SETPROFILEPAGE");
@@ -616,7 +617,7 @@ namespace OBDAVEL.UtilityClasses
                 MessagingCenter.Unsubscribe<App, string>((App)Xamarin.Forms.Application.Current, "CloseTab");
                 MessagingCenter.Unsubscribe<App, object>((App)Xamarin.Forms.Application.Current, "CardTabInfo");
                 MessagingCenter.Unsubscribe<App, object>((App)Xamarin.Forms.Application.Current, "ShowTableFromActiveList");
-                MessagingCenter.Unsubscribe<App, object>((App)Xamarin.Forms.Application.Current, "CloseTableFromActiveList");
+                MessagingCenter.Unsubscribe<App, string>((App)Xamarin.Forms.Application.Current, "CloseTableFromActiveList");
                 MessagingCenter.Unsubscribe<App, string[]>((App)Xamarin.Forms.Application.Current, "ActiveTableList");
                 MessagingCenter.Unsubscribe<App, string>((App)Xamarin.Forms.Application.Current, "UpdateAppVesion");
                 MessagingCenter.Unsubscribe<App>((App)Xamarin.Forms.Application.Current, "CHANGETABLEID");

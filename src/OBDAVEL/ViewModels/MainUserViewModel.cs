@@ -2,7 +2,11 @@ using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Newtonsoft.Json;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.Views.CommanPages;
+using OBDAVEL.WebCall;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace OBDAVEL.ViewModels
@@ -125,6 +129,7 @@ namespace OBDAVEL.ViewModels
         public MainUserViewModel()
         {
             OpenLobby = new Command(OnOpenLobby);
+            ChangePassword = new Command(OnChangePassword);
             objAsyncSocketClient.CommandReceived += OnCommandReceived;
             LoadRememberedUser();
         }
@@ -192,6 +197,55 @@ namespace OBDAVEL.ViewModels
         }
         #endregion
 
+        #region OnChangePassword()
+        /// <summary>
+        /// Asks the server to reset the password of the user name typed on the login page; its
+        /// answer shows on the login page.
+        /// </summary>
+        private async void OnChangePassword()
+        {
+            try
+            {
+                IsBusy = true;
+                string Response = await WebServiceCall.GetDataFromAPI("ForgotPassword", new { UserName = UserEmail, SkinName = ModCommon.SkinName });
+                LoginChangePasswordMessage = JsonConvert.DeserializeObject<StatusMessage>(Response).Message;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-OnChangePassword " + ex.Message.ToString());
+            }
+            IsBusy = false;
+            IsEnableLogin = true;
+        }
+
+        private class StatusMessage
+        {
+            public string Status { get; set; }
+            public string Message { get; set; }
+        }
+        #endregion
+
+        #region OnVersion()
+        /// <summary>
+        /// VERSION\t{android}\t{ios}\t{maintenance Y|N}: a server under maintenance, or an app
+        /// older than the version of its platform, shows UpdateAppVersion.
+        /// </summary>
+        private void OnVersion(string[] Fields)
+        {
+            ModCommon.AndroidVersion = Fields[1];
+            ModCommon.IOSVersion = Fields[2];
+            ModCommon.IsVersionChecked = true;
+            string ServerVersion = Device.RuntimePlatform == Device.iOS ? ModCommon.IOSVersion : ModCommon.AndroidVersion;
+            string CallFrom = null;
+            if (Fields[3] == "Y")
+                CallFrom = "MAINTANANCE";
+            else if (Version.TryParse(ModCommon.CurrentVersion, out Version Current) && Version.TryParse(ServerVersion, out Version Latest) && Current < Latest)
+                CallFrom = "UPDATE";
+            if (CallFrom != null)
+                PopupNavigation.Instance.PushAsync(new UpdateAppVersion(CallFrom));
+        }
+        #endregion
+
         public async Task SendLogout()
         {
             LogoutReply = new TaskCompletionSource<bool>();
@@ -234,6 +288,12 @@ namespace OBDAVEL.ViewModels
                         PlayerChip = Convert.ToDouble(Fields[1], CultureInfo.InvariantCulture);
                         PlayerTourneyChips = Convert.ToDouble(Fields[2], CultureInfo.InvariantCulture);
                         VIPChips = Convert.ToDouble(Fields[3], CultureInfo.InvariantCulture);
+                        break;
+                    case "REFILLPLAYMONEY":
+                        CustomToast.ShortMessage(Fields[2]);
+                        break;
+                    case "VERSION":
+                        OnVersion(Fields);
                         break;
                     case "LOGOUTSUCCESS":
                         LogoutReply?.TrySetResult(true);
