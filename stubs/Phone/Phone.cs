@@ -42,8 +42,10 @@ namespace OBDAVEL.Phone
                 ModCommon.WebAPi = serverBaseUrl;
             }
             phone.Watch();
-            // A new phone: no message subscriptions of an earlier run's pages are left.
+            // A new phone: no message subscriptions of an earlier run's pages are left, and the
+            // animation clock is made anew on this phone's UI queue.
             typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            typeof(Ticker).GetProperty("Default").SetValue(null, null);
             phone.App = new App();
             phone.Attach(phone.App);
             phone.Show(phone.App.MainPage);
