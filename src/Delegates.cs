@@ -19,3 +19,11 @@ public delegate void TouchViewStatusChangedHandler(TouchView sender, TouchStatus
 /// Hands a table's or a player's data on to the screen that shows it.
 /// </summary>
 public delegate void NotifyChildDelegate(dynamic objData);
+
+namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
+{
+    /// <summary>
+    /// Raised by a popup or page when it closes or confirms; listeners may await their own work.
+    /// </summary>
+    public delegate System.Threading.Tasks.Task PopupCloseDelegate();
+}

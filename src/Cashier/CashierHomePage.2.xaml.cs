@@ -122,12 +122,12 @@ namespace OBDAVEL.Views.Cashier
 			}
 		}
 
-		private sealed partial class RequestTemplateContext
+		private sealed partial class RequestRowTemplate
 		{
 			internal object[] parentValues;
 			internal CashierHomePage root;
 
-			public RequestTemplateContext()
+			public RequestRowTemplate()
 			{
 			}
 		}

@@ -1,4 +1,3 @@
-using OBDAVEL.CommonServices;
 using OBDAVEL.UtilityClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,26 +1,203 @@
+using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using RoundedBoxView.Forms.Plugin.Abstractions;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.Models;
-using OBDAVEL.Helpers;
-using Xamarin.Essentials;
-using OBDAVEL.AssetsFiles;
-using OBDAVEL.AssetsFiles.Values;
-using Plugin.Badge.Abstractions;
-using Plugin.Geolocator;
+using OBDAVEL.ViewModels;
+using OBDAVEL.Views.CommanPages;
+using Rg.Plugins.Popup.Services;
 using OBDAVEL.Views.Cashier;
-using OBDAVEL.Views.Cashier.CashierChip;
-using OBDAVEL.Views.Cashier.CashierTransfer;
-using OBDAVEL.Views.Cashier.CashierGuest;
 using System.Net.NetworkInformation;
-using OBDAVEL.WebServices;
-using ScanbotSDK.Xamarin.Forms;
 
 namespace OBDAVEL.Views.Cashier
 {
     public partial class CashierHomePage : ContentPage
     {
+        #region declaration
+        CashierViewModel vm;
+        bool IsTapped = false;
+        #endregion
+
+        #region Constructor
+        /// <summary>
+        /// The cashier of the logged-in player, opened on the tab CallFrom names (e.g. "DEPOSIT").
+        /// </summary>
+        public CashierHomePage(string CallFrom)
+        {
+            try
+            {
+                InitializeComponent();
+                BindingContext = vm = new CashierViewModel();
+                vm.SelectedTab = CallFrom;
+                List_RewardPoints.ItemTemplate = CreatePointsTemplate();
+                List_PendingRequests.ItemTemplate = new DataTemplate(() => new RequestRowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate());
+                List_UnpaidBonus.ItemTemplate = CreateUnpaidBonusItemTemplate();
+                List_History.ItemTemplate = new DataTemplate(() => new ViewCell { View = CreateHistoryItemView() });
+                List_Transactions.ItemTemplate = new DataTemplate(LoadTransactionTemplate);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-Constructor " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await vm.LoadCashierDetails();
+        }
+
+        #region Tapped events
+        private void OnTabClicked(object sender, EventArgs e)
+        {
+            vm.SelectedTab = ((VisualElement)sender).ClassId;
+        }
+
+        private async void OnBtnClosePage(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PopModalAsync();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnBtnClosePage " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The server opens an order of the amount; its payment page then shows. A paid order
+        /// reloads the lists when that page closes.
+        /// </summary>
+        private async void OnDepositClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                if (IsTapped)
+                    return;
+                IsTapped = true;
+                PayGatewayDetails ObjDetails = await vm.GetPaymentGatewayDetails();
+                if (ObjDetails != null && ObjDetails.Status == "Y")
+                {
+                    PaymentGatewayWebView ObjPaymentPage = new PaymentGatewayWebView(ObjDetails);
+                    ObjPaymentPage.PopupClose += vm.LoadCashierDetails;
+                    await Navigation.PushModalAsync(ObjPaymentPage);
+                }
+                else if (ObjDetails != null)
+                    CustomToast.ShortMessage(ObjDetails.Message);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnDepositClicked " + ex.Message.ToString());
+            }
+            IsTapped = false;
+        }
+
+        private async void OnDepositWebClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                await PopupNavigation.Instance.PushAsync(new DepositWebView("DepositMoney", ModCommon.BaseURL + "APP/deposit.asp"));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnDepositWebClicked " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The server's conditions for the amount show in WithdrawConfirmPopup; its confirm sends
+        /// the request.
+        /// </summary>
+        private async void OnWithdrawClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                if (IsTapped)
+                    return;
+                IsTapped = true;
+                WithdrawConditionsData ObjConditions = await vm.GetWithdrawConditions();
+                if (ObjConditions != null && ObjConditions.Status == "Y")
+                {
+                    WithdrawConfirmPopup ObjWithdrawPopup = new WithdrawConfirmPopup(ObjConditions);
+                    ObjWithdrawPopup.PopupConfirm += OnWithdrawConfirm;
+                    await PopupNavigation.Instance.PushAsync(ObjWithdrawPopup);
+                }
+                else if (ObjConditions != null)
+                    CustomToast.ShortMessage(ObjConditions.Message);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnWithdrawClicked " + ex.Message.ToString());
+            }
+            IsTapped = false;
+        }
+
+        private async Task OnWithdrawConfirm()
+        {
+            try
+            {
+                CashierReply ObjReply = await vm.SendWithdrawRequest();
+                if (ObjReply != null)
+                    CustomToast.ShortMessage(ObjReply.Message);
+                await vm.LoadCashierDetails();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnWithdrawConfirm " + ex.Message.ToString());
+            }
+        }
+
+        private async void OnUploadKYCClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                await PopupNavigation.Instance.PushAsync(new UploadKYCDocument());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnUploadKYCClicked " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The X of a pending request: ConfirmationPage asks first; its Yes cancels the request on
+        /// the server and the lists reload without it.
+        /// </summary>
+        private async void OnCancelRequest(object sender, EventArgs e)
+        {
+            try
+            {
+                CashierRequestRow ObjRequest = ((BindableObject)sender).BindingContext as CashierRequestRow;
+                if (ObjRequest == null)
+                    return;
+                ConfirmationPage ObjConfirmation = new ConfirmationPage();
+                ObjConfirmation.PopupClose += async () =>
+                {
+                    try
+                    {
+                        CashierReply ObjReply = await vm.CancelRequest(ObjRequest);
+                        if (ObjReply != null)
+                            CustomToast.ShortMessage(ObjReply.Message);
+                        await vm.LoadCashierDetails();
+                    }
+                    catch (Exception ex)
+                    {
+                        ModCommon.TraceLog("Error CashierHomePage-CancelRequest " + ex.Message.ToString());
+                    }
+                };
+                await PopupNavigation.Instance.PushAsync(ObjConfirmation);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage-OnCancelRequest " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
         private DataTemplate CreatePointsTemplate()
         {
             // The factory runs for each cell the list creates, so the converter lookup below

@@ -1,16 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using OBDAVEL.Model;
-using OBDAVEL.Controls;
-using static OBDAVEL.Cls_Helper.App;
-using OBDAVEL.PopUp;
-using Acr.UserDialogs;
 using Rg.Plugins.Popup.Extensions;
-using OBDAVEL.Helpers;
 using Newtonsoft.Json;
-using OBDAVEL.Cls_Helper;
-using OBDAVEL.Cls_Class;
 
 namespace OBDAVEL.Views.Cashier
 {

@@ -1,5 +1,6 @@
 using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels;
 using OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
 using OBDAVEL.WebCall;
 using Newtonsoft.Json;

@@ -353,7 +353,7 @@ namespace OBDAVEL.Views.Cashier {
             grid.Children.Add(activityIndicator);
 
             grid2.Children.Add(grid);
-            relativeLayout.Children.Add(grid2);
+            ((System.Collections.Generic.ICollection<View>)relativeLayout.Children).Add(grid2);
 
             this.MainGrid = grid2;
             this.lblKycPopup = label;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
+using OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
 
 namespace OBDAVEL.Views.Cashier
 {

@@ -42,11 +42,13 @@ namespace OBDAVEL.Views.CommanPages
                     // Any value other than "DepositMoney" is taken as the address itself.
                     liveSource.Url = CallFrom;
                     Browser.Source = htmlSource;
+                    await Task.Delay(1000);
+                    Browser.Source = liveSource;
                 }                
             }
             catch (Exception ex)
             {
-                UtilityClasses.ModCommon.TraceLog("Error  ProfileWebView LoadContent " + ex.Message.ToString() + ex.StackTrace);
+                UtilityClasses.ModCommon.TraceLog("Error  DepositWebView LoadContent " + ex.Message.ToString() + ex.StackTrace);
             }
 
         }
@@ -62,7 +64,7 @@ namespace OBDAVEL.Views.CommanPages
             }
             catch (Exception ex)
             {
-                UtilityClasses.ModCommon.TraceLog("Error  ProfileWebView OnBtnClosePopup " + ex.Message.ToString() + ex.StackTrace);
+                UtilityClasses.ModCommon.TraceLog("Error  DepositWebView OnBtnClosePopup " + ex.Message.ToString() + ex.StackTrace);
             }
         }
 

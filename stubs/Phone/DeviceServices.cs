@@ -14,6 +14,8 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<ICloseApplication>(new Closer(phone));
             DependencyService.RegisterSingleton<IIPAddressManager>(new Network());
             DependencyService.RegisterSingleton<AppVersionBuild>(new Version());
+            DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IPaymentGateway>(new PaymentGateway(phone));
+            DependencyService.RegisterSingleton<IPicturePicker>(new Gallery(phone));
         }
 
         class Toast : IMessage

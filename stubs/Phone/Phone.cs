@@ -1,5 +1,5 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N], type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [CHILD]], type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -187,7 +187,8 @@ namespace OBDAVEL.Phone
             {
                 case "show": ShowTop(); break;
                 case "tap":
-                    if (words.Length == 3 && int.TryParse(words[2], out int row)) TapRow(Find(words[1]), row);
+                    string[] rowWords = words.Length == 3 ? words[2].Split(' ', 2) : null;
+                    if (rowWords != null && int.TryParse(rowWords[0], out int row)) TapRow(Find(words[1]), row, rowWords.Length > 1 ? rowWords[1] : null);
                     else Tap(Find(command.Substring(4).Trim()));
                     break;
                 case "type":
@@ -237,7 +238,7 @@ namespace OBDAVEL.Phone
         {
             var top = Top ?? throw new InvalidOperationException("no page");
             if (Named(top).TryGetValue(name, out var element)) return element;
-            var byText = top.Descendants().OfType<VisualElement>().FirstOrDefault(v => v.IsVisible && Text(v) == name);
+            var byText = top.Descendants().OfType<VisualElement>().FirstOrDefault(v => v.IsVisible && (Text(v) == name || (v is Image image && Source(image.Source) == name)));
             return byText ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
         }
 
@@ -268,7 +269,8 @@ namespace OBDAVEL.Phone
             throw new InvalidOperationException("nothing to tap");
         }
 
-        private void TapRow(Element element, int row)
+        /// <summary>Taps row N of a list; with a child (its name, text or image file), that view inside the row.</summary>
+        private void TapRow(Element element, int row, string child = null)
         {
             if (element is DLToolkit.Forms.Controls.FlowListView flow)
             {
@@ -278,6 +280,14 @@ namespace OBDAVEL.Phone
             if (element is ListView list)
             {
                 var cell = list.TemplatedItems[row];
+                if (child != null)
+                {
+                    var view = (cell as ViewCell)?.View;
+                    var inRow = view == null ? null : new Element[] { view }.Concat(view.Descendants()).OfType<VisualElement>().FirstOrDefault(v =>
+                        v.StyleId == child || Text(v) == child || (v is Image image && Source(image.Source) == child));
+                    Tap(inRow ?? throw new InvalidOperationException("no " + child + " in row " + row));
+                    return;
+                }
                 list.NotifyRowTapped(0, row, cell);
                 return;
             }

@@ -14,6 +14,8 @@ namespace OBDAVEL.NativeControls
         public static readonly BindableProperty IsTextAlignFromStartProperty = BindableProperty.Create("IsTextAlignFromStart", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsCustomtPasswordProperty = BindableProperty.Create("IsCustomtPassword", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsOnlyNumbersProperty = BindableProperty.Create("IsOnlyNumbers", typeof(bool), typeof(NativeEntry), false);
+        public static readonly BindableProperty IsShowBGCProperty = BindableProperty.Create("IsShowBGC", typeof(bool), typeof(NativeEntry), false);
+        public static readonly BindableProperty IsBorderlessProperty = BindableProperty.Create("IsBorderless", typeof(bool), typeof(NativeEntry), false);
 
         public bool IsLoginPassBG
         {
@@ -43,6 +45,18 @@ namespace OBDAVEL.NativeControls
         {
             get { return (bool)GetValue(IsOnlyNumbersProperty); }
             set { SetValue(IsOnlyNumbersProperty, value); }
+        }
+
+        public bool IsShowBGC
+        {
+            get { return (bool)GetValue(IsShowBGCProperty); }
+            set { SetValue(IsShowBGCProperty, value); }
+        }
+
+        public bool IsBorderless
+        {
+            get { return (bool)GetValue(IsBorderlessProperty); }
+            set { SetValue(IsBorderlessProperty, value); }
         }
 
         public NativeEntry()

@@ -12,6 +12,7 @@ namespace OBDAVEL.UtilityClasses
         public static ImageSource Icon_PopupHeader = "PopupHeader.png";
         public static ImageSource Icon_PopupFooter = "PopupFooter.png";
         public static ImageSource Icon_PopupPageClose = "PopupClose.png";
+        public static ImageSource IconCircle_PopupPageClose = "PopupCloseCircle.png";
 
         public static IDisposable alertSounds;
         public static IDisposable BombEmojiSounds, CockEmojiSounds, CoinEmojiSounds, DogEmojiSounds, GhostEmojiSounds, KissEmojiSounds,
