@@ -82,7 +82,7 @@ namespace OBDAVEL.Views.Menu
                  ListItems.ItemsSource = null;  
                  ListItems.ItemsSource = ItemDataSource;
                 // Raised after the refresh, so the handler sees updated IsSelected flags.
-                ListItemClicked(sender, e);
+                ListItemClicked?.Invoke(sender, e);
 
             }
             catch (Exception ex)

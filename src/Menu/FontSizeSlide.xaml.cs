@@ -5,8 +5,6 @@ using Xamarin.Forms.Xaml;
 
 using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.XLabs;
-using OBDAVEL.Native;
 
 namespace OBDAVEL.Views.Menu
 {

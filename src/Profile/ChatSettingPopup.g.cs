@@ -414,7 +414,7 @@ namespace OBDAVEL.Views.Profile {
             LblBack.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "LblBack" }).ProvideValue(null);
             LblBack.SetValue(SubmitImage.RegularScaleProperty, 1D);
             LblBack.SetValue(SubmitImage.PressedScaleProperty, 0.9D);
-            LblBack.Completed += new TouchViewCompletedHandler(CancelHandle_TouchCompleted);
+            LblBack.Completed += CancelHandle_TouchCompleted;
             mainGrid.Children.Add(LblBack);
 
             lblSaveButton = new SubmitImage();
@@ -429,11 +429,11 @@ namespace OBDAVEL.Views.Profile {
             lblSaveButton.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblSaveButton" }).ProvideValue(null);
             lblSaveButton.SetValue(SubmitImage.RegularScaleProperty, 1D);
             lblSaveButton.SetValue(SubmitImage.PressedScaleProperty, 0.9D);
-            lblSaveButton.Completed += new TouchViewCompletedHandler(Handle_TouchCompleted);
+            lblSaveButton.Completed += Handle_TouchCompleted;
             mainGrid.Children.Add(lblSaveButton);
 
             grdContainerPopup.Children.Add(mainGrid);
-            relativeLayout.Children.Add(grdContainerPopup);
+            ((Layout<View>)relativeLayout).Children.Add(grdContainerPopup);
             Content = relativeLayout;
         }
     }

@@ -328,19 +328,22 @@ namespace OBDAVEL.Views.Profile
         }
 
         /// <summary>
-        /// Sets the volume to "1" and mute-all on, reloads the list and saves at once, without
-        /// closing the popup. The reload is not awaited, and the sound flags are saved as vm holds
-        /// them at this moment.
+        /// Sets the volume to "1" and mute-all on and saves at once, without closing the popup;
+        /// the list is then reloaded from the saved settings, so every row shows marked. The sound
+        /// flags are saved as vm holds them at this moment.
         /// </summary>
-        public void OnReset(object sender, EventArgs args)
+        public async void OnReset(object sender, EventArgs args)
         {
             try
             {
                 vm.lblVolume = "1";
                 vm.IsMuteAll = true;
-                vm.ShowSoundList();
-                SoundList.ItemsSource = vm.SoundList;
                 SaveSoundSetting();
+                await vm.ShowSoundList();
+                SoundList.ItemsSource = vm.SoundList;
+                allSoundType = vm.SoundList;
+                RB_MuteImage.Opacity = 1;
+                RB_MuteImage1.Opacity = 0;
                 CustomToast.ShortMessage(App.translateExtension.TranslateTextValue("TMsgSoundSettingSet"));
             }
             catch (Exception ex)

@@ -2,13 +2,9 @@ using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using OBDAVEL.Extensions;
-using OBDAVEL.PopupPages.Bingo;
-using OBDAVEL.Api;
 using OBDAVEL.UtilityClasses;
 using Newtonsoft.Json;
 
-using OBDAVEL.Class;
 using OBDAVEL.LanguageHelpers;
 using OBDAVEL.Views.ActionButton;
 using DLToolkit.Forms.Controls;

@@ -1,25 +1,22 @@
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-using MR.Gestures;
-
-using Rg.Plugins.Popup.Services;
-using OBDAVEL.API.Model.GameRooms;
-using OBDAVEL.General.Helpers;
-
-using OBDAVEL.API;
-using OBDAVEL.Components;
-using System.Drawing;
-using OBDAVEL.Basic.Components;
 
 namespace OBDAVEL.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ThemeSettingPopupPage : Rg.Plugins.Popup.Pages.PopupPage
     {
-        public ThemeSettingPopupPage()
+        /// <summary>
+        /// The face-card list's item view, as the view's FlowColumnTemplate loads it.
+        /// </summary>
+        private sealed class FaceCardItemTemplateLoader
         {
-            InitializeComponent();
+            internal object[] parentValues;
+
+            internal ThemeSettingPopupPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return CreateFaceCardTemplate().CreateContent();
+            }
         }
 
         /// <summary>

@@ -1,31 +1,31 @@
-using OBDAVEL.Controls;
-using System;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using OBDAVEL.Views.Sound;
 using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms.Xaml;
 
 namespace OBDAVEL.Views.Profile
 {
-    [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
     public partial class ThemeSettingPopupPage : PopupPage
     {
-        protected override void OnAppearing()
-        {
-            // When the event display flag is set, the side menu is opened as this popup appears.
-            if (App.IsEventUpdateDisplay == true)
-            {
-                ((MainPage)Application.Current.MainPage).MenuPage.IsPresented = true;
-            }
-            base.OnAppearing();
-        }
-
         protected override void OnSizeAllocated(double width, double height)
         {
             // System padding keeps the popup clear of the status and navigation bars at every size
             // change.
             this.HasSystemPadding = true;
+            base.OnSizeAllocated(width, height);
+        }
+
+        /// <summary>
+        /// The card-back list's item view, as the view's FlowColumnTemplate loads it.
+        /// </summary>
+        private sealed class BackCardItemTemplateLoader
+        {
+            internal object[] parentValues;
+
+            internal ThemeSettingPopupPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateBackcardItemTemplate().CreateContent();
+            }
         }
 
         #region Backcard Item Template
@@ -101,195 +101,6 @@ namespace OBDAVEL.Views.Profile
             });
         }
 
-        #endregion
-
-        #region Events
-        #region Arrow Events        
-
-        private void ArrowLeftBackcardGestures_Tapped(object sender, EventArgs e)
-        {
-            try
-            {
-                this.ArrowLeftBackcard.Source = "ArrowLeftYellowCircleSelected";
-                this.ArrowRightBackcard.Source = "ArrowRightYellow";
-
-                int CurrentImageIndex = this.ImageCarouselViewBackcard.CurrentItemPosition;
-                int SetImageIndex;
-
-                if (CurrentImageIndex != 0)
-                {
-                    SetImageIndex = CurrentImageIndex - 1;
-                }
-                else
-                {
-                    // From the first design the left arrow wraps to the last one, so browsing
-                    // never stops at an end; the right arrow gets the black circle to mark the
-                    // wrap.
-                    SetImageIndex = BackcardDetailsList.Count - 1;
-
-                    this.ArrowLeftBackcard.Source = "ArrowLeftYellowCircleSelected";
-                    this.ArrowRightBackcard.Source = "ArrowRightBlackCircleSelected";
-                }
-
-                this.ImageCarouselViewBackcard.SetCurrentItem(SetImageIndex);
-
-                // The counter is 1-based, so index 0 of 12 designs shows "1/12" and index 11 shows
-                // "12/12".
-                this.LabelTotalBackcards.Text = (SetImageIndex + 1) + "/" + BackcardDetailsList.Count;
-
-                #region Set Backcard
-                SetBackcard();
-                #endregion
-            }
-            catch
-            {
-
-            }
-        }
-        private void ArrowRightBackcardGestures_Tapped(object sender, EventArgs e)
-        {
-            try
-            {
-                this.ArrowLeftBackcard.Source = "ArrowLeftYellow";
-                this.ArrowRightBackcard.Source = "ArrowRightYellowCircleSelected";
-
-                int CurrentImageIndex = this.ImageCarouselViewBackcard.CurrentItemPosition;
-                int SetImageIndex;
-
-                if (CurrentImageIndex != BackcardDetailsList.Count - 1)
-                {
-                    SetImageIndex = CurrentImageIndex + 1;
-                }
-                else
-                {
-                    // From the last design the right arrow wraps back to the first, and the left
-                    // arrow gets the black circle to mark the wrap.
-                    SetImageIndex = 0;
-
-                    this.ArrowLeftBackcard.Source = "ArrowLeftBlackCircleSelected";
-                    this.ArrowRightBackcard.Source = "ArrowRightYellowCircleSelected";
-                }
-
-                this.ImageCarouselViewBackcard.SetCurrentItem(SetImageIndex);
-
-                this.LabelTotalBackcards.Text = (SetImageIndex + 1) + "/" + BackcardDetailsList.Count;
-
-                #region Set Backcard
-                SetBackcard();
-                #endregion
-            }
-            catch
-            {
-
-            }
-        }
-        #endregion
-
-        #region Others
-        private void SelectThemeButton_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                var IsReset = false;
-                // A missing or false "IsLaunched" both count as a first run. The key is written as
-                // false either way and the run is flagged for reset.
-                if (!Preferences.ContainsKey("IsLaunched"))
-                {
-                    Preferences.Set("IsLaunched", false);
-                    IsReset = true;
-                }
-                else
-                {
-                    if (Preferences.Get("IsLaunched", false) == false)
-                    {
-                        Preferences.Set("IsLaunched", false);
-                        IsReset = true;
-                    }
-                }
-
-                // "IsResetted" is only seeded when the key is absent and no reset was flagged
-                // above. An existing value is never overwritten here.
-                if (!Preferences.ContainsKey("IsResetted"))
-                {
-                    if (IsReset == false)
-                    {
-                        Preferences.Set("IsResetted", false);
-                    }
-                }
-
-                // The mount flags get defaults only when absent, so values the player already has
-                // survive a theme change.
-                if (!Preferences.ContainsKey("IsMonitorMount"))
-                {
-                    Preferences.Set("IsMonitorMount", false);
-                }
-
-                if (!Preferences.ContainsKey("IsTrainingMount"))
-                {
-                    Preferences.Set("IsTrainingMount", true);
-                }
-
-                // The menu is reloaded only when it exists; otherwise the code goes straight to
-                // saving and restarting.
-                if (((MainPage)Application.Current.MainPage).MenuPage != null)
-                {
-                    #region Block UI and Show Loader
-                    ((MainPage)Application.Current.MainPage).MenuPage.BatchBegin();
-
-                    ((MainPage)Application.Current.MainPage)._loadingPopup = new Views.Loader.LoadingPopupView();
-                    ((MainPage)Application.Current.MainPage)._loadingPopup.HasSystemPadding = true;
-
-                    // The loading overlay is pushed before the UI is blocked and the menu reloads,
-                    // so the player sees progress while input is ignored. BatchBegin and
-                    // BatchCommit wrap the whole reload so layout updates once.
-                    Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(((MainPage)Application.Current.MainPage)._loadingPopup);
-                    ((MainPage)Application.Current.MainPage).BlockUI();
-                    #endregion
-
-                    #region LoadPage
-                    ((MainPage)Application.Current.MainPage).MenuPage.IsReadyForData = false;
-
-                    // Android reloads the menu with true; every other platform passes false.
-                    if (Device.RuntimePlatform == Device.Android)
-                    {
-                        ((MainPage)Application.Current.MainPage).MenuPage.LoadPage(true);
-                    }
-                    else
-                    {
-                        ((MainPage)Application.Current.MainPage).MenuPage.LoadPage(false);
-                    }
-                    #endregion
-
-                    ((MainPage)Application.Current.MainPage).MenuPage.BatchCommit();
-                }
-
-                #region Set Preference and App Restart
-                try
-                {
-                    // The chosen design is stored before this popup closes and the main page is
-                    // rebuilt.
-                    Preferences.Set("CurrentBackcardKey", this.CurrentBackcard);
-
-                    Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
-
-                    Application.Current.MainPage = new MainPage();
-                }
-                catch
-                {
-                    // If saving or restarting throws, the popup is still closed so the player is
-                    // not left on it.
-                    Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
-                }
-                #endregion
-            }
-            catch
-            {
-                // Any earlier failure also just closes the popup, with no message shown.
-                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
-            }
-        }
-
-        #endregion
         #endregion
     }
 }

@@ -1,9 +1,32 @@
 #pragma warning disable 1591
+using Xamarin.Forms;
 
 namespace OBDAVEL.Views.Profile {
     
     
     public partial class ThemeSettingPopupPage : global::Rg.Plugins.Popup.Pages.PopupPage {
+        
+        private global::Xamarin.Forms.Label lblThemeSettHdr;
+        
+        private global::Xamarin.Forms.Image ImgClosePopup;
+        
+        private global::Xamarin.Forms.Label lbltable;
+        
+        private global::DLToolkit.Forms.Controls.FlowListView TableItemList;
+        
+        private global::Xamarin.Forms.Label lblFacecard;
+        
+        private global::DLToolkit.Forms.Controls.FlowListView FaceCardItemList;
+        
+        private global::Xamarin.Forms.Label lblBackcard;
+        
+        private global::DLToolkit.Forms.Controls.FlowListView BackCardItemList;
+        
+        private global::Xamarin.Forms.Image ImgFooterBG;
+        
+        private global::OBDAVEL.Views.ActionButton.SubmitImage LblBack;
+        
+        private global::OBDAVEL.Views.ActionButton.SubmitImage lblSaveButton;
         
         private void __InitComponentRuntime() {
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(ThemeSettingPopupPage));
@@ -20,7 +43,7 @@ namespace OBDAVEL.Views.Profile {
             this.lblSaveButton = ((global::OBDAVEL.Views.ActionButton.SubmitImage)(this.FindByName("lblSaveButton")));
         }
         
-        private sealed class TableThemeDataTemplate {
+        private sealed class TableItemTemplateLoader {
             
             internal object[] parentValues;
             

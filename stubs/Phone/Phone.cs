@@ -1,5 +1,5 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N], type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [INNER]], type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using Xamarin.Forms.Internals;
 
 namespace OBDAVEL.Phone
 {
-    public class Phone
+    public partial class Phone
     {
         public readonly UiQueue Queue = new UiQueue();
         public readonly List<string> Lines = new List<string>();
@@ -188,6 +188,7 @@ namespace OBDAVEL.Phone
                 case "show": ShowTop(); break;
                 case "tap":
                     if (words.Length == 3 && int.TryParse(words[2], out int row)) TapRow(Find(words[1]), row);
+                    else if (words.Length == 3 && int.TryParse(words[2].Split(' ')[0], out row)) Tap(InRow(Find(words[1]), row, words[2].Substring(words[2].IndexOf(' ') + 1)));
                     else Tap(Find(command.Substring(4).Trim()));
                     break;
                 case "type":
@@ -236,13 +237,14 @@ namespace OBDAVEL.Phone
         private Element Find(string name)
         {
             var top = Top ?? throw new InvalidOperationException("no page");
-            if (Named(top).TryGetValue(name, out var element)) return element;
-            var byText = top.Descendants().OfType<VisualElement>().FirstOrDefault(v => v.IsVisible && Text(v) == name);
-            return byText ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
+            if (Named(top).TryGetValue(name, out var element) && (!(element is VisualElement named) || IsShown(named))) return element;
+            var found = ShownNamed(top, name) ?? element ?? top.Descendants().OfType<VisualElement>().FirstOrDefault(v => IsShown(v) && Shows(v, name));
+            return found ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
         }
 
         private void Tap(Element element)
         {
+            if (!TakesTaps(element)) element = CoveringTap(element) ?? element;
             for (var e = element; e != null; e = e.Parent)
             {
                 if (e is VisualElement v && !v.IsEnabled) throw new InvalidOperationException((element.StyleId ?? element.GetType().Name) + " is disabled");

@@ -31,4 +31,12 @@ namespace OBDAVEL.Models
     {
         string GetVersionNumber();
     }
+
+    /// <summary>
+    /// The device's player of the game's sound effects.
+    /// </summary>
+    public interface IGameSound
+    {
+        void PlaySound(string SoundName);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using OBDAVEL.Models;
 using Xamarin.Forms;
 
 namespace OBDAVEL.UtilityClasses
@@ -12,9 +13,25 @@ namespace OBDAVEL.UtilityClasses
         public static ImageSource Icon_PopupHeader = "PopupHeader.png";
         public static ImageSource Icon_PopupFooter = "PopupFooter.png";
         public static ImageSource Icon_PopupPageClose = "PopupClose.png";
+        public static ImageSource newrowbg = "newrowbg.png";
 
         public static IDisposable alertSounds;
         public static IDisposable BombEmojiSounds, CockEmojiSounds, CoinEmojiSounds, DogEmojiSounds, GhostEmojiSounds, KissEmojiSounds,
             MoneyMakerEmojiSounds, RoseEmojiSounds, TomatoEmojiSounds, TurtleEmojiSounds, WaterEmojiSounds, WinnerEmojiSounds;
+
+        /// <summary>
+        /// Plays one game sound (ENDTURN, CARDSHUFF, YOURTURN, POT, DEALCARD, CHECK, BET, RAISE, FOLD, ALLIN) on the device.
+        /// </summary>
+        public static void PlayGameSoundEffect(string SoundID)
+        {
+            try
+            {
+                DependencyService.Get<IGameSound>()?.PlaySound(SoundID);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error AnimationCLS-PlayGameSoundEffect " + ex.Message.ToString());
+            }
+        }
     }
 }

@@ -60,5 +60,119 @@ namespace OBDAVEL.UtilityClasses
             get { return AppSettings.GetValueOrDefault("IsShowTourneyLobbyGestures", true); }
             set { AppSettings.AddOrUpdateValue("IsShowTourneyLobbyGestures", value); }
         }
+
+        public static string MaxVolume
+        {
+            get { return AppSettings.GetValueOrDefault("MaxVolume", "1"); }
+            set { AppSettings.AddOrUpdateValue("MaxVolume", value); }
+        }
+
+        public static bool IsMuteAll
+        {
+            get { return AppSettings.GetValueOrDefault("IsMuteAll", false); }
+            set { AppSettings.AddOrUpdateValue("IsMuteAll", value); }
+        }
+
+        public static bool IsTurnEnd
+        {
+            get { return AppSettings.GetValueOrDefault("IsTurnEnd", false); }
+            set { AppSettings.AddOrUpdateValue("IsTurnEnd", value); }
+        }
+
+        public static bool IsCardShuffle
+        {
+            get { return AppSettings.GetValueOrDefault("IsCardShuffle", false); }
+            set { AppSettings.AddOrUpdateValue("IsCardShuffle", value); }
+        }
+
+        public static bool IsYourTurn
+        {
+            get { return AppSettings.GetValueOrDefault("IsYourTurn", false); }
+            set { AppSettings.AddOrUpdateValue("IsYourTurn", value); }
+        }
+
+        public static bool IsPlayerFold
+        {
+            get { return AppSettings.GetValueOrDefault("IsPlayerFold", false); }
+            set { AppSettings.AddOrUpdateValue("IsPlayerFold", value); }
+        }
+
+        public static bool IsPlayerBet
+        {
+            get { return AppSettings.GetValueOrDefault("IsPlayerBet", false); }
+            set { AppSettings.AddOrUpdateValue("IsPlayerBet", value); }
+        }
+
+        public static bool IsPlayerCheck
+        {
+            get { return AppSettings.GetValueOrDefault("IsPlayerCheck", false); }
+            set { AppSettings.AddOrUpdateValue("IsPlayerCheck", value); }
+        }
+
+        public static bool IsPlayerAllIn
+        {
+            get { return AppSettings.GetValueOrDefault("IsPlayerAllIn", false); }
+            set { AppSettings.AddOrUpdateValue("IsPlayerAllIn", value); }
+        }
+
+        public static bool IsPlayerRaise
+        {
+            get { return AppSettings.GetValueOrDefault("IsPlayerRaise", false); }
+            set { AppSettings.AddOrUpdateValue("IsPlayerRaise", value); }
+        }
+
+        public static bool IsCardDeal
+        {
+            get { return AppSettings.GetValueOrDefault("IsCardDeal", false); }
+            set { AppSettings.AddOrUpdateValue("IsCardDeal", value); }
+        }
+
+        public static bool IsChipMove
+        {
+            get { return AppSettings.GetValueOrDefault("IsChipMove", false); }
+            set { AppSettings.AddOrUpdateValue("IsChipMove", value); }
+        }
+
+        public static string DealerChatColor
+        {
+            get { return AppSettings.GetValueOrDefault("DealerChatColor", "#FFD700"); }
+            set { AppSettings.AddOrUpdateValue("DealerChatColor", value); }
+        }
+
+        public static string PlayerChatColor
+        {
+            get { return AppSettings.GetValueOrDefault("PlayerChatColor", "#FFFFFF"); }
+            set { AppSettings.AddOrUpdateValue("PlayerChatColor", value); }
+        }
+
+        public static string WinningTextColor
+        {
+            get { return AppSettings.GetValueOrDefault("WinningTextColor", "#00FF00"); }
+            set { AppSettings.AddOrUpdateValue("WinningTextColor", value); }
+        }
+
+        public static string ChatFontSize
+        {
+            get { return AppSettings.GetValueOrDefault("ChatFontSize", "Medium"); }
+            set { AppSettings.AddOrUpdateValue("ChatFontSize", value); }
+        }
+
+        public static bool IsDisableEmoticons
+        {
+            get { return AppSettings.GetValueOrDefault("IsDisableEmoticons", false); }
+            set { AppSettings.AddOrUpdateValue("IsDisableEmoticons", value); }
+        }
+
+        public static string PreFlopPreset
+        {
+            get { return AppSettings.GetValueOrDefault("PreFlopPreset", "Disable"); }
+            set { AppSettings.AddOrUpdateValue("PreFlopPreset", value); }
+        }
+
+        public static string PostFlopPreset
+        {
+            get { return AppSettings.GetValueOrDefault("PostFlopPreset", "Disable"); }
+            set { AppSettings.AddOrUpdateValue("PostFlopPreset", value); }
+        }
     }
 }

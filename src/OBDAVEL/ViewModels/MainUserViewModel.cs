@@ -120,6 +120,20 @@ namespace OBDAVEL.ViewModels
             get { return _isEmailVerified; }
             set { SetProperty(ref _isEmailVerified, value, "IsEmailVerified"); }
         }
+
+        private string _userName;
+        public string UserName
+        {
+            get { return _userName; }
+            set { SetProperty(ref _userName, value, "UserName"); }
+        }
+
+        private string _avatarName = "DefaultAvatar";
+        public string AvatarName
+        {
+            get { return _avatarName; }
+            set { SetProperty(ref _avatarName, value, "AvatarName"); }
+        }
         #endregion
 
         public MainUserViewModel()
@@ -216,6 +230,7 @@ namespace OBDAVEL.ViewModels
                 {
                     case "LOGINSUCCESS":
                         UserId = Convert.ToInt32(Fields[1]);
+                        UserName = Fields[2];
                         SkinID = Convert.ToInt32(Fields[3]);
                         PlayerChip = Convert.ToDouble(Fields[4], CultureInfo.InvariantCulture);
                         PlayerTourneyChips = Convert.ToDouble(Fields[5], CultureInfo.InvariantCulture);

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace OBDAVEL.NativeControls
+{
+    /// <summary>
+    /// ViewCell whose platform renderer draws no selection highlight.
+    /// </summary>
+    public class NativeViewCell : ViewCell
+    {
+    }
+}
