@@ -2,7 +2,6 @@ using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.Profile;
 using Rg.Plugins.Popup.Services;
 using System;
-using TouchEffect.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -37,11 +36,6 @@ namespace OBDAVEL.Views.Profile
         }
 
         #region Close Popup
-        private void CancelHandle_TouchCompleted(VisualElement sender, TouchCompletedEventArgs args)
-        {
-            ClosePopup();
-        }
-
         private void OnBtnClosePopup(object sender, EventArgs args)
         {
             ClosePopup();

@@ -78,11 +78,6 @@ namespace OBDAVEL.Views.Profile
         }
 
         #region Close Popup
-        private void CancelHandle_TouchCompleted(VisualElement sender, TouchCompletedEventArgs args)
-        {
-            ClosePopup();
-        }
-
         private void OnBtnClosePopup(object sender, EventArgs args)
         {
             ClosePopup();

@@ -35,8 +35,7 @@ namespace OBDAVEL.Views.Profile
             try
             {
                 SettingsImplementationChanges.IsRememberMe = SwRememberMe.IsToggled;
-                SettingsImplementationChanges.App_Id = SwRememberMe.IsToggled ? new Encryption().Encrypt(App.objMainUserViewModel.UserEmail +
-                    "|" + App.objMainUserViewModel.Password + "|" + ModCommon.GetRandomString()) : "";
+                App.objMainUserViewModel.SaveRememberedUser();
                 SettingsImplementationChanges.IsShowTourneyLobbyGestures = SwLobbyHints.IsToggled;
                 CustomToast.ShortMessage(App.translateExtension.TranslateTextValue("TMsgGeneralSettingSaved"));
                 ClosePopup();
@@ -48,11 +47,6 @@ namespace OBDAVEL.Views.Profile
         }
 
         #region Close Popup
-        private void CancelHandle_TouchCompleted(VisualElement sender, TouchCompletedEventArgs args)
-        {
-            ClosePopup();
-        }
-
         private void OnBtnClosePopup(object sender, EventArgs args)
         {
             ClosePopup();

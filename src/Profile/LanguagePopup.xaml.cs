@@ -3,7 +3,6 @@ using OBDAVEL.Views.Menu;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
-using TouchEffect.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -53,11 +52,6 @@ namespace OBDAVEL.Views.Profile
         }
 
         #region Close Popup
-        private void CancelHandle_TouchCompleted(VisualElement sender, TouchCompletedEventArgs args)
-        {
-            ClosePopup();
-        }
-
         private void OnBtnClosePopup(object sender, EventArgs args)
         {
             ClosePopup();

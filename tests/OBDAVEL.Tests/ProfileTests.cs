@@ -151,7 +151,7 @@ namespace OBDAVEL.Tests
             Assert.Equal("es", SettingsImplementationChanges.Lang);
             h.Phone.Do("show");
             Assert.Contains("  lblLanguageHdr: Idioma", h.Phone.Lines);
-            Step(h, "back", "popup gone: LanguagePopup");
+            Step(h, "tap LblBack", "popup gone: LanguagePopup");
             Step(h, "tap ImgClosePopup", "popup gone: SettingPopup");
             Step(h, "tap btnSettings", "popup: SettingPopup");
             h.Phone.Do("show");

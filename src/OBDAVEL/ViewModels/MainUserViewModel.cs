@@ -163,6 +163,15 @@ namespace OBDAVEL.ViewModels
                 ModCommon.TraceLog("Error MainUserViewModel-LoadRememberedUser " + ex.Message.ToString());
             }
         }
+
+        /// <summary>
+        /// While remember-me is on, App_Id keeps the credentials, encrypted; otherwise it is cleared.
+        /// </summary>
+        public void SaveRememberedUser()
+        {
+            SettingsImplementationChanges.App_Id = SettingsImplementationChanges.IsRememberMe ?
+                new Encryption().Encrypt(UserEmail + "|" + Password + "|" + ModCommon.GetRandomString()) : "";
+        }
         #endregion
 
         public async void GetMyIP()

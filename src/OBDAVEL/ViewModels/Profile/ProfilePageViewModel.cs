@@ -211,10 +211,7 @@ namespace OBDAVEL.ViewModels.Profile
                     return false;
                 App.objMainUserViewModel.Password = NewPassword;
                 // Remembered credentials hold the password, so they follow the change.
-                if (SettingsImplementationChanges.IsRememberMe)
-                {
-                    SettingsImplementationChanges.App_Id = new Encryption().Encrypt(App.objMainUserViewModel.UserEmail + "|" + NewPassword + "|" + ModCommon.GetRandomString());
-                }
+                App.objMainUserViewModel.SaveRememberedUser();
                 return true;
             }
             catch (Exception ex)
