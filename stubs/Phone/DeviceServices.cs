@@ -16,6 +16,7 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<AppVersionBuild>(new Version());
             DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IPaymentGateway>(new PaymentGateway(phone));
             DependencyService.RegisterSingleton<IPicturePicker>(new Gallery(phone));
+            DependencyService.RegisterSingleton<IGameSound>(new Sound(phone));
         }
 
         class Toast : IMessage

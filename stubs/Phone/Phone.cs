@@ -1,5 +1,5 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N [CHILD]], type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [INNER]], type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using Xamarin.Forms.Internals;
 
 namespace OBDAVEL.Phone
 {
-    public class Phone
+    public partial class Phone
     {
         public readonly UiQueue Queue = new UiQueue();
         public readonly List<string> Lines = new List<string>();
@@ -187,8 +187,8 @@ namespace OBDAVEL.Phone
             {
                 case "show": ShowTop(); break;
                 case "tap":
-                    string[] rowWords = words.Length == 3 ? words[2].Split(' ', 2) : null;
-                    if (rowWords != null && int.TryParse(rowWords[0], out int row)) TapRow(Find(words[1]), row, rowWords.Length > 1 ? rowWords[1] : null);
+                    if (words.Length == 3 && int.TryParse(words[2], out int row)) TapRow(Find(words[1]), row);
+                    else if (words.Length == 3 && int.TryParse(words[2].Split(' ')[0], out row)) Tap(InRow(Find(words[1]), row, words[2].Substring(words[2].IndexOf(' ') + 1)));
                     else Tap(Find(command.Substring(4).Trim()));
                     break;
                 case "type":
@@ -237,13 +237,14 @@ namespace OBDAVEL.Phone
         private Element Find(string name)
         {
             var top = Top ?? throw new InvalidOperationException("no page");
-            if (Named(top).TryGetValue(name, out var element)) return element;
-            var byText = top.Descendants().OfType<VisualElement>().FirstOrDefault(v => v.IsVisible && (Text(v) == name || (v is Image image && Source(image.Source) == name)));
-            return byText ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
+            if (Named(top).TryGetValue(name, out var element) && (!(element is VisualElement named) || IsShown(named))) return element;
+            var found = ShownNamed(top, name) ?? element ?? top.Descendants().OfType<VisualElement>().FirstOrDefault(v => IsShown(v) && Shows(v, name));
+            return found ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
         }
 
         private void Tap(Element element)
         {
+            if (!TakesTaps(element)) element = CoveringTap(element) ?? element;
             for (var e = element; e != null; e = e.Parent)
             {
                 if (e is VisualElement v && !v.IsEnabled) throw new InvalidOperationException((element.StyleId ?? element.GetType().Name) + " is disabled");
@@ -269,8 +270,7 @@ namespace OBDAVEL.Phone
             throw new InvalidOperationException("nothing to tap");
         }
 
-        /// <summary>Taps row N of a list; with a child (its name, text or image file), that view inside the row.</summary>
-        private void TapRow(Element element, int row, string child = null)
+        private void TapRow(Element element, int row)
         {
             if (element is DLToolkit.Forms.Controls.FlowListView flow)
             {
@@ -280,14 +280,6 @@ namespace OBDAVEL.Phone
             if (element is ListView list)
             {
                 var cell = list.TemplatedItems[row];
-                if (child != null)
-                {
-                    var view = (cell as ViewCell)?.View;
-                    var inRow = view == null ? null : new Element[] { view }.Concat(view.Descendants()).OfType<VisualElement>().FirstOrDefault(v =>
-                        v.StyleId == child || Text(v) == child || (v is Image image && Source(image.Source) == child));
-                    Tap(inRow ?? throw new InvalidOperationException("no " + child + " in row " + row));
-                    return;
-                }
                 list.NotifyRowTapped(0, row, cell);
                 return;
             }
