@@ -18,6 +18,11 @@ namespace OBDAVEL.Views.GlobalTournaments
 					ModCommon.ImplemultiTable.NotifyMultiGameTableControl(TableData);
 					global::Xamarin.Forms.Device.BeginInvokeOnMainThread(() => 
 					{
+						// The table screen is brought up unless it is already showing.
+						if(!ModCommon.IsGameTableOpen)
+						{
+							global::Xamarin.Forms.MessagingCenter.Send<App, bool>((App)global::Xamarin.Forms.Application.Current, "ShowTableGameTable", true);
+						}
 					}
 					);
 					tvm.IsEnableButton = true;

@@ -1,20 +1,6 @@
-using Android.App;
-using Android.Content.PM;
-using Android.OS;
-using Android.Runtime;
-using Android.Widget;
 using System;
-using Xamarin.Forms.Platform.Android;
-using Android.Content.Res;
-using Android.Graphics;
-using System.Drawing;
-using Android.Content;
 using Xamarin.Forms;
-using OBDAVEL.UtilityClasses;
 using static OBDAVEL.UtilityClasses.ModCommon;
-using Image = Xamarin.Forms.Image;
-using Color = Xamarin.Forms.Color;
-using Point = System.Drawing.Point;
 
 namespace OBDAVEL.Views.GlobalTournaments
 {

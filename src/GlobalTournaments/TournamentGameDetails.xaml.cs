@@ -1,16 +1,231 @@
 using System;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using Microsoft.Win32.SafeHandles;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using OBDAVEL.LanguageHelpers;
 using OBDAVEL.NativeControls;
+using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Tournament;
 
 namespace OBDAVEL.Views.GlobalTournaments
 {
     public partial class TournamentGameDetails : ContentPage, IDisposable
     {
+        TournamentViewModel tvm;
+        /// <summary>
+        /// The password of a private tournament, as the lobby gives it, for its registration.
+        /// </summary>
+        public string TourPassword;
+        bool IsTapped = false;
+        string SelectedTab = "DETAILS";
+        SharedTimer TournamentTimer;
+        SharedTimer TournamentLobbyRefreshTimer;
+        private bool disposed = false;
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+
+        public TournamentGameDetails(object TourID, bool IsFromLobby, string Password)
+        {
+            tvm = new TournamentViewModel(Convert.ToInt32(TourID));
+            TourPassword = Password;
+            BindingContext = tvm;
+            __InitComponentRuntime();
+            // The rows of the three lists are built by the page's templates, which take their
+            // converters from this page and the application.
+            EntryListView.ItemTemplate = new DataTemplate(new jl { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
+            TableListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            RewardListView.ItemTemplate = new DataTemplate(new PayoutCellTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
+        }
+
+        /// <summary>
+        /// Loads the tournament and the open tab's list, then keeps them fresh every 5 seconds and
+        /// counts down to the start every second while the page is open (OnDisappearing stops both).
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            try
+            {
+                ImgInviteFriends.IsVisible = ModCommon.ActiveGameList.Count > 0;
+                SetTab(SelectedTab);
+                LoadTournamentDetails();
+                if (TournamentTimer == null)
+                    TournamentTimer = new SharedTimer(TimeSpan.FromSeconds(1), ShowTimeToStart).Start();
+                if (TournamentLobbyRefreshTimer == null)
+                    TournamentLobbyRefreshTimer = new SharedTimer(TimeSpan.FromSeconds(5), LoadTournamentDetails).Start();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnAppearing " + ex.Message.ToString());
+            }
+        }
+
+        public async void LoadTournamentDetails()
+        {
+            try
+            {
+                await tvm.GetTournamentDetails();
+                ShowTimeToStart();
+                switch (SelectedTab)
+                {
+                    case "ENTRIES":
+                        EntryListView.ItemsSource = await tvm.BindEntryData();
+                        break;
+                    case "TABLES":
+                        TableListView.ItemsSource = await tvm.GetTournamentTables();
+                        break;
+                    case "REWARDS":
+                        RewardListView.ItemsSource = await tvm.GetTournamentPayouts();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-LoadTournamentDetails " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Time left to the start of a tournament that has not started; empty once it has.
+        /// </summary>
+        private void ShowTimeToStart()
+        {
+            DateTime? StartTime = UTCDateTimeToDeviceDateTimeConverter.ToDeviceTime(tvm.TournamentDetail?.StartAndTime);
+            TimeSpan TimeLeft = StartTime == null ? TimeSpan.Zero : StartTime.Value - DateTime.Now;
+            timer.Text = TimeLeft <= TimeSpan.Zero ? "" : (TimeLeft.Days > 0 ? TimeLeft.Days + "d " : "") + TimeLeft.ToString(@"hh\:mm\:ss");
+        }
+
+        public void StopTournamentTimer()
+        {
+            if (TournamentTimer != null)
+            {
+                TournamentTimer.ReleaseMemory();
+                TournamentTimer = null;
+            }
+        }
+
+        #region Tabs
+        /// <summary>
+        /// Shows the section of the tab ("DETAILS", "ENTRIES", "TABLES" or "REWARDS") and lights
+        /// its tab.
+        /// </summary>
+        public void SetTab(string Tab)
+        {
+            SelectedTab = Tab;
+            ShowSection(DetailsGrid, ImgDetails, ImgDetails1, Tab == "DETAILS");
+            ShowSection(EntryGrid, ImgEntries, ImgEntries1, Tab == "ENTRIES");
+            ShowSection(TableGrid, ImgTable, ImgTable1, Tab == "TABLES");
+            ShowSection(RewardsGrid, ImgRewards, ImgRewards1, Tab == "REWARDS");
+        }
+
+        private static void ShowSection(Grid Section, Image TabOff, Image TabOn, bool IsSelected)
+        {
+            Section.IsVisible = IsSelected;
+            TabOn.Opacity = IsSelected ? 1 : 0;
+            TabOff.Opacity = IsSelected ? 0 : 1;
+        }
+
+        private void OnTab(string Tab)
+        {
+            try
+            {
+                SetTab(Tab);
+                LoadTournamentDetails();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnTab " + ex.Message.ToString());
+            }
+        }
+
+        void OnDetailsTab_Tapped(object sender, EventArgs e)
+        {
+            OnTab("DETAILS");
+        }
+
+        void OnEntriesTab_Tapped(object sender, EventArgs e)
+        {
+            OnTab("ENTRIES");
+        }
+
+        void OnTableTab_Tapped(object sender, EventArgs e)
+        {
+            OnTab("TABLES");
+        }
+
+        void OnRewardsTab_Tapped(object sender, EventArgs e)
+        {
+            OnTab("REWARDS");
+        }
+        #endregion
+
+        #region Events
+        private async void OnTable_Tapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                if (e.Item == null || IsTapped)
+                    return;
+                IsTapped = true;
+                tvm.IsEnableButton = false;
+                await OpenGameTable(e.Item);
+            }
+            catch (Exception ex)
+            {
+                IsTapped = false;
+                tvm.IsEnableButton = true;
+                ModCommon.TraceLog("Error TournamentGameDetails-OnTable_Tapped " + ex.Message.ToString());
+            }
+        }
+
+        private async void OnBountyInfo_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!(PopupNavigation.Instance.PopupStack.Count > 0 && PopupNavigation.Instance.PopupStack[PopupNavigation.Instance.PopupStack.Count - 1] is BountyTournamentInfo))
+                    await PopupNavigation.Instance.PushAsync(new BountyTournamentInfo(tvm.TourID));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnBountyInfo_Tapped " + ex.Message.ToString());
+            }
+        }
+
+        private async void OnBlindStructure_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!(PopupNavigation.Instance.PopupStack.Count > 0 && PopupNavigation.Instance.PopupStack[PopupNavigation.Instance.PopupStack.Count - 1] is TournamentBStructure))
+                    await PopupNavigation.Instance.PushAsync(new TournamentBStructure(tvm.TourID));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnBlindStructure_Tapped " + ex.Message.ToString());
+            }
+        }
+
+        private async void OnBtnClosePopup(object sender, EventArgs e)
+        {
+            try
+            {
+                if (Navigation.ModalStack.Count > 0 && Navigation.ModalStack[Navigation.ModalStack.Count - 1] == this)
+                    await Navigation.PopModalAsync();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnBtnClosePopup " + ex.Message.ToString());
+            }
+        }
+        #endregion
+
         private sealed partial class jl
         {
+            internal object[] parentValues;
+            internal TournamentGameDetails root;
+
             /// <summary>
             /// Builds one player-list row in code and returns it as a NativeViewCell; every call
             /// creates a fresh set of views, so rows share no controls.

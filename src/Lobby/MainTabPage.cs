@@ -11,6 +11,7 @@ namespace OBDAVEL.Views.Lobby
         public MainTabPage()
         {
             ModCommon.ImplemultiTable = new ObjInvokeGameTable();
+            Children.Add(new NewTourneyLobby());
         }
     }
 }

@@ -7,6 +7,8 @@ namespace OBDAVEL.Views.Lobby {
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage, global::System.IDisposable {
         
         private sealed partial class hb {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one lobby card and returns its root Grid. Every FindConverter call here runs
             /// while the card is built, so a converter key missing from every searched dictionary

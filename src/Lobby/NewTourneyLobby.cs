@@ -1,24 +1,13 @@
-using Android.App;
-using Android.Widget;
-using Android.OS;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 using OBDAVEL.UtilityClasses;
-using Plugin.CurrentActivity;
 using OBDAVEL.Views.GlobalTournaments;
 using System.Threading.Tasks;
-using OBDAVEL.ViewModels;
 using OBDAVEL.Models;
-using static OBDAVEL.Enums.TableCreationEnums;
 using OBDAVEL.ViewModels.Tournament;
-using static Android.Provider.MediaStore;
-using OBDAVEL.Views.Menu;
-using OBDAVEL.Helpers;
-using OBDAVEL.Resources;
-using Xamarin.Forms.Internals;
 
 namespace OBDAVEL.Views.Lobby
 {
@@ -34,6 +23,10 @@ namespace OBDAVEL.Views.Lobby
         {
             BindingContext = vm;
             InitializeComponent();
+            // Rows and cards are built by the page's own templates, which take their converters
+            // from this page's resources.
+            TourneyList1.ItemTemplate = new DataTemplate(new ha { parentValues = new object[] { this } }.LoadDataTemplate);
+            TourneyList2.FlowColumnTemplate = new DataTemplate(new hb { parentValues = new object[] { this } }.LoadDataTemplate);
 
             // The view model raises this event to request a fresh load of the tournament list.
             vm.UpdateMTTtables += () =>
@@ -189,14 +182,16 @@ namespace OBDAVEL.Views.Lobby
                     try
                     {
                         // While the filter panel is open, a tap on a tournament closes the panel
-                        // and applies the filters instead of opening details. IsTapped is cleared
-                        // so the next tap is handled.
+                        // and applies the filters instead of opening details; the list reloads
+                        // with them, which also ends the busy state. IsTapped is cleared so the
+                        // next tap is handled.
                         if (TourneyFilterOption.IsVisible)
                         {
                             TourneyFilterOption.IsVisible = false;
                             TournamentFilters.ApplyFilters();
                             FrameTourn.IsVisible = false;
                             IsTapped = false;
+                            this.LoadLobbydata();
                             return;
                         }
                     }

@@ -7,6 +7,8 @@ namespace OBDAVEL.Views.Lobby {
 
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage {
         private sealed partial class ha {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one lobby row. Each call returns a new cell with its own controls, so rows
             /// never share elements.

@@ -137,7 +137,17 @@ namespace OBDAVEL.Phone
                 nav.Popped += (s, e) => { Print("page gone: " + e.Page.GetType().Name); e.Page.SendDisappearing(); };
             }
             if (page is MultiPage<Page> multi)
-                multi.CurrentPageChanged += (s, e) => Print("tab: " + Current(multi).GetType().Name);
+            {
+                // As a tab bar does: the tab left disappears, the tab chosen appears.
+                Page tab = multi.CurrentPage;
+                multi.CurrentPageChanged += (s, e) =>
+                {
+                    tab?.SendDisappearing();
+                    tab = multi.CurrentPage;
+                    Print("tab: " + Current(multi).GetType().Name);
+                    tab?.SendAppearing();
+                };
+            }
             page.SendAppearing();
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using OBDAVEL.Server;
 using OBDAVEL.UtilityClasses;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,7 +34,7 @@ namespace OBDAVEL.Tests
             Phone.Do("type Email " + user);
             Phone.Do("type Password " + password);
             Phone.Do("tap btnLogin");
-            Assert.True(Phone.WaitFor("page: MainTabPage"), string.Join("\n", Phone.Lines));
+            Assert.True(Phone.RunUntil(() => Application.Current.MainPage is OBDAVEL.Views.Lobby.MainTabPage), string.Join("\n", Phone.Lines));
         }
 
         public bool Saw(string line) => Phone.Lines.Contains(line);

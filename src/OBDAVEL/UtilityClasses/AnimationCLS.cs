@@ -12,6 +12,21 @@ namespace OBDAVEL.UtilityClasses
         public static ImageSource Icon_PopupHeader = "PopupHeader.png";
         public static ImageSource Icon_PopupFooter = "PopupFooter.png";
         public static ImageSource Icon_PopupPageClose = "PopupClose.png";
+        public static ImageSource newrowbg = "newrowbg.png";
+        public static ImageSource Image_Clock = "Clock.png";
+        public static ImageSource Image_User = "User.png";
+        public static ImageSource Image_User1 = "User1.png";
+        public static ImageSource Image_Cup = "Cup.png";
+        public static ImageSource Image_SNG = "SNG.png";
+        public static ImageSource Image_TourneyR = "TourneyR.png";
+        public static ImageSource Image_TourneyA = "TourneyA.png";
+        public static ImageSource Image_Fast = "Fast.png";
+        public static ImageSource Image_Turbo = "Turbo.png";
+        public static ImageSource Image_Private = "Private.png";
+        public static ImageSource Image_Reentry = "Reentry.png";
+        public static ImageSource Image_LateReg = "LateReg.png";
+        public static ImageSource Image_Bounty = "Bounty.png";
+        public static ImageSource Image_DoubleUp = "DoubleUp.png";
 
         public static IDisposable alertSounds;
         public static IDisposable BombEmojiSounds, CockEmojiSounds, CoinEmojiSounds, DogEmojiSounds, GhostEmojiSounds, KissEmojiSounds,

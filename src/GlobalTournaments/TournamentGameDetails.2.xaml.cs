@@ -1,9 +1,0 @@
-using System;
-using Xamarin.Forms;
-
-namespace OBDAVEL.Views.GlobalTournaments
-{
-    public partial class TournamentGameDetails : ContentPage, IDisposable
-    {
-    }
-}

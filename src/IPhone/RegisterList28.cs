@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace OBDAVEL.Views.IPhone
+{
+    /// <summary>
+    /// The content of a tournament row in the lobby's list template; the lobby shows its rows
+    /// with its own row template (NewTourneyLobby.ha).
+    /// </summary>
+    public class RegisterList28 : ContentView
+    {
+    }
+}
