@@ -48,7 +48,7 @@ namespace OBDAVEL.Views.GlobalTournaments
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Shop-BindDataToListView " + ex.Message.ToString());
+                ModCommon.TraceLog("Error TournamentBStructure-BindDataToBlindListView " + ex.Message.ToString());
             }
         }
 

@@ -37,7 +37,7 @@ namespace OBDAVEL.Views.GlobalTournaments
 			}
 			catch (global::System.Exception ex)
 			{
-				ModCommon.TraceLog(("Error TourneyGameLobby-GetProtectedCommand " + ex.Message.ToString()));
+				ModCommon.TraceLog(("Error TournamentGameDetails-OpenGameTable " + ex.Message.ToString()));
 			}
 		}
 		

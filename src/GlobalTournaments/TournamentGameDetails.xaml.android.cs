@@ -162,7 +162,7 @@ namespace OBDAVEL.Views.GlobalTournaments
                 IsTapped = false;
                 // Only the exception message is written. The stack trace and the exception type
                 // are not logged.
-                TraceLog("Error TourneyGameLobby-GetProtectedCommand[INNER] " + ex.Message.ToString());
+                TraceLog("Error TournamentGameDetails-InviteFriends_Tapped " + ex.Message.ToString());
             }
         }
     }

@@ -134,7 +134,7 @@ namespace OBDAVEL.ViewModels.Tournament
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Tourney-GetAllMTTTables " + ex.Message);
+                ModCommon.TraceLog("Error Tourney-GetAllSNGTables " + ex.Message);
             }
             return SNGTables;
         }
