@@ -19,3 +19,8 @@ public delegate void TouchViewStatusChangedHandler(TouchView sender, TouchStatus
 /// Hands a table's or a player's data on to the screen that shows it.
 /// </summary>
 public delegate void NotifyChildDelegate(dynamic objData);
+
+/// <summary>
+/// The password panel's answer: true when the password was right, false when it was cancelled.
+/// </summary>
+public delegate System.Threading.Tasks.Task ProtectedTableCommandDelegate(bool IsPasswordOK);

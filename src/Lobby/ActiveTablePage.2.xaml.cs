@@ -8,6 +8,16 @@ namespace OBDAVEL.Views.Lobby
 {
     public partial class ActiveTablePage : ContentPage, IDisposable
     {
+        private Grid grdActiveTab;
+        private Image BackgroungBG;
+        private Image ImgActiveTabBG;
+        private Image ImgWatcherTabBG;
+        private Label lblActiveTab;
+        private Label lblWatcherTab;
+        private Label lblActiveTable;
+        private FlowListView ActiveTableList;
+        private ActivityIndicator LoginPageLoder;
+
         /// <summary>
         /// Builds the lobby grid in code; later children draw over earlier ones.
         /// </summary>
@@ -167,7 +177,7 @@ namespace OBDAVEL.Views.Lobby
             ActiveTableList.FlowItemTapped += Handle_ItemTapped;
             ActiveTableList.SetBinding(ListView.IsRefreshingProperty, "IsRefreshing");
             ActiveTableList.SetBinding(ListView.RefreshCommandProperty, "ActiveTableRefreshCommand");
-            var cellTemplate = new ActiveTableCellTemplate { root = this };
+            var cellTemplate = new fm { root = this };
             var template = new DataTemplate(cellTemplate.LoadDataTemplate);
             cellTemplate.parentValues = new object[] { template, ActiveTableList, grdActiveTab, mainLayout, this };
             ActiveTableList.FlowColumnTemplate = template;
@@ -187,7 +197,7 @@ namespace OBDAVEL.Views.Lobby
             LoginPageLoder.SetBinding(IsVisibleProperty, "IsBusy");
             grdActiveTab.Children.Add(LoginPageLoder);
 
-            mainLayout.Children.Add(grdActiveTab);
+            ((Layout<View>)mainLayout).Children.Add(grdActiveTab);
             Content = mainLayout;
         }
     }

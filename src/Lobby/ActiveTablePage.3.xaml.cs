@@ -7,6 +7,13 @@ namespace OBDAVEL.Views.Lobby
 		private sealed partial class fm
 		{
 			/// <summary>
+			/// The page whose OnCloseTable the close box calls, and the elements whose resources
+			/// FindResource looks in first.
+			/// </summary>
+			internal ActiveTablePage root;
+			internal object[] parentValues;
+
+			/// <summary>
 			/// Builds the lobby card for one active table or tournament. Table-only views bind
 			/// IsVisible to IsTable, tournament-only views to IsTourney, and both sets share the
 			/// same grid cells, so the card relies on those two flags not both being true.
@@ -377,6 +384,9 @@ namespace OBDAVEL.Views.Lobby
 				imgShowt.VerticalOptions = LayoutOptions.Start;
 				imgShowt.TranslationY = 5;
 				imgShowt.TranslationX = -30;
+				imgShowt.StyleId = "imgShowt";
+				// Like the X it covers, the box is there only on a watched table's card.
+				imgShowt.SetBinding(BoxView.IsVisibleProperty, "IsWatcher");
 				TapGestureRecognizer tappedEventt = new TapGestureRecognizer();
 				// The tap handler is wired to this.root, the enclosing page's field, not the local
 				// Grid named root declared above. Renaming either one can silently change which
@@ -390,9 +400,9 @@ namespace OBDAVEL.Views.Lobby
 			}
 
 			/// <summary>
-			/// Looks up a resource by key, first in each parent of parentValues in order, then in
-			/// the application resources. The first match wins. Parents whose resources were never
-			/// created are skipped, so reading their Resources does not create a dictionary.
+			/// Looks up a resource by key, first in each element of parentValues in order, then in
+			/// the application resources. The first match wins. Values that are not visual elements
+			/// (the DataTemplate) are skipped.
 			/// </summary>
 			private object FindResource(string key)
 			{
@@ -400,9 +410,9 @@ namespace OBDAVEL.Views.Lobby
 				{
 					foreach (var parent in parentValues)
 					{
-						if (parent is Xamarin.Forms.Internals.IResourcesProvider provider
-							&& provider.IsResourcesCreated
-							&& provider.Resources.TryGetValue(key, out var value))
+						if (parent is VisualElement element
+							&& element.Resources != null
+							&& element.Resources.TryGetValue(key, out var value))
 						{
 							return value;
 						}

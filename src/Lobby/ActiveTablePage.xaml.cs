@@ -1,10 +1,7 @@
 using OBDAVEL.Models;
-using OBDAVEL.ServerInstanceConnections;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.ViewModels;
 using OBDAVEL.ViewModels.Lobby;
 using Microsoft.Win32.SafeHandles;
-using Newtonsoft.Json;
 using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -125,13 +122,13 @@ namespace OBDAVEL.Views.Lobby {
       try {
         if (e.Item == null)
           return;
-        TableData = e.Item;
-        // Only the first tap goes through; later taps are ignored until OnAppearing or a failure
-        // resets the flag.
+        // Only the first tap goes through; later taps are ignored until the table is handed on,
+        // OnAppearing or a failure resets the flag.
         if (!IsTapped) {
           IsTapped = true;
+          TableData = e.Item;
           await ModCommon.ShowGamePageLoading();
-          OnTableTap();
+          OpenTableFromActive();
         }
       }
       catch (Exception ex) {

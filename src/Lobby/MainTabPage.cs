@@ -1,4 +1,5 @@
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Lobby;
 using Xamarin.Forms;
 
 namespace OBDAVEL.Views.Lobby
@@ -11,6 +12,10 @@ namespace OBDAVEL.Views.Lobby
         public MainTabPage()
         {
             ModCommon.ImplemultiTable = new ObjInvokeGameTable();
+            ModCommon.ImplemultiTable.UpdateMultiTable += GameLobbyViewModel.AddActiveTable;
+            ActiveTablePage ActiveTables = new ActiveTablePage();
+            Children.Add(new NewGameLobby()); Children.Add(ActiveTables);
+            MessagingCenter.Subscribe<App, bool>((App)Application.Current, "ShowTableGameTable", (sender, IsShow) => CurrentPage = ActiveTables);
         }
     }
 }

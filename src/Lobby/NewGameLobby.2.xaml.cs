@@ -1,20 +1,9 @@
-using OBDAVEL.Controls;
-using OBDAVEL.Interfaces;
 using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.ViewModels.Lobby;
-using OBDAVEL.Views.Cashier.AddCashier;
-using OBDAVEL.Views.GameTable;
-using OBDAVEL.Views.Lobby.Filters;
 using OBDAVEL.Views.Profile;
-using Plugin.Settings;
-using RoundedBoxView.Forms.Plugin.Abstractions;
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Http;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace OBDAVEL.Views.Lobby
 {
@@ -23,8 +12,8 @@ namespace OBDAVEL.Views.Lobby
         #region Load Status Lobby Related Method
 
         /// <summary>
-        /// Each tap flips the order: the first sorts by Max_Limit ascending, the next descending,
-        /// and so on. Only the list view is re-sorted, never the grid.
+        /// Each tap flips the order: the first sorts by the big blind ascending, the next descending,
+        /// and so on. The tables are re-sorted and shown in the view that is visible.
         /// </summary>
         public void OnBlindAscDescTap(object sender, EventArgs e)
         {
@@ -33,17 +22,14 @@ namespace OBDAVEL.Views.Lobby
                 if (!isBlindsAscDscClicked)
                 {
                     isBlindsAscDscClicked = true;
-                    // Max_Limit is compared as a number, so "10" sorts after "2"; a null value
-                    // counts as zero.
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList<Table>();
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables.RingGameTables.OrderBy(x => Convert.ToDouble(x.BigBlind)).ToList<Table>();
                 }
                 else
                 {
                     isBlindsAscDscClicked = false;
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList<Table>();
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.BigBlind)).ToList<Table>();
                 }
+                SetDataToList();
             }
             catch (Exception)
             {
@@ -52,8 +38,7 @@ namespace OBDAVEL.Views.Lobby
 
         /// <summary>
         /// Binds the tables to whichever view is visible and clears the other, so at most one view
-        /// holds items. A null holder or null RingGameTables shows the no-data icon; an empty but
-        /// non-null list hides it.
+        /// holds items. No answer, or an answer without tables, shows the no-data icon.
         /// </summary>
         public void SetDataToList()
         {
@@ -61,7 +46,7 @@ namespace OBDAVEL.Views.Lobby
             {
                 if (ObjLobbyTables != null)
                 {
-                    if (ObjLobbyTables.RingGameTables != null)
+                    if (ObjLobbyTables.RingGameTables != null && ObjLobbyTables.RingGameTables.Count > 0)
                     {
                         if (GameTableList.IsVisible)
                         {
@@ -138,6 +123,24 @@ namespace OBDAVEL.Views.Lobby
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error ChangeGameTableStyle " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The layout icon switches between the list and the grid; the icon of the view shown is
+        /// the one drawn.
+        /// </summary>
+        private void OnLayout_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                ChangeGameTableStyle();
+                ListViewIcon.Opacity = GameTableList.IsVisible ? 1 : 0;
+                ClassicalViewIcon.Opacity = GameTableList2.IsVisible ? 1 : 0;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error OnLayout_Click " + ex.Message.ToString());
             }
         }
         #endregion

@@ -1,25 +1,16 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using OBDAVEL.Helpers;
+using Microsoft.Win32.SafeHandles;
+using OBDAVEL.Models;
 using OBDAVEL.NativeControls;
-using OBDAVEL.PageModels.Lobby;
-using OBDAVEL.Resources;
-using OBDAVEL.Services.Lobby;
-using OBDAVEL.Services.Menu;
-using OBDAVEL.Services.Navigation;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Lobby;
 using OBDAVEL.Views.GameTables.SubViews;
-using OBDAVEL.Views.IPhone;
-using OBDAVEL.Views.Menu;
+using OBDAVEL.Views.Lobby.Filters;
 using DLToolkit.Forms.Controls;
-using Rg.Plugins.Popup.Extensions;
-using ScanbotSDK.Portable.Results;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using GradientStop = Xamarin.Forms.GradientStop;
 
 
 namespace OBDAVEL.Views.Lobby
@@ -49,9 +40,9 @@ namespace OBDAVEL.Views.Lobby
 		private double Width;
 		private double Height;
 		private bool liTouched;
-		private MenuMasterService menuMasterServe;
 		public NewGameLobby()
 		{
+			BindingContext = vm;
 			InitializeComponent();
 
 			this.PlayGameCommand = new Command(StartGame);
@@ -86,6 +77,8 @@ namespace OBDAVEL.Views.Lobby
 		private ActivityIndicator ActPageLoder;
 		private NativeLabel lblGeastureLable;
 		private Image IconSwipeDownGesture;
+		private Label lblSortBlinds;
+		private Label lblSortBuyIn;
 
 		private void InitializeComponent()
 		{
@@ -93,10 +86,7 @@ namespace OBDAVEL.Views.Lobby
 
 			Resources = new ResourceDictionary();
 			Resources.Add("TableNameColor", new GameLobbyColorConverter());
-			Resources.Add("AssignStarImage", new VIPStarImgConverter());
-			Resources.Add("ConverterDict2Img", new ConverterDict2Img());
 			Resources.Add("DSFValueConvert", new DSFValueConverter());
-			Resources.Add("SetProfileImage", new ProfileImageFromURL());
 			Resources.Add("GameIDToGameTypeIconConverter", new GameIDToGameTypeIconConverter());
 			Resources.Add("GameIDToGameBGImageConverter", new GameIDToGameBGImageConverter());
 			Resources.Add("BigNumberToKMBConverter", new BigNumberToKMBConverter());
@@ -273,6 +263,25 @@ namespace OBDAVEL.Views.Lobby
 			var hideEmptyCheckBox = CreateTableCheckBox("HideEmptyTbl", "Hide Empty Tables");
 			hideEmptyCheckBox.Margin = new Thickness(20, 0, 0, 0);
 
+			Label CreateSortLabel(string textKey, EventHandler tapped)
+			{
+				var sortLabel = new Label
+				{
+					Text = App.translateExtension.TranslateTextValue(textKey),
+					TextColor = Color.White,
+					VerticalOptions = LayoutOptions.Center,
+					Margin = new Thickness(20, 0, 0, 0)
+				};
+				var sortTap = new TapGestureRecognizer();
+				sortTap.Tapped += tapped;
+				sortLabel.GestureRecognizers.Add(sortTap);
+				checkBoxes.Children.Add(sortLabel);
+				return sortLabel;
+			}
+
+			lblSortBlinds = CreateSortLabel("lblbtnBlinds", OnBlindAscDescTap);
+			lblSortBuyIn = CreateSortLabel("lblBuyIn", OnBuyInAscDescTap);
+
 			filterBar.Children.Add(checkBoxes);
 
 			var layoutIcons = new Grid
@@ -352,8 +361,7 @@ namespace OBDAVEL.Views.Lobby
 			GameTableList.SetBinding(ListView.IsRefreshingProperty, "IsRefreshing");
 			GameTableList.SetBinding(ListView.RefreshCommandProperty, "FlowListRefreshCommand");
 			GameTableList.ItemTapped += Handle_ItemTapped;
-			var listItemTemplate = new GameTableListTemplate { root = this };
-			GameTableList.ItemTemplate = new DataTemplate(listItemTemplate.LoadDataTemplate);
+			GameTableList.ItemTemplate = new DataTemplate(CreateTableRowCell);
 			MainGrid.Children.Add(GameTableList);
 
 			GameTableList2 = new FlowListView
@@ -368,7 +376,7 @@ namespace OBDAVEL.Views.Lobby
 			Grid.SetColumn(GameTableList2, 0);
 			Grid.SetColumnSpan(GameTableList2, 3);
 			GameTableList2.FlowItemTapped += Handle_ItemTapped;
-			var flowItemTemplate = new GameTableFlowTemplate { root = this };
+			var flowItemTemplate = new gr { parentValues = new object[] { this } };
 			GameTableList2.FlowColumnTemplate = new DataTemplate(flowItemTemplate.LoadDataTemplate);
 			MainGrid.Children.Add(GameTableList2);
 
@@ -489,7 +497,7 @@ namespace OBDAVEL.Views.Lobby
 			IconSwipeDownGesture.SetBinding(VisualElement.IsVisibleProperty, "IsVisibleGestureAnimation");
 			MainGrid.Children.Add(IconSwipeDownGesture);
 
-			rootLayout.Children.Add(MainGrid);
+			((Layout<View>)rootLayout).Children.Add(MainGrid);
 			Content = rootLayout;
 		}
 
@@ -498,307 +506,44 @@ namespace OBDAVEL.Views.Lobby
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();
-
-			MessagingCenter.Subscribe<GameLobbyPageModel, OBDAVEL.GameLobby[]>
-				(this, MessageKeys.GetTables,
-				async (sender, arg) =>
-				{
-					// Cancelling and replacing the token on each new table message ends any work
-					// tied to the previous delivery before this one is applied.
-					_cancelToken.Cancel();
-					_cancelToken = new System.Threading.CancellationTokenSource();
-
-					// Both views stop their refresh spinner when data arrives, whichever one
-					// started the pull.
-					GameTableList.IsRefreshing = false;
-					GameTableList2.IsRefreshing = false;
-					updateData(sender as GameLobbyPageModel);
-				});
-
-			MessagingCenter.Subscribe<GameLobbyPageModel, string>
-				(this, MessageKeys.PopupMessage,
-				async (sender, arg) =>
-				{
-					// A failed load must also clear the spinners, or pull-to-refresh stays stuck
-					// showing progress.
-					GameTableList.IsRefreshing = false;
-					GameTableList2.IsRefreshing = false;
-					CrossToastPopUp.Current.ShowToastError(arg);
-				});
-
-			MessagingCenter.Subscribe<GameLobbyPageModel, bool>
-				(this, MessageKeys.VisibleGestureAnimation,
-				async (sender, arg) =>
-				{
-					// Null means the preference was never stored; only then is the swipe-down hint
-					// shown, once per load.
-					TristateBool allowGestureAnimation = Application.Current.Properties.GetKeyValue<TristateBool>(DefaultStoreKeys.AllowGestureAnimation, TristateBool.Null);
-
-					if(allowGestureAnimation == TristateBool.Null)
-					{
-						// The one-second wait lets the lobby settle before the hint appears.
-						await Task.Delay(TimeSpan.FromSeconds(1));
-						IconSwipeDownGesture.IsVisible = !arg;
-						ActionGestureLable();
-
-						var app = OBDAVEL.App.Current as App;
-						// Showing the hint clears ResumeAtTable on the app.
-						app.ResumeAtTable = null;
-					}
-					else
-					{
-						IconSwipeDownGesture.IsVisible = false;
-						lblGeastureLable.IsVisible = false;
-					}
-				});
+			// Re-arms tapping when the player comes back to the lobby. The first appearing picks the
+			// All tab, which loads its tables; later ones reload the tab the player left.
+			IsTapped = false;
+			if (vm.ImageAllSource == null)
+				SetGameType("ALL");
+			else
+				LoadLobbydata();
 		}
-
-		System.Threading.CancellationTokenSource _cancelToken = new System.Threading.CancellationTokenSource();
-
-		private async void updateData(GameLobbyPageModel model)
-		{
-			try
-			{
-				#region *** Advertise Image work Start M_3 ***
-
-				// Banner work is marshalled to the UI thread because the view and its content are
-				// touched here.
-				Device.BeginInvokeOnMainThread(async () =>
-				{
-					var bannerData = model.Get_AdvertisementBannerLoad_Lobby;
-					if (bannerData != null)
-					{
-						CV_TopAdvertiseBanner.IsVisible = true;
-						CV_TopAdvertiseBanner.Content = Helpers.AdvertiseBanner.GetView(bannerData, await DataService.GetDeviceDataAsync(), Helpers.AdvertiseBannerType.HomePage);
-					}
-					else
-						CV_TopAdvertiseBanner.IsVisible = false;
-				});
-
-				#endregion
-
-				var myList = model.TablesList;
-
-				// The first delivery binds the data; later deliveries only patch the existing
-				// items in place, so both layouts keep their scroll position.
-				if (GameTableList.ItemsSource == null)
-				{
-					// Each layout gets its own list, so the grid and list rows are separate
-					// objects and must both be patched on refresh.
-					GameTableList.ItemsSource = myList.ToList();
-					GameTableList2.ItemsSource = myList.ToList();
-					if (myList.ToList().Count == 0)
-						lblGameLobbyNoDataFound.IsVisible = true;
-					else
-						lblGameLobbyNoDataFound.IsVisible = false;
-				}
-				else
-				{
-					// The refresh path copies only Total_Players_Online and Getting_Fast_Template,
-					// matching items purely by position; it assumes the new list has the same
-					// tables in the same order as the bound list, and never adds, removes or
-					// reorders rows.
-					var enumerator2 = myList.GetEnumerator();
-					var source = GameTableList.ItemsSource as IEnumerable<GameLobbyIPhoneDown>;
-					var source2 = GameTableList2.ItemsSource as IEnumerable<GameLobbyIPhoneDown>;
-
-					// Iterating a snapshot via ToList, and stopping when the new data runs out, so
-					// a shorter incoming list leaves the trailing rows with their old counts.
-					foreach (var item in source.ToList())
-					{
-						if (!enumerator2.MoveNext())
-							break;
-
-						var m = enumerator2.Current;
-						item.Total_Players_Online = m.Total_Players_Online;
-						item.Getting_Fast_Template = m.Getting_Fast_Template;
-					}
-
-					// A fresh enumerator is needed because the first loop has already consumed
-					// this one; reusing it would update nothing in the grid layout.
-					enumerator2 = myList.GetEnumerator();
-					foreach (var item in source2.ToList())
-					{
-						if (!enumerator2.MoveNext())
-							break;
-						var m = enumerator2.Current;
-						item.Total_Players_Online = m.Total_Players_Online;
-						item.Getting_Fast_Template = m.Getting_Fast_Template;
-					}
-					if (myList.ToList().Count == 0)
-						lblGameLobbyNoDataFound.IsVisible = true;
-					else
-						lblGameLobbyNoDataFound.IsVisible = false;
-				}
-			}
-			catch
-			{ }
-			// The short delay lets the bound views update before the busy state is cleared; the
-			// busy flag is left on while the page model is still calling the API.
-			await Task.Delay(200);
-			if(!model.IsHittingAPI)
-				MessagingCenter.Send(this, MessageKeys.GameLobbyBussy, false);
-		}
-
-
 
 		/// <summary>
 		/// The check IDs must match the strings passed to CreateTableCheckBox in the layout code.
+		/// Each box applies at once: the tables are loaded again without the full or empty ones.
 		/// </summary>
 		private void CSTCheckBox_OnCheckedChanged(string id, bool isChecked)
 		{
 			if (id.Equals("HideFullTbl"))
 			{
-				MessagingCenter.Send(this, MessageKeys.UpdateFullTableVisibility, isChecked);
+				LobbyFilters.b_HideFullTables = isChecked;
 			}
 			if (id.Equals("HideEmptyTbl"))
 			{
-				MessagingCenter.Send(this, MessageKeys.UpdateEmptyTableVisibility, isChecked);
+				LobbyFilters.b_HideEmptyTables = isChecked;
 			}
+			LoadLobbydata();
 		}
-		private void CSTCheckBox_OnCheckedChanged_Waitinglist(string id, bool isChecked)
-		{
-			if (id.Equals("HideEmptyTbl_waitinglist"))
-			{
-				MessagingCenter.Send(this, MessageKeys.UpdateClosedTableVisibility, isChecked);
-			}
-		}
-
-
-
-		/// <summary>
-		/// Restores the saved layout by simulating a tap on the matching icon; any value other than
-		/// ClassicalLayout falls back to the list layout.
-		/// </summary>
-		private void GetLobbyScreenLayoutType()
-		{
-			string CurrentScreen = Helpers.TableLayoutClass.GetLayoutTypes(TableLayoutClass.TableScreens.GameLobbyScreen);
-			if (CurrentScreen == "ClassicalLayout")
-			{
-				OnLayout_Click(ClassicalViewIcon, null);
-			}
-			else
-			{
-				OnLayout_Click(ListViewIcon, null);
-			}
-		}
-
-
-		#region Filter Visible Event
-
-		void OnMenuFilter_Tapped(object sender, EventArgs e)
-		{
-			MessagingCenter.Send(this, MessageKeys.UpdateFilterVisibility, true);
-
-			FilterOption.BackGroundView_Tapped(FrameBGView, null);
-		}
-
-        #endregion
-
-        #region All Table Visible Event
-
-        /// <summary>
-        /// Each tab handler sends its game key, sets the list caption and swaps every tab image, so
-        /// exactly one tab shows its active image.
-        /// </summary>
-        public void OnTabAll_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "ALL");
-			LabelOfList.Text = "All Game Table(s)";
-			BtnAllGames.Source = "AllTourn_Active.png";
-			BtnTexasGames.Source = "TABtn1.png";
-			BtnPLOGames.Source = "OMTourny.png";
-			Btn5CardsGames.Source = "5Btn0907.png";		
-			Btn6CardsGames.Source = "6CardBtn0907.png";
-			Btn7CardsGames.Source = "7CardBtn0907.png";
-        }
-
-        #endregion
-
-        #region Texas Table Visible Event
-
-        public void OnTabTexas_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "TEXAS");
-			LabelOfList.Text = "Texas Hold'em Game Table(s)";
-			BtnAllGames.Source = "AllTourny.png";
-			BtnTexasGames.Source = "TABtn1_active.png";
-			BtnPLOGames.Source = "OMTourny.png";
-			Btn5CardsGames.Source = "5Btn0907.png";
-			Btn6CardsGames.Source = "6CardBtn0907.png";
-			Btn7CardsGames.Source = "7CardBtn0907.png";
-        }
-
-        #endregion
-
-        #region PLO Table Visible Event
-
-        public void OnTabPLO_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "PLO");
-			LabelOfList.Text = "Pot Limit Omaha Game Table(s)";
-			BtnAllGames.Source = "AllTourny.png";
-			BtnTexasGames.Source = "TABtn1.png";
-			BtnPLOGames.Source = "OMTourny_active.png";
-			Btn5CardsGames.Source = "5Btn0907.png";
-			Btn6CardsGames.Source = "6CardBtn0907.png";
-			Btn7CardsGames.Source = "7CardBtn0907.png";
-        }
-
-        #endregion
-
-        #region 5 Cards Table Visible Event
-
-        public void OnTab5Card_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "5CARD");
-			LabelOfList.Text = "5 Card Omaha Game Table(s)";
-			BtnAllGames.Source = "AllTourny.png";
-			BtnTexasGames.Source = "TABtn1.png";
-			BtnPLOGames.Source = "OMTourny.png";
-			Btn5CardsGames.Source = "5Btn0907_active_txt.png";
-			Btn6CardsGames.Source = "6CardBtn0907.png";
-			Btn7CardsGames.Source = "7CardBtn0907.png";
-		}
-
-        #endregion
-
-        #region 6 Cards Table Visible Event
-
-        public void OnTab6Card_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "6CARD");
-			LabelOfList.Text = "6 Card Omaha Game Table(s)";
-			BtnAllGames.Source = "AllTourny.png";
-			BtnTexasGames.Source = "TABtn1.png";
-			BtnPLOGames.Source = "OMTourny.png";
-			Btn5CardsGames.Source = "5Btn0907.png";
-			Btn6CardsGames.Source = "6CardBtn0907_active_txt.png";
-			Btn7CardsGames.Source = "7CardBtn0907.png";
-		}
-
-        #endregion
-
-        #region 7 Cards Table Visible Event
-
-        public void OnTab7Card_Tapped(object sender, EventArgs e)
-        {
-			MessagingCenter.Send(this, MessageKeys.UpdateGameIDVisibility, "7CARD");
-			LabelOfList.Text = "7 Card Omaha Game Table(s)";
-			BtnAllGames.Source = "AllTourny.png";
-			BtnTexasGames.Source = "TABtn1.png";
-			BtnPLOGames.Source = "OMTourny.png";
-			Btn5CardsGames.Source = "5Btn0907.png";
-			Btn6CardsGames.Source = "6CardBtn0907.png";
-			Btn7CardsGames.Source = "7CardBtn0907_active_txt.png";
-		}
-
-		#endregion
 
 		#region *** Old Dev ***
 		private void FilterGame(object obj)
 		{
-			MessagingCenter.Send(this, MessageKeys.UpdateFilterVisibility, true);
+			SetGameType("FILTER");
+		}
+
+		/// <summary>
+		/// The command's parameter is the table to open, as a tap on its row gives it.
+		/// </summary>
+		private void StartGame(object obj)
+		{
+			Handle_ItemTapped(this, new ItemTappedEventArgs(null, obj, 0));
 		}
 
 		private void PlayAllGame(object obj)
@@ -810,15 +555,6 @@ namespace OBDAVEL.Views.Lobby
 
 
 		#region Old Devs
-
-		#region ** Pan Gesture method **
-		double x, y;
-
-		private void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e)
-		{
-		}
-
-		#endregion
 
 		/// <summary>
 		/// Resets the label, then clears rotateAnimation before calling RotateLable, so the bob
@@ -852,30 +588,20 @@ namespace OBDAVEL.Views.Lobby
 		}
 
 
-		/// <summary>
-		/// The busy state is cleared right after PushAsync is started, not after navigation
-		/// completes.
-		/// </summary>
-		private void OpenCommonLayout()
-		{
-			Common.SetBusy(true);
-			var page = new CommonLobby(model);
-			page.ItemFilter = model.filterOption;
-			(App.Current as App).HomePage.PushAsync(page);
-			Common.SetBusy(false);
-		}
-
 		#endregion
 
 		#region Constructor
 
 		NativeLabel gesturelbl;
 		Image imgDragDown;
-		GameLobbyPageModel model;
-		PokerTableService pokerTableService;
-		OBDAVEL.ITableService tableService;
-		public OBDAVEL.IPopupNavigation popupNavigation;
-		private MenuLayoutSoloIPhone MenuLayout;
+		double x, y;
+		GameLobbyViewModel vm = new GameLobbyViewModel();
+		dynamic ObjLobbyData;
+		bool IsTapped = false;
+		LobbyTables ObjLobbyTables;
+		bool isBuyInAscDscClicked, isBlindsAscDscClicked;
+		bool disposed;
+		SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
 
 		#endregion
 	}

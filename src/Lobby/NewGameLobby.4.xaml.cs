@@ -1,13 +1,6 @@
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using System.Net.Http;
-using OBDAVEL.Models;
-using OBDAVEL.ViewModels;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.NativeControls;
-using System.Net.WebSockets;
-using Newtonsoft.Json.Linq;
 
 namespace OBDAVEL.Views.Lobby
 {

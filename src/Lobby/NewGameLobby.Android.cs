@@ -1,37 +1,10 @@
 namespace OBDAVEL.Views.Lobby;
 
 using System;
-using DLToolkit.Forms.Controls;
-using ModernHttpClient;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Plugin.Badge.Abstractions;
-using Plugin.CurrentActivity;
-using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
-using Plugin.Settings;
-using Plugin.Settings.Abstractions;
-using Plugin.ShareFile;
-using Plugin.SimpleAudioPlayer;
-using ProgressRing.Forms.Plugin;
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Pages;
-using RoundedBoxView.Forms.Plugin.Abstractions;
-using Lottie.Forms;
-using OBDAVEL.Models;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using OBDAVEL.NativeControls;
 using OBDAVEL.UtilityClasses;
-using Font = Xamarin.Forms.Font;
 using Color = Xamarin.Forms.Color;
-using Easing = Xamarin.Forms.Easing;
-using OBDAVEL.Helper;
-using System.Timers;
 
 public partial class NewGameLobby : ContentPage, IDisposable
 {

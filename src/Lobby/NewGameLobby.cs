@@ -10,6 +10,11 @@ namespace OBDAVEL.Views.Lobby {
     public partial class NewGameLobby : Xamarin.Forms.ContentPage {
         private sealed partial class gr {
             /// <summary>
+            /// The elements whose resources FindConverter looks in first (the page).
+            /// </summary>
+            internal object[] parentValues;
+
+            /// <summary>
             /// Builds one lobby card: a 3-row by 3-column grid whose children are added in
             /// back-to-front order, so the background must stay first and the text after the images
             /// it sits on.

@@ -6,10 +6,8 @@ using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.Lobby;
 using OBDAVEL.Views.CommanPages;
 using OBDAVEL.Views.Lobby;
-using Plugin.Badge.Abstractions;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -62,6 +60,7 @@ namespace OBDAVEL.Views.Lobby {
             ModCommon.MYLATITUDE = "0.0";
             ModCommon.MYLONGITUDE = "0.0";
             vm.IsBusy = false;
+            IsTapped = false;
             return;
           }
         }
@@ -84,13 +83,17 @@ namespace OBDAVEL.Views.Lobby {
       try {
         if (!IsPasswordOK) {
           IsTapped = false;
+          vm.IsBusy = false;
           await ModCommon.ClosePopupPage();
           return;
         }
 
         vm.IsBusy = true;
         Device.BeginInvokeOnMainThread(async () => {
-          await PopupNavigation.Instance.PushAsync(new GameTableOptions(vm, ObjLobbyData));
+          var optionsPage = new GameTableOptions(vm, ObjLobbyData);
+          // The player's choice hands the table on; a cancel re-arms the list's taps.
+          optionsPage.TableOptionSelected += (IsChosen) => { if (IsChosen) GetProtectedCommand(); else IsTapped = false; };
+          await PopupNavigation.Instance.PushAsync(optionsPage);
         });
       } catch (Exception ex) {
         IsTapped = false;
@@ -300,7 +303,7 @@ namespace OBDAVEL.Views.Lobby {
 
         if (FilterType != "FILTER") LoadLobbydata();
       } catch (Exception ex) {
-        ModCommon.TraceLog($"Hand Replayer SetHandFilterType() {ex.Message} {ex.StackTrace}");
+        ModCommon.TraceLog($"Error Lobby-SetGameType {ex.Message} {ex.StackTrace}");
       }
     }
 
@@ -354,13 +357,12 @@ namespace OBDAVEL.Views.Lobby {
       try {
         if (!isBuyInAscDscClicked) {
           isBuyInAscDscClicked = true;
-          GameTableList.ItemsSource = null;
-          GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList();
+          ObjLobbyTables.RingGameTables = ObjLobbyTables.RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList();
         } else {
           isBuyInAscDscClicked = false;
-          GameTableList.ItemsSource = null;
-          GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
+          ObjLobbyTables.RingGameTables = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
         }
+        SetDataToList();
       } catch (Exception) {}
     }
   }

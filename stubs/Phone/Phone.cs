@@ -130,14 +130,18 @@ namespace OBDAVEL.Phone
             if (page == null) return;
             Enable(page);
             page.Layout(new Rectangle(0, 0, 360, 640));
-            Print("page: " + Current(page).GetType().Name);
+            Print("page: " + (page is MultiPage<Page> ? page : Current(page)).GetType().Name);
+            if (page is MultiPage<Page> shownTabs && shownTabs.CurrentPage != null) Print("tab: " + Current(shownTabs).GetType().Name);
             if (page is NavigationPage nav)
             {
                 nav.Pushed += (s, e) => { Print("page: " + e.Page.GetType().Name); e.Page.SendAppearing(); };
                 nav.Popped += (s, e) => { Print("page gone: " + e.Page.GetType().Name); e.Page.SendDisappearing(); };
             }
             if (page is MultiPage<Page> multi)
-                multi.CurrentPageChanged += (s, e) => Print("tab: " + Current(multi).GetType().Name);
+            {
+                Page tab = multi.CurrentPage;
+                multi.CurrentPageChanged += (s, e) => { tab?.SendDisappearing(); tab = multi.CurrentPage; Print("tab: " + Current(multi).GetType().Name); tab?.SendAppearing(); };
+            }
             page.SendAppearing();
         }
 
@@ -187,7 +191,7 @@ namespace OBDAVEL.Phone
             {
                 case "show": ShowTop(); break;
                 case "tap":
-                    if (words.Length == 3 && int.TryParse(words[2], out int row)) TapRow(Find(words[1]), row);
+                    if (words.Length == 3 && int.TryParse(words[2], out int row)) { if (Named(Top).ContainsKey(words[1])) TapRow(Find(words[1]), row); else Tap(InRow(words[1], row)); }
                     else Tap(Find(command.Substring(4).Trim()));
                     break;
                 case "type":
@@ -197,9 +201,17 @@ namespace OBDAVEL.Phone
                     else throw new InvalidOperationException(words[1] + " takes no text");
                     break;
                 case "back": Back(); break;
+                case "tab": SelectTab(command.Substring(3).Trim()); break;
                 case "quit": Close(); break;
                 default: Print("error: unknown command " + words[0]); break;
             }
+        }
+
+        /// <summary>What a finger does on the tab bar: shows the tab whose page type or title is the name.</summary>
+        private void SelectTab(string name)
+        {
+            var tabs = Application.Current.MainPage as MultiPage<Page> ?? throw new InvalidOperationException("no tabs");
+            tabs.CurrentPage = tabs.Children.FirstOrDefault(p => p.GetType().Name == name || p.Title == name) ?? throw new InvalidOperationException("no tab " + name);
         }
 
         private void Back()
@@ -287,6 +299,21 @@ namespace OBDAVEL.Phone
                 return;
             }
             throw new InvalidOperationException("no rows");
+        }
+
+        /// <summary>The shown view of that name in the row of item N of a list on the top page.</summary>
+        private Element InRow(string name, int index)
+        {
+            foreach (var list in Top.Descendants().OfType<ListView>())
+            {
+                var items = (list is DLToolkit.Forms.Controls.FlowListView flow ? flow.FlowItemsSource : list.ItemsSource)?.Cast<object>().ToList();
+                if (items == null || index >= items.Count) continue;
+                for (int i = 0; i < list.TemplatedItems.Count; i++)
+                    if (list.TemplatedItems[i] is ViewCell cell && cell.View != null)
+                        foreach (var e in new Element[] { cell.View }.Concat(cell.View.Descendants()))
+                            if (e.StyleId == name && e.BindingContext == items[index] && e is VisualElement v && IsShown(v)) return e;
+            }
+            throw new InvalidOperationException("no view " + name + " in row " + index);
         }
 
         private void ShowTop()
