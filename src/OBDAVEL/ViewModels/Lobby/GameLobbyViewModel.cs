@@ -167,7 +167,11 @@ namespace OBDAVEL.ViewModels.Lobby
 
         public GameLobbyViewModel()
         {
-            ActiveTableRefreshCommand = new Command(() => UpdateActiveTableLobby?.Invoke());
+            ActiveTableRefreshCommand = new Command(() =>
+            {
+                UpdateActiveTableLobby?.Invoke();
+                IsRefreshing = false;
+            });
         }
 
         /// <summary>
@@ -179,9 +183,10 @@ namespace OBDAVEL.ViewModels.Lobby
             try
             {
                 ActiveTableTabModel Table = ActiveTableTabModel.FromTableData((object)TableData);
+                // A table without an id throws here and is not recorded.
+                ModCommon.ActiveGameList[Table.Key] = int.TryParse(Table.GameID, out int GameID) ? GameID : 0;
                 OpenTables.RemoveAll(t => t.Key == Table.Key);
                 OpenTables.Add(Table);
-                ModCommon.ActiveGameList[Table.Key] = int.TryParse(Table.GameID, out int GameID) ? GameID : 0;
             }
             catch (Exception ex)
             {
