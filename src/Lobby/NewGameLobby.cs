@@ -1,9 +1,4 @@
 namespace OBDAVEL.Views.Lobby {
-    using DLToolkit.Forms.Controls;
-    using MR.Gestures;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
-    using System;
     using System.Collections.Generic;
     
     

@@ -1,6 +1,5 @@
 namespace OBDAVEL.Views.Lobby {
     using System;
-    using Xamarin.Forms.Xaml;
     
     
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
@@ -45,8 +44,8 @@ namespace OBDAVEL.Views.Lobby {
                     EyeOff.Opacity = 1;
                     Password.IsPassword = false;
                 }
-                if ((this._Password != null)) {
-                    Password.CursorPosition = (this._Password.Length + 1);
+                if ((this.vm.Password != null)) {
+                    Password.CursorPosition = (this.vm.Password.Length + 1);
                 }
             }
             catch (Exception oEx) {

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.Lobby;
 namespace OBDAVEL.Views.Lobby

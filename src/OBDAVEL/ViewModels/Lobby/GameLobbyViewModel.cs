@@ -160,18 +160,18 @@ namespace OBDAVEL.ViewModels.Lobby
         private static readonly List<ActiveTableTabModel> OpenTables = new List<ActiveTableTabModel>();
 
         public event Action UpdateActiveTableLobby;
-        public ICommand ActiveTableRefreshCommand { get; }
+        public ICommand ActiveTableRefreshCommand => new Command(OnActiveTableRefresh);
         public List<ActiveTableTabModel> Items { get; private set; } = new List<ActiveTableTabModel>();
         public List<ActiveTableTabModel> WatcherItems { get; private set; } = new List<ActiveTableTabModel>();
         public int ActiveTablesCount { get; private set; }
 
-        public GameLobbyViewModel()
+        /// <summary>
+        /// Pull-to-refresh of the active-tables list.
+        /// </summary>
+        private void OnActiveTableRefresh()
         {
-            ActiveTableRefreshCommand = new Command(() =>
-            {
-                UpdateActiveTableLobby?.Invoke();
-                IsRefreshing = false;
-            });
+            UpdateActiveTableLobby?.Invoke();
+            IsRefreshing = false;
         }
 
         /// <summary>
