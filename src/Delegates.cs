@@ -20,6 +20,11 @@ public delegate void TouchViewStatusChangedHandler(TouchView sender, TouchStatus
 /// </summary>
 public delegate void NotifyChildDelegate(dynamic objData);
 
+/// <summary>
+/// The password panel's answer: true when the password was right, false when it was cancelled.
+/// </summary>
+public delegate System.Threading.Tasks.Task ProtectedTableCommandDelegate(bool IsPasswordOK);
+
 namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Lobby;
 using Xamarin.Forms;
 
 namespace OBDAVEL.Views.Lobby
@@ -11,7 +12,10 @@ namespace OBDAVEL.Views.Lobby
         public MainTabPage()
         {
             ModCommon.ImplemultiTable = new ObjInvokeGameTable();
-            Children.Add(new NewTourneyLobby());
+            ModCommon.ImplemultiTable.UpdateMultiTable += GameLobbyViewModel.AddActiveTable;
+            ActiveTablePage ActiveTables = new ActiveTablePage();
+            Children.Add(new NewGameLobby()); Children.Add(new NewTourneyLobby()); Children.Add(ActiveTables);
+            MessagingCenter.Subscribe<App, bool>((App)Application.Current, "ShowTableGameTable", (sender, IsShow) => CurrentPage = ActiveTables);
         }
     }
 }

@@ -1,14 +1,14 @@
 namespace OBDAVEL.Views.Lobby {
-    using DLToolkit.Forms.Controls;
-    using MR.Gestures;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
-    using System;
     using System.Collections.Generic;
     
     
     public partial class NewGameLobby : Xamarin.Forms.ContentPage {
         private sealed partial class gr {
+            /// <summary>
+            /// The elements whose resources FindConverter looks in first (the page).
+            /// </summary>
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one lobby card: a 3-row by 3-column grid whose children are added in
             /// back-to-front order, so the background must stay first and the text after the images

@@ -17,6 +17,7 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IPaymentGateway>(new PaymentGateway(phone));
             DependencyService.RegisterSingleton<IPicturePicker>(new Gallery(phone));
             DependencyService.RegisterSingleton<IGameSound>(new Sound(phone));
+            DependencyService.RegisterSingleton<IGPSPermission>(new GPSPermission());
         }
 
         class Toast : IMessage

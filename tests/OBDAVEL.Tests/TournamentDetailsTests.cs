@@ -24,6 +24,7 @@ namespace OBDAVEL.Tests
         {
             var h = new Harness();
             h.Login("alice", "alice123");
+            h.Phone.Do("tab NewTourneyLobby");
             Assert.True(h.Phone.RunUntil(() => View<ListView>(h, "TourneyList1").ItemsSource?.Cast<object>().Count() == 8));
             h.Phone.Do("tap TourneyList1 " + row);
             Assert.True(h.Phone.RunUntil(() => h.Phone.Top is TournamentGameDetails && View<Label>(h, "lblGameDetail").Text == name));

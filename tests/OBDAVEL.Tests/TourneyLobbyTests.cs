@@ -38,6 +38,7 @@ namespace OBDAVEL.Tests
         {
             var h = new Harness();
             h.Login("alice", "alice123");
+            h.Phone.Do("tab NewTourneyLobby");
             Assert.True(Shows(h, All), string.Join(", ", Names(h)));
             return h;
         }

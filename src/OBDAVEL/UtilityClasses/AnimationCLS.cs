@@ -30,6 +30,12 @@ namespace OBDAVEL.UtilityClasses
         public static ImageSource Image_Bounty = "Bounty.png";
         public static ImageSource Image_DoubleUp = "DoubleUp.png";
 
+        public static ImageSource Image_Badbeat = "Icon_Badbeat.png";
+        public static ImageSource Image_Anonymous = "Icon_Anonymous.png";
+        public static ImageSource Image_Runittwice = "Icon_Runittwice.png";
+        public static ImageSource Image_Waiting = "Icon_Waiting.png";
+        public static ImageSource Image_BombPot = "Icon_BombPot.png";
+
         public static IDisposable alertSounds;
         public static IDisposable BombEmojiSounds, CockEmojiSounds, CoinEmojiSounds, DogEmojiSounds, GhostEmojiSounds, KissEmojiSounds,
             MoneyMakerEmojiSounds, RoseEmojiSounds, TomatoEmojiSounds, TurtleEmojiSounds, WaterEmojiSounds, WinnerEmojiSounds;
