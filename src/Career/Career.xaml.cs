@@ -1,9 +1,45 @@
+using System;
 using System.Reflection;
+using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Profile;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace OBDAVEL.Views.Career {
+    /// <summary>
+    /// The player's career: one row for each game session, with its day, number, hands and the
+    /// chips won or lost.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Career : global::Xamarin.Forms.ContentPage {
-        
+
+        CareerViewModel vm = new CareerViewModel();
+
+        public Career() {
+            BindingContext = vm;
+            InitializeComponent();
+            SessionRowTemplate RowLoader = new SessionRowTemplate();
+            DataTemplate RowTemplate = new DataTemplate(RowLoader.LoadDataTemplate);
+            RowLoader.parentValues = new object[] { RowTemplate, SessionListView, this };
+            SessionListView.ItemTemplate = RowTemplate;
+        }
+
+        protected override async void OnAppearing() {
+            base.OnAppearing();
+            await vm.GetSessionData();
+        }
+
+        private async void OnBtnBack(object sender, EventArgs e) {
+            try {
+                await Navigation.PopModalAsync(false);
+            } catch (Exception ex) {
+                ModCommon.TraceLog("Error Career-OnBtnBack " + ex.Message.ToString());
+            }
+        }
+
         private sealed partial class SessionRowTemplate {
+
+            internal object[] parentValues;
             
             /// <summary>
             /// Builds one complete session row per call: a cell holding a one-row, four-column grid
@@ -148,7 +184,7 @@ namespace OBDAVEL.Views.Career {
                 ((global::Xamarin.Forms.DefinitionCollection<global::Xamarin.Forms.ColumnDefinition>)w_20.GetValue(global::Xamarin.Forms.Grid.ColumnDefinitionsProperty)).Add(w_2);
                 w_3.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
                 ((global::Xamarin.Forms.DefinitionCollection<global::Xamarin.Forms.ColumnDefinition>)w_20.GetValue(global::Xamarin.Forms.Grid.ColumnDefinitionsProperty)).Add(w_3);
-                w_4.SetValue(global::OBDAVEL.UtilityClasses.BiDi.RowHeightProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("88"));
+                w_4.SetValue(global::OBDAVEL.BiDi.RowHeightProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("88"));
                 ((global::Xamarin.Forms.DefinitionCollection<global::Xamarin.Forms.RowDefinition>)w_20.GetValue(global::Xamarin.Forms.Grid.RowDefinitionsProperty)).Add(w_4);
                 w_5.Key = "ReportDateAndTime";
                 global::Xamarin.Forms.Xaml.StaticResourceExtension w_22 = w_5;

@@ -1,26 +1,4 @@
-using OBDAVEL.Classes;
-using OBDAVEL.DataModels;
-using OBDAVEL.Enums;
-using OBDAVEL.Helpers;
-using OBDAVEL.HTMLShare;
-using OBDAVEL.HTMLShareFile;
-using OBDAVEL.Pages;
-using OBDAVEL.Services;
-using OBDAVEL.Views.Dialogs;
-using OBDAVEL.Views.GameControl;
-using OBDAVEL.Views.GameController;
-using OBDAVEL.Views.IndividualRecord;
-using OBDAVEL.Views.SystemSettings;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using MR.Gestures;
-using DLToolkit.Forms.Controls;
-using Rg.Plugins.Popup.Extensions;
-using Xamarin.Essentials;
-using Rg.Plugins.Popup.Pages;
-using Android.Preferences;
-using Plugin.Settings;
 
 namespace OBDAVEL.Views.GameTables
 {

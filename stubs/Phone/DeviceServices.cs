@@ -14,6 +14,7 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<ICloseApplication>(new Closer(phone));
             DependencyService.RegisterSingleton<IIPAddressManager>(new Network());
             DependencyService.RegisterSingleton<AppVersionBuild>(new Version());
+            DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IImagePicker>(new PicturePicker(phone));
         }
 
         class Toast : IMessage

@@ -1,26 +1,13 @@
 using Rg.Plugins.Popup.Pages;
 using System;
-using Rg.Plugins.Popup.Extensions;
-using OBDAVEL.Models;
-using OBDAVEL.Services;
-using OBDAVEL.UtilityClasses;
 using OBDAVEL.NativeControls;
 
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using OBDAVEL.Views.CommanPages;
 
 namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {
-        public PlayerHandHistory()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Looks in the page's own resources first, then app-wide. The Application.Current indexer
         /// throws KeyNotFoundException if neither has the key.

@@ -1,17 +1,9 @@
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using OBDAVEL.Models;
-using OBDAVEL.Services;
+using OBDAVEL.UtilityClasses;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TouchEffect.Forms;
 using Device = Xamarin.Forms.Device;
-using OBDAVEL.Droid.Controls;
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Animations;
-using OBDAVEL.Views.CocossharpGameTable.TABLEUTILS;
-using Plugin.SimpleAudioPlayer;
 
 namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 {
@@ -35,11 +27,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                return;
+                GetHandHistory();
             }
             catch (Exception exp)
             {
-                Logger.AddError(exp, "OBDAVEL.Views.PlayerHandHistory.InitUI_Service");
+                ModCommon.TraceLog("Error PlayerHandHistory-InitUI_Service " + exp.Message.ToString());
             }
         }
 
@@ -60,7 +52,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception exp)
             {
-                Logger.AddError(exp, "OBDAVEL.Views.PlayerHandHistory.Constructor");
+                ModCommon.TraceLog("Error PlayerHandHistory-Constructor " + exp.Message.ToString());
             }
         }
 
@@ -68,28 +60,27 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                TopBox.CallClosePopup();
+                ClosePopup();
             }
             catch (Exception exp)
             {
-                Logger.AddError(exp, "OBDAVEL.Views.PlayerHandHistory.OnBackButtonPressed");
+                ModCommon.TraceLog("Error PlayerHandHistory-OnBackButtonPressed " + exp.Message.ToString());
             }
-            // True marks the back press as handled while the layout is enabled, so closing is left
-            // to TopBox.
-            return popupLayout.IsEnabled;
+            // True marks the back press as handled: ClosePopup has already closed the page.
+            return true;
         }
 
         protected override bool OnBackgroundClicked()
         {
             try
             {
-                TopBox.CallClosePopup();
+                ClosePopup();
             }
             catch (Exception exp)
             {
-                Logger.AddError(exp, "OBDAVEL.Views.PlayerHandHistory.OnBackgroundClicked");
+                ModCommon.TraceLog("Error PlayerHandHistory-OnBackgroundClicked " + exp.Message.ToString());
             }
-            // False keeps the popup plugin from closing the page itself, leaving that to TopBox.
+            // False keeps the popup plugin from closing the page itself, leaving that to ClosePopup.
             return false;
         }
    }

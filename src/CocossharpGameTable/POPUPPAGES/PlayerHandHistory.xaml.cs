@@ -1,10 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using OBDAVEL.LanguageHelpers;
+using OBDAVEL.NativeControls;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.GameTables;
 using OBDAVEL.Views.ActionButton;
 using OBDAVEL.Views.CommanPages;
 using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
@@ -13,6 +19,17 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class PlayerHandHistory : PopupPage, System.IDisposable
     {
+        #region Fields
+        public int SelectedIndex;
+        private SubmitImage OnClickHandHistoryImage, OnClickReturnImage;
+        private Grid LastHandDetails, HandHistoryListGrid;
+        private Label lblHandStartTime, lblHandNumber, lblHandBlinds, lblTourId, lblNoHandsPlayed;
+        private ListView LastHandDetailsListView, HandHistoryListview;
+        private LoadingPage PageLoader;
+        private GameTablePopupViewModel vm = new GameTablePopupViewModel();
+        private List<HandHistoryDetails> Hands = new List<HandHistoryDetails>();
+        #endregion
+
         /// <summary>
         /// Builds the popup in code; both list views overlap in the middle row, and only one of
         /// them is visible at a time.
@@ -22,8 +39,6 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Resources = new ResourceDictionary
             {
                 { "cardConverter", new CardConverter() },
-                { "intToBool", new IntToBoolConverter() },
-                { "ShowdownUser", new ShowdownView() },
                 { "HHGameStatus", new HandHistoryGameStatus() },
                 { "HHFaceCards", new HandHistoryFaceCards() },
                 { "HHPlayerPosition", new HandHistoryPlayerPosition() },
@@ -146,7 +161,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(OnClickHandHistoryImage, 2);
             Grid.SetColumn(OnClickHandHistoryImage, 1);
             OnClickHandHistoryImage.SetValue(SubmitImage.RegularSourceProperty, ImageSource.FromFile("BtnBlank"));
-            OnClickHandHistoryImage.SetValue(SubmitImage.LabelFontSizeProperty, "15");
+            OnClickHandHistoryImage.SetValue(SubmitImage.LabelFontSizeProperty, 15d);
             OnClickHandHistoryImage.SetValue(BiDi.WidthProperty, 390d);
             OnClickHandHistoryImage.SetValue(BiDi.HeightProperty, 90d);
             OnClickHandHistoryImage.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblHandHistory" }).ProvideValue(null);
@@ -163,7 +178,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(OnClickReturnImage, 2);
             Grid.SetColumn(OnClickReturnImage, 1);
             OnClickReturnImage.SetValue(SubmitImage.RegularSourceProperty, ImageSource.FromFile("BtnBlank"));
-            OnClickReturnImage.SetValue(SubmitImage.LabelFontSizeProperty, "15");
+            OnClickReturnImage.SetValue(SubmitImage.LabelFontSizeProperty, 15d);
             OnClickReturnImage.SetValue(BiDi.WidthProperty, 390d);
             OnClickReturnImage.SetValue(BiDi.HeightProperty, 90d);
             OnClickReturnImage.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblLastHand" }).ProvideValue(null);
@@ -339,8 +354,194 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             contentGrid.Children.Add(PageLoader);
 
             popupGrid.Children.Add(contentGrid);
-            mainLayout.Children.Add(popupGrid);
+            ((ICollection<View>)mainLayout.Children).Add(popupGrid);
             Content = mainLayout;
         }
+
+        #region Hands
+        /// <summary>
+        /// The player's hands from the server, the last one first; the hand at SelectedIndex is
+        /// shown, or the "no hands played" label when there is none.
+        /// </summary>
+        private async void GetHandHistory()
+        {
+            try
+            {
+                PageLoader.IsVisible = true;
+                Hands = await vm.GetPlayerHandHistory();
+                HandHistoryListview.ItemsSource = Hands;
+                if (Hands.Count > 0)
+                {
+                    ShowHandDetails(Hands[Math.Min(SelectedIndex, Hands.Count - 1)]);
+                }
+                else
+                {
+                    LastHandDetails.IsVisible = false;
+                    OnClickHandHistoryImage.IsVisible = false;
+                    lblNoHandsPlayed.IsVisible = true;
+                }
+                PageLoader.IsVisible = false;
+            }
+            catch (Exception ex)
+            {
+                PageLoader.IsVisible = false;
+                ModCommon.TraceLog("Error PlayerHandHistory-GetHandHistory " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The hand's start, number, blinds and tournament head the page (its binding context);
+        /// its rounds, with the players' actions, fill the list below.
+        /// </summary>
+        private void ShowHandDetails(HandHistoryDetails Hand)
+        {
+            BindingContext = Hand;
+            LastHandDetailsListView.ItemsSource = Hand.ObjGamestatus;
+            HandHistoryListGrid.IsVisible = false;
+            LastHandDetails.IsVisible = true;
+        }
+        #endregion
+
+        #region Events
+        private void OnClickHandHistory(TouchEffect.TouchView sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)
+        {
+            try
+            {
+                LastHandDetails.IsVisible = false;
+                HandHistoryListGrid.IsVisible = true;
+                OnClickHandHistoryImage.IsVisible = false;
+                OnClickReturnImage.IsVisible = true;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error PlayerHandHistory-OnClickHandHistory " + ex.Message.ToString());
+            }
+        }
+
+        private void OnClickReturn(TouchEffect.TouchView sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)
+        {
+            try
+            {
+                ShowHandDetails(Hands[0]);
+                OnClickReturnImage.IsVisible = false;
+                OnClickHandHistoryImage.IsVisible = true;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error PlayerHandHistory-OnClickReturn " + ex.Message.ToString());
+            }
+        }
+
+        private void HandHistoryListview_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                if (e.Item is HandHistoryDetails Hand)
+                {
+                    ShowHandDetails(Hand);
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error PlayerHandHistory-HandHistoryListview_ItemTapped " + ex.Message.ToString());
+            }
+        }
+
+        private void OnBtnClosePopup(object sender, EventArgs args)
+        {
+            try
+            {
+                ClosePopup();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error PlayerHandHistory-OnBtnClosePopup " + ex.Message.ToString());
+            }
+        }
+
+        private void ClosePopup()
+        {
+            if (PopupNavigation.Instance.PopupStack.Contains(this))
+            {
+                PopupNavigation.Instance.RemovePageAsync(this);
+            }
+        }
+
+        public void Dispose()
+        {
+            HandHistoryListview.ItemsSource = null;
+            LastHandDetailsListView.ItemsSource = null;
+            Hands.Clear();
+        }
+        #endregion
+
+        #region Templates
+        /// <summary>
+        /// One round of the hand: its name, the board cards, the hand strength and the pot, then
+        /// the players' actions in that round.
+        /// </summary>
+        private sealed class LastHandDetailsItemTemplate
+        {
+            internal PlayerHandHistory root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate()
+            {
+                var grid = new Grid { Padding = 0, ColumnSpacing = 0, RowSpacing = 0 };
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                foreach (double Width in new double[] { 1, 24, 10, 10, 10, 1, 10, 1, 10, 12, 10, 1 })
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(Width, GridUnitType.Star) });
+
+                var roundBackground = new BoxView { BackgroundColor = Color.FromHex("#262632") };
+                roundBackground.SetBinding(VisualElement.IsVisibleProperty, new Binding("GameStatus", converter: root.FindConverter("HHHidePreflop"), converterParameter: "0"));
+                grid.Children.Add(roundBackground, 1, 12, 0, 1);
+
+                var gameStatus = new Label { TextColor = Color.White, FontSize = App.DefaultFontSize13, Margin = new Thickness(5, 0, 0, 0), HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand };
+                gameStatus.SetBinding(Label.TextProperty, new Binding("GameStatus", converter: root.FindConverter("HHGameStatus")));
+                grid.Children.Add(gameStatus, 1, 4, 0, 1);
+
+                int[] CardColumns = { 2, 3, 4, 6, 8 };
+                for (int CardIndex = 0; CardIndex < CardColumns.Length; CardIndex++)
+                {
+                    var faceCard = new Image { HeightRequest = 143, WidthRequest = 102, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = CardIndex < 3 ? LayoutOptions.Center : LayoutOptions.Start };
+                    faceCard.SetBinding(Image.SourceProperty, new Binding("ActionValues", converter: root.FindConverter("HHFaceCards"), converterParameter: CardIndex.ToString()));
+                    grid.Children.Add(faceCard, CardColumns[CardIndex], 0);
+                }
+
+                var handStrength = new Label { TextColor = Color.FromHex("#F0F01E"), FontSize = App.DefaultFontSize10, Margin = new Thickness(5, 0, 0, 0), LineBreakMode = LineBreakMode.CharacterWrap, HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand };
+                handStrength.SetBinding(Label.TextProperty, "ActionValues");
+                handStrength.SetBinding(VisualElement.IsVisibleProperty, new Binding("ActionValues", converter: root.FindConverter("HHHandStrength")));
+                grid.Children.Add(handStrength, 3, 9, 0, 1);
+
+                var actionAmount = new Label { TextColor = Color.White, FontSize = App.DefaultFontSize12, Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.EndAndExpand, VerticalOptions = LayoutOptions.Center };
+                actionAmount.SetBinding(Label.TextProperty, new Binding("ActionAmount", stringFormat: "{0:0.##}"));
+                actionAmount.SetBinding(VisualElement.IsVisibleProperty, new Binding("GameStatus", converter: root.FindConverter("HHHidePreflop"), converterParameter: "0"));
+                grid.Children.Add(actionAmount, 9, 11, 0, 1);
+
+                // The players' actions of the round, one row each.
+                var playerActions = new StackLayout { Spacing = 0 };
+                BindableLayout.SetItemTemplate(playerActions, root.CreatePlayerHandHistoryItemTemplate());
+                playerActions.SetBinding(BindableLayout.ItemsSourceProperty, "GHH");
+                grid.Children.Add(playerActions, 1, 12, 1, 2);
+
+                return new NativeViewCell { View = grid };
+            }
+        }
+
+        /// <summary>
+        /// One hand of the list: the player's cards, the board, the hand number and the player.
+        /// </summary>
+        private sealed class HandHistoryItemTemplate
+        {
+            internal PlayerHandHistory root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateHandHistoryCell();
+            }
+        }
+        #endregion
     }
 }

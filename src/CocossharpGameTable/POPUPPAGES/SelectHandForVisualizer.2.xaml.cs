@@ -2,7 +2,6 @@ using OBDAVEL.LanguageHelpers;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.Views.ActionButton;
 using OBDAVEL.Views.Menu;
-using Newtonsoft.Json;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
@@ -16,6 +15,13 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class SelectHandForVisualizer : PopupPage
     {
+        private Calendar CalendarCtrl;
+        private Label lblFromDate, lblToDate, lblGameType;
+        private SubmitImage btnSearch;
+        private ListView HandDetailList;
+        private GameTypeList ObjGameTypeList;
+        private ActivityIndicator ActPageLoder;
+
         /// <summary>
         /// Resolves a localized string by running the XAML translate markup extension in code; a
         /// null service provider is passed because no XAML context exists here.
@@ -419,6 +425,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetColumn(HandDetailList, 1);
             Grid.SetColumnSpan(HandDetailList, 4);
             HandDetailList.ItemTapped += Handle_ItemTapped;
+            HandDetailList.ItemTemplate = new DataTemplate(new sm { root = this }.LoadDataTemplate);
             contentGrid.Children.Add(HandDetailList);
 
             ObjGameTypeList = new GameTypeList
@@ -488,7 +495,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
             panelGrid.Children.Add(contentGrid);
             outerGrid.Children.Add(panelGrid);
-            mainLayout.Children.Add(outerGrid);
+            ((System.Collections.Generic.ICollection<View>)mainLayout.Children).Add(outerGrid);
             Content = mainLayout;
         }
     }

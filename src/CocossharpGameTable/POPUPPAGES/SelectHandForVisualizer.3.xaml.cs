@@ -8,6 +8,8 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 	{
 		private sealed partial class sm
 		{
+			internal SelectHandForVisualizer root;
+
 			internal object LoadDataTemplate()
 			{
 				var cell = new ViewCell();

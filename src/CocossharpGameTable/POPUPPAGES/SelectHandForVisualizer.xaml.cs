@@ -14,11 +14,10 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         private DateTime TodaysDate;
         private DateTime MinimumDate;
         /// <summary>
-        /// Holds the current time of day until a date is tapped, so day differences computed from
-        /// it can be fractional.
+        /// Today until a date is tapped, so an end date can be picked against it from the start.
         /// </summary>
-        private DateTime StartDate = DateTime.Now;
-        private DateTime EndDate = DateTime.Now;
+        private DateTime StartDate = DateTime.Now.Date;
+        private DateTime EndDate = DateTime.Now.Date;
         public bool IsPageOpen;
         private Views.GameTableVisualizer.GameTableHandVisualizer ObjVisualizerTable;
         private Models.HandVisualizerData ObjHandVisualizerData;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.Profile;
-using DLToolkit.Forms.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -51,11 +50,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                        await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
-                            await imgCropper.ShowCamera(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
+                            await imgCropper.ShowCamera(this);
                         }
                     }
                     catch (Exception ex)
@@ -85,11 +84,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                         await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
-                            await imgCropper.ShowGallary(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
+                            await imgCropper.ShowGallary(this);
                         }
                     }
                     catch (Exception ex)
@@ -211,11 +210,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                // PopAllAsync closes every open popup, not just this one. The count check skips
-                // the call when nothing is open, so repeated closes do nothing.
-                if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
+                // Only this popup closes, so the profile popup that opened it shows again. The
+                // check skips the call when it is already closed, so repeated closes do nothing.
+                if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(this))
                 {
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(true);
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(this, true);
                 }
             }
             catch (Exception ex)

@@ -32,8 +32,9 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         // Track whether Dispose has been called.
         bool disposed = false;
 
-        // Instantiate a SafeHandle instance.
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // Instantiate a SafeHandle instance. It owns no handle: 0 is stdin on Linux and Android,
+        // and disposing an owning one would close whatever file or socket has that number then.
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public event PopupCloseDelegate PopupClose = null;
         public event PopupCommandDelegate PopupCommand = null;
@@ -179,7 +180,8 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
         protected override bool OnBackButtonPressed()
         {
-            return false;
+            OnBtnClosePopup(this, EventArgs.Empty);
+            return true;
         }
 
         #region Dispose

@@ -84,11 +84,12 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES {
 		}
 
 		protected override bool OnBackButtonPressed() {
-			return false;
+			OnBtnClosePopup(this, EventArgs.Empty);
+			return true;
 		}
 
 		private bool disposed = false;
-		private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+		private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
 		~TableExitPopup()
 		{

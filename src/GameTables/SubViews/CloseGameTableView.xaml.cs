@@ -1,11 +1,8 @@
 namespace OBDAVEL.Views.GameTables.SubViews
 {
     using System;
-    using OBDAVEL.LanguageHelpers;
     using OBDAVEL.UtilityClasses;
-    using OBDAVEL.Views.ActionButton;
     using OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
-    using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 

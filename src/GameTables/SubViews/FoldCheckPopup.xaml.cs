@@ -14,7 +14,7 @@ namespace OBDAVEL.Views.GameTables.SubViews
         public object ObjFormdata;
         private bool disposed = false;
         public event OBDAVEL.Views.CocossharpGameTable.POPUPPAGES.PopupCommandDelegate PopupCommand;
-        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
 
         #region Constructors
         public FoldCheckPopup()

@@ -20,6 +20,10 @@ namespace OBDAVEL.Models
 
     public class HandVisualizerDataList
     {
+        public long HandID { get; set; }
+        public string WinnerName { get; set; }
+        public double PotValue { get; set; }
+        public string WinnerCards { get; set; }
     }
 
     public class AutoPopupTournamentClass

@@ -14,6 +14,10 @@ namespace OBDAVEL.NativeControls
         public static readonly BindableProperty IsTextAlignFromStartProperty = BindableProperty.Create("IsTextAlignFromStart", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsCustomtPasswordProperty = BindableProperty.Create("IsCustomtPassword", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsOnlyNumbersProperty = BindableProperty.Create("IsOnlyNumbers", typeof(bool), typeof(NativeEntry), false);
+        public static readonly BindableProperty IsPlayerEntryProperty = BindableProperty.CreateAttached("IsPlayerEntry", typeof(bool), typeof(NativeEntry), false);
+
+        public static bool GetIsPlayerEntry(BindableObject view) { return (bool)view.GetValue(IsPlayerEntryProperty); }
+        public static void SetIsPlayerEntry(BindableObject view, bool value) { view.SetValue(IsPlayerEntryProperty, value); }
 
         public bool IsLoginPassBG
         {

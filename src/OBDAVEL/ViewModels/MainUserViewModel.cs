@@ -114,6 +114,16 @@ namespace OBDAVEL.ViewModels
             set { SetProperty(ref _vipChips, value, "VIPChips"); }
         }
 
+        private string _profileImageSource;
+        /// <summary>
+        /// The player's picture: a default avatar's image name or an uploaded picture's address.
+        /// </summary>
+        public string ProfileImageSource
+        {
+            get { return _profileImageSource; }
+            set { SetProperty(ref _profileImageSource, value, "ProfileImageSource"); }
+        }
+
         private bool _isEmailVerified;
         public bool IsEmailVerified
         {

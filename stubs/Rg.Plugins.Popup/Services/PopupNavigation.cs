@@ -33,9 +33,10 @@ namespace Rg.Plugins.Popup.Services
                         return Task.FromException(new InvalidOperationException("The popup " + page.GetType().Name + " is already shown."));
                     stack.Add(page);
                 }
-                // The popup belongs to the application, as a page shown on it: its DynamicResource
-                // lookups then reach Application.Current.Resources.
-                page.Parent = Application.Current;
+                // The popup is shown over the main page, as its child: its DynamicResource lookups
+                // reach Application.Current.Resources, and its Navigation pushes onto the
+                // application's modal stack (a popup can open a page).
+                page.Parent = (Element)Application.Current.MainPage ?? Application.Current;
                 Pushed?.Invoke(this, new PopupNavigationEventArgs(page));
                 return Task.CompletedTask;
             }
