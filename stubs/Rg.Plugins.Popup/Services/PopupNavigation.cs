@@ -36,7 +36,7 @@ namespace Rg.Plugins.Popup.Services
                 // The popup is shown over the main page, as its child: its DynamicResource lookups
                 // reach Application.Current.Resources, and its Navigation pushes onto the
                 // application's modal stack (a popup can open a page).
-                page.Parent = (Element)Application.Current.MainPage ?? Application.Current;
+                page.Parent = (Element)Application.Current?.MainPage ?? Application.Current;
                 Pushed?.Invoke(this, new PopupNavigationEventArgs(page));
                 return Task.CompletedTask;
             }
