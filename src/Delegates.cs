@@ -24,11 +24,3 @@ public delegate void NotifyChildDelegate(dynamic objData);
 /// The password panel's answer: true when the password was right, false when it was cancelled.
 /// </summary>
 public delegate System.Threading.Tasks.Task ProtectedTableCommandDelegate(bool IsPasswordOK);
-
-namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
-{
-    /// <summary>
-    /// Raised by a popup or page when it closes or confirms; listeners may await their own work.
-    /// </summary>
-    public delegate System.Threading.Tasks.Task PopupCloseDelegate();
-}

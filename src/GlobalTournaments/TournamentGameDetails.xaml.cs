@@ -25,7 +25,7 @@ namespace OBDAVEL.Views.GlobalTournaments
         SharedTimer TournamentTimer;
         SharedTimer TournamentLobbyRefreshTimer;
         private bool disposed = false;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public TournamentGameDetails(object TourID, bool IsFromLobby, string Password)
         {

@@ -42,7 +42,7 @@ namespace OBDAVEL.Views.Home
         HtmlWebViewSource htmlSource;
 
         bool disposed = false;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         #endregion
 

@@ -21,7 +21,7 @@ namespace OBDAVEL.Views.Lobby {
     object TableData;
     bool IsTapped = false;
     bool disposed;
-    SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+    SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
     #endregion
 
     #region -- Constructor --

@@ -601,7 +601,7 @@ namespace OBDAVEL.Views.Lobby
 		LobbyTables ObjLobbyTables;
 		bool isBuyInAscDscClicked, isBlindsAscDscClicked;
 		bool disposed;
-		SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+		SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
 		#endregion
 	}

@@ -496,7 +496,7 @@ namespace OBDAVEL.Views.Lobby
 
         #region IDisposable Support  
         private bool disposed = false;  // To detect redundant calls  
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
         
         ~NewTourneyLobby()  
         {  

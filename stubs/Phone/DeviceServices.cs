@@ -18,6 +18,7 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<IPicturePicker>(new Gallery(phone));
             DependencyService.RegisterSingleton<IGameSound>(new Sound(phone));
             DependencyService.RegisterSingleton<IGPSPermission>(new GPSPermission());
+            DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IImagePicker>(new PicturePicker(phone));
         }
 
         class Toast : IMessage

@@ -14,7 +14,6 @@ namespace OBDAVEL.Server
         private JObject RequestPlayer(JToken request) =>
             request is JObject obj ? State.Table("players").OfType<JObject>().FirstOrDefault(p => Lobby.Text(p["UserId"]) == Lobby.Text(obj["UserId"])) : null;
 
-        private static object Reply(bool ok, string message) => new { Status = ok ? "Y" : "N", Message = message };
 
         /// <summary>ChangePassword {UserId, OldPassword, NewPassword} -> {Status, Message}</summary>
         public object ChangePassword(JToken request, string[] pathArgs)

@@ -38,10 +38,10 @@ namespace OBDAVEL.Tests
             var list = new GameTypeList();
             list.OnSelectGameType += game => picked = game;
             Application.Current.MainPage.Navigation.PushModalAsync(new ContentPage { Content = list });
-            Assert.True(h.Phone.RunUntil(() => list.GameList.Count == 5));
+            Assert.True(h.Phone.RunUntil(() => list.GameList.Count == 6));
             h.Phone.Do("show");
             Assert.Contains("    [0] Texas Hold'em", h.Phone.Lines);
-            h.Phone.Do("tap ListGameType 3");
+            h.Phone.Do("tap ListGameType 4");
             Assert.Equal("18", picked.GameID);
         }
     }

@@ -16,6 +16,10 @@ namespace OBDAVEL.NativeControls
         public static readonly BindableProperty IsOnlyNumbersProperty = BindableProperty.Create("IsOnlyNumbers", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsShowBGCProperty = BindableProperty.Create("IsShowBGC", typeof(bool), typeof(NativeEntry), false);
         public static readonly BindableProperty IsBorderlessProperty = BindableProperty.Create("IsBorderless", typeof(bool), typeof(NativeEntry), false);
+        public static readonly BindableProperty IsPlayerEntryProperty = BindableProperty.CreateAttached("IsPlayerEntry", typeof(bool), typeof(NativeEntry), false);
+
+        public static bool GetIsPlayerEntry(BindableObject view) { return (bool)view.GetValue(IsPlayerEntryProperty); }
+        public static void SetIsPlayerEntry(BindableObject view, bool value) { view.SetValue(IsPlayerEntryProperty, value); }
 
         public bool IsLoginPassBG
         {
