@@ -40,7 +40,7 @@ namespace OBDAVEL.Views.Cashier
         {
             try
             {
-                string FileName = await DependencyService.Get<IPicturePicker>().PickImageAsync();
+                string FileName = await DependencyService.Get<IImagePicker>().PickImage(false);
                 if (FileName == null)
                     return;
                 vm.PanCardFile = FileName;
@@ -57,7 +57,7 @@ namespace OBDAVEL.Views.Cashier
         {
             try
             {
-                string FileName = await DependencyService.Get<IPicturePicker>().PickImageAsync();
+                string FileName = await DependencyService.Get<IImagePicker>().PickImage(false);
                 if (FileName == null)
                     return;
                 vm.AdharCardFile = FileName;

@@ -47,6 +47,18 @@ namespace OBDAVEL.Views.Profile
             await OpenPopup(() => new SendFeedback());
         }
 
+        private async void OnCareerClick(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushModalAsync(new OBDAVEL.Views.Career.Career());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ProfilePage-OnCareerClick " + ex.Message.ToString());
+            }
+        }
+
         /// <summary>
         /// Each opening builds the popup anew; a second tap while it is pushed is ignored.
         /// </summary>

@@ -15,7 +15,6 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<IIPAddressManager>(new Network());
             DependencyService.RegisterSingleton<AppVersionBuild>(new Version());
             DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IPaymentGateway>(new PaymentGateway(phone));
-            DependencyService.RegisterSingleton<IPicturePicker>(new Gallery(phone));
             DependencyService.RegisterSingleton<IGameSound>(new Sound(phone));
             DependencyService.RegisterSingleton<IGPSPermission>(new GPSPermission());
             DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IImagePicker>(new PicturePicker(phone));

@@ -195,7 +195,7 @@ namespace OBDAVEL.Tests
             Assert.True(h.Phone.RunUntil(() => Show(h).Contains("  KycNote1: Upload your PAN card and Aadhaar card (PNG or JPEG) to withdraw your winnings.")));
             h.Phone.Do("tap KYCDocument1");
             h.Phone.Do("tap KYCDocument2");
-            Assert.True(h.Phone.WaitFor("picked: "));
+            Assert.True(h.Phone.WaitFor("picker: gallery"));
             h.Phone.Do("type lblPanNo ABCDE1234F");
             h.Phone.Do("type lblAdharNo 1234 5678 9012");
             h.Phone.Do("type txt_LastName Smith");
@@ -218,7 +218,7 @@ namespace OBDAVEL.Tests
             Assert.True(h.Phone.RunUntil(() => Show(h).Contains("  txt_FirstName: Alice")));
             h.Phone.Do("tap KYCDocument1");
             h.Phone.Do("tap KYCDocument2");
-            Assert.True(h.Phone.WaitFor("picked: "));
+            Assert.True(h.Phone.WaitFor("picker: gallery"));
             h.Phone.Do("tap delete");
             h.Phone.Do("type lblPanNo ABCDE1234F");
             h.Phone.Do("type lblAdharNo 123456789012");

@@ -335,9 +335,8 @@ namespace OBDAVEL.Tests
         [Fact]
         public void CareerListsSessionsWithBalanceColouredBySign()
         {
-            using var h = new Harness();
-            h.Login("alice", "alice123");
-            PushPage(h, new Career());
+            using var h = ProfileTests.OpenProfile();
+            h.Phone.Do("tap btnCareer");
             string today = DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             Shows(h, "[0] " + today + " | 701 | 2 | 60");
             var screen = Show(h);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using OBDAVEL.Views.Cashier;
 
 namespace OBDAVEL.Models
@@ -116,11 +115,5 @@ namespace OBDAVEL.Models
         public string PANCardNumber { get; set; }
         public string AdharCardNumber { get; set; }
         public string KYCNote { get; set; }
-    }
-
-    /// <summary>The device's gallery: picks an image and hands its file, or null when none is chosen.</summary>
-    public interface IPicturePicker
-    {
-        Task<string> PickImageAsync();
     }
 }
