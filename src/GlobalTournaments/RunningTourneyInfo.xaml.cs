@@ -21,7 +21,7 @@ namespace OBDAVEL.Views.GlobalTournaments
         public int TourID;
         private TourneyPlayersData playerDatas;
         private bool disposed;
-        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public RunningTourneyInfo()
         {

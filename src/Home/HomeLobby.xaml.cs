@@ -42,8 +42,6 @@ namespace OBDAVEL.Views.Home
         HtmlWebViewSource htmlSource;
 
         bool disposed = false;
-        // The handle owns nothing: owning IntPtr.Zero, its Dispose would close descriptor 0 on
-        // Linux-based systems, whatever file or socket holds that number by then.
         SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.ViewModels.Lobby;
 using OBDAVEL.Views.Cashier;
 using OBDAVEL.Views.Home;
 using OBDAVEL.Views.Profile;
@@ -9,9 +10,8 @@ using Xamarin.Forms;
 namespace OBDAVEL.Views.Lobby
 {
     /// <summary>
-    /// The page the login hands over to: the lobbies as its tabs. Each tab stands in a navigation
-    /// page of its own, which App.HomePage pushes on; the messages the lobbies send switch the tab
-    /// or open a page.
+    /// The page the login hands over to: the lobbies as its tabs. The messages the lobbies send
+    /// switch the tab or open a page through App.HomePage.
     /// </summary>
     public class MainTabPage : TabbedPage
     {
@@ -23,22 +23,23 @@ namespace OBDAVEL.Views.Lobby
         public MainTabPage()
         {
             ModCommon.ImplemultiTable = new ObjInvokeGameTable();
-            // One line a tab: the page, its title, its icon and the message that selects it.
-            AddTab(new HomeLobby(), "Home", "tab_home.png", "HOME");
+            ModCommon.ImplemultiTable.UpdateMultiTable += GameLobbyViewModel.AddActiveTable;
+            // One line a tab: the page and the message that selects it.
+            AddTab(new HomeLobby(), "HOME");
+            AddTab(new NewGameLobby(), "SETCASHGAMEPAGE");
+            AddTab(new NewTourneyLobby(), "SETTURNIESPAGE");
+            AddTab(new ActiveTablePage(), "ShowTableGameTable");
             SubscribeMessages();
         }
 
         #region AddTab()
         /// <summary>
-        /// Adds a tab holding the page; the message named SelectedBy (if any) switches to it.
+        /// Adds the page as a tab; the message named SelectedBy switches to it.
         /// </summary>
-        public void AddTab(Page TabPage, string Title, string Icon, string SelectedBy)
+        public void AddTab(Page TabPage, string SelectedBy)
         {
-            NavigationPage.SetHasNavigationBar(TabPage, false);
-            NavigationPage Tab = new NavigationPage(TabPage) { Title = Title, IconImageSource = Icon };
-            Children.Add(Tab);
-            if (!string.IsNullOrEmpty(SelectedBy))
-                TabByMessage[SelectedBy] = Tab;
+            Children.Add(TabPage);
+            TabByMessage[SelectedBy] = TabPage;
         }
         #endregion
 
@@ -79,13 +80,19 @@ namespace OBDAVEL.Views.Lobby
         #endregion
 
         #region OpenPage()
+        /// <summary>
+        /// Opens the page over the tabs, once: a page of that type already on top is not opened
+        /// again.
+        /// </summary>
         private void OpenPage(Page ObjPage)
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
                 try
                 {
-                    await ((App)Application.Current).HomePage.PushAsync(ObjPage);
+                    INavigation HomePage = ((App)Application.Current).HomePage;
+                    if (HomePage.ModalStack.Count == 0 || HomePage.ModalStack[HomePage.ModalStack.Count - 1].GetType() != ObjPage.GetType())
+                        await HomePage.PushModalAsync(ObjPage);
                 }
                 catch (Exception ex)
                 {

@@ -48,12 +48,12 @@ namespace OBDAVEL
         }
 
         /// <summary>
-        /// The navigation of the tab shown after login: pages opened from the lobbies are pushed
-        /// on it.
+        /// The navigation of the page shown after login (MainTabPage): the pages opened from the
+        /// lobbies go over it.
         /// </summary>
         public INavigation HomePage
         {
-            get { return ((MainPage as MultiPage<Page>)?.CurrentPage ?? MainPage).Navigation; }
+            get { return MainPage.Navigation; }
         }
 
         protected override void OnSleep()

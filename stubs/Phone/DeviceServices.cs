@@ -14,6 +14,10 @@ namespace OBDAVEL.Phone
             DependencyService.RegisterSingleton<ICloseApplication>(new Closer(phone));
             DependencyService.RegisterSingleton<IIPAddressManager>(new Network());
             DependencyService.RegisterSingleton<AppVersionBuild>(new Version());
+            DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IPaymentGateway>(new PaymentGateway(phone));
+            DependencyService.RegisterSingleton<IGameSound>(new Sound(phone));
+            DependencyService.RegisterSingleton<IGPSPermission>(new GPSPermission());
+            DependencyService.RegisterSingleton<OBDAVEL.NativeControls.IImagePicker>(new PicturePicker(phone));
         }
 
         class Toast : IMessage

@@ -1,5 +1,5 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N], type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [INNER]], type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using Xamarin.Forms.Internals;
 
 namespace OBDAVEL.Phone
 {
-    public class Phone
+    public partial class Phone
     {
         public readonly UiQueue Queue = new UiQueue();
         public readonly List<string> Lines = new List<string>();
@@ -134,23 +134,23 @@ namespace OBDAVEL.Phone
             if (page == null) return;
             Enable(page);
             page.Layout(new Rectangle(0, 0, 360, 640));
-            Print("page: " + Current(page).GetType().Name);
-            var tabs = page is MultiPage<Page> multi ? multi.Children.ToList() : new List<Page>();
-            foreach (var nav in new[] { page }.Concat(tabs).OfType<NavigationPage>())
+            Print("page: " + (page is MultiPage<Page> ? page : Current(page)).GetType().Name);
+            if (page is MultiPage<Page> shownTabs && shownTabs.CurrentPage != null) Print("tab: " + Current(shownTabs).GetType().Name);
+            if (page is NavigationPage nav)
             {
                 nav.Pushed += (s, e) => { Print("page: " + e.Page.GetType().Name); e.Page.SendAppearing(); };
                 nav.Popped += (s, e) => { Print("page gone: " + e.Page.GetType().Name); e.Page.SendDisappearing(); };
             }
-            if (page is MultiPage<Page> tabbed)
+            if (page is MultiPage<Page> multi)
             {
                 // As a tab bar does: the tab left disappears, the tab chosen appears.
-                Page shownTab = tabbed.CurrentPage;
-                tabbed.CurrentPageChanged += (s, e) =>
+                Page tab = multi.CurrentPage;
+                multi.CurrentPageChanged += (s, e) =>
                 {
-                    shownTab?.SendDisappearing();
-                    shownTab = tabbed.CurrentPage;
-                    Print("tab: " + Current(tabbed).GetType().Name);
-                    shownTab?.SendAppearing();
+                    tab?.SendDisappearing();
+                    tab = multi.CurrentPage;
+                    Print("tab: " + Current(multi).GetType().Name);
+                    tab?.SendAppearing();
                 };
             }
             page.SendAppearing();
@@ -202,7 +202,8 @@ namespace OBDAVEL.Phone
             {
                 case "show": ShowTop(); break;
                 case "tap":
-                    if (words.Length == 3 && int.TryParse(words[2], out int row)) TapRow(Find(words[1]), row);
+                    if (words.Length == 3 && int.TryParse(words[2], out int row)) { if (Named(Top).ContainsKey(words[1])) TapRow(Find(words[1]), row); else Tap(InRow(words[1], row)); }
+                    else if (words.Length == 3 && int.TryParse(words[2].Split(' ')[0], out row)) Tap(InRow(Find(words[1]), row, words[2].Substring(words[2].IndexOf(' ') + 1)));
                     else Tap(Find(command.Substring(4).Trim()));
                     break;
                 case "type":
@@ -212,9 +213,17 @@ namespace OBDAVEL.Phone
                     else throw new InvalidOperationException(words[1] + " takes no text");
                     break;
                 case "back": Back(); break;
+                case "tab": SelectTab(command.Substring(3).Trim()); break;
                 case "quit": Close(); break;
                 default: Print("error: unknown command " + words[0]); break;
             }
+        }
+
+        /// <summary>What a finger does on the tab bar: shows the tab whose page type or title is the name.</summary>
+        private void SelectTab(string name)
+        {
+            var tabs = Application.Current.MainPage as MultiPage<Page> ?? throw new InvalidOperationException("no tabs");
+            tabs.CurrentPage = tabs.Children.FirstOrDefault(p => p.GetType().Name == name || p.Title == name) ?? throw new InvalidOperationException("no tab " + name);
         }
 
         private void Back()
@@ -251,13 +260,14 @@ namespace OBDAVEL.Phone
         private Element Find(string name)
         {
             var top = Top ?? throw new InvalidOperationException("no page");
-            if (Named(top).TryGetValue(name, out var element)) return element;
-            var byText = top.Descendants().OfType<VisualElement>().FirstOrDefault(v => v.IsVisible && Text(v) == name);
-            return byText ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
+            if (Named(top).TryGetValue(name, out var element) && (!(element is VisualElement named) || IsShown(named))) return element;
+            var found = ShownNamed(top, name) ?? element ?? top.Descendants().OfType<VisualElement>().FirstOrDefault(v => IsShown(v) && Shows(v, name));
+            return found ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
         }
 
         private void Tap(Element element)
         {
+            if (!TakesTaps(element)) element = CoveringTap(element) ?? element;
             for (var e = element; e != null; e = e.Parent)
             {
                 if (e is VisualElement v && !v.IsEnabled) throw new InvalidOperationException((element.StyleId ?? element.GetType().Name) + " is disabled");
@@ -302,6 +312,21 @@ namespace OBDAVEL.Phone
                 return;
             }
             throw new InvalidOperationException("no rows");
+        }
+
+        /// <summary>The shown view of that name in the row of item N of a list on the top page.</summary>
+        private Element InRow(string name, int index)
+        {
+            foreach (var list in Top.Descendants().OfType<ListView>())
+            {
+                var items = (list is DLToolkit.Forms.Controls.FlowListView flow ? flow.FlowItemsSource : list.ItemsSource)?.Cast<object>().ToList();
+                if (items == null || index >= items.Count) continue;
+                for (int i = 0; i < list.TemplatedItems.Count; i++)
+                    if (list.TemplatedItems[i] is ViewCell cell && cell.View != null)
+                        foreach (var e in new Element[] { cell.View }.Concat(cell.View.Descendants()))
+                            if (e.StyleId == name && e.BindingContext == items[index] && e is VisualElement v && IsShown(v)) return e;
+            }
+            throw new InvalidOperationException("no view " + name + " in row " + index);
         }
 
         private void ShowTop()

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using OBDAVEL.Server;
 using OBDAVEL.UtilityClasses;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,13 +36,19 @@ namespace OBDAVEL.Tests
             Assert.True(Phone.RunUntil(() => App.objMainUserViewModel.IsEnableLogin), "login was not enabled");
         }
 
-        /// <summary>Logs in through the login page, as a user does, and waits for the lobby.</summary>
-        public void Login(string user, string password)
+        /// <summary>
+        /// Logs in through the login page, as a user does, and waits for the lobby; the notices a
+        /// real-money player is shown first are closed, unless keepNotices.
+        /// </summary>
+        public void Login(string user, string password, bool keepNotices = false)
         {
             Phone.Do("type Email " + user);
             Phone.Do("type Password " + password);
             Phone.Do("tap btnLogin");
-            Assert.True(Phone.RunUntil(() => Xamarin.Forms.Application.Current.MainPage is OBDAVEL.Views.Lobby.MainTabPage), string.Join("\n", Phone.Lines));
+            Assert.True(Phone.RunUntil(() => Application.Current.MainPage is OBDAVEL.Views.Lobby.MainTabPage), string.Join("\n", Phone.Lines));
+            if (ModCommon.IsPlayMoneyUser || keepNotices) return;
+            Assert.True(Phone.WaitFor("popup: NotificationBaners"));
+            Phone.Do("tap ImgClosePopup");
         }
 
         public bool Saw(string line) => Phone.Lines.Contains(line);

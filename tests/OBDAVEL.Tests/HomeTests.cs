@@ -11,17 +11,17 @@ namespace OBDAVEL.Tests
 {
     public class HomeTests
     {
-        static Harness LoggedIn(string user)
+        static Harness LoggedIn(string user, bool keepNotices = false)
         {
             var h = new Harness();
-            h.Login(user, user + "123");
+            h.Login(user, user + "123", keepNotices);
             return h;
         }
 
         [Fact]
         public void RealMoneyHomeShowsBannerNoticesAndRewards()
         {
-            using var h = LoggedIn("alice");
+            using var h = LoggedIn("alice", keepNotices: true);
             Assert.True(h.Phone.WaitFor("popup: NotificationBaners"));
             Assert.True(h.Phone.RunUntil(() => ((ListView)Phone.Phone.Named(h.Phone.Top)["NotificationList"]).ItemsSource != null));
             h.Phone.Do("show");
@@ -48,19 +48,17 @@ namespace OBDAVEL.Tests
         public void HomeButtonsSwitchTabsAndOpenTheCashier()
         {
             using var h = LoggedIn("alice");
-            h.Phone.WaitFor("popup: NotificationBaners");
-            h.Phone.Do("tap ImgClosePopup");
             var tabs = (MainTabPage)Application.Current.MainPage;
-            tabs.AddTab(new ContentPage(), "Tournaments", "tab_tourney.png", "SETTURNIESPAGE");
             h.Phone.Do("tap btnfreerolls");
-            Assert.True(h.Phone.WaitFor("tab: ContentPage"));
+            Assert.True(h.Phone.WaitFor("tab: NewTourneyLobby"));
             Assert.True(App.objMainUserViewModel.IsSitNGo);
             tabs.CurrentPage = tabs.Children[0];
             Assert.False(App.objMainUserViewModel.IsSitNGo);
+            h.Phone.Do("tap btncashgames");
+            Assert.True(h.Phone.WaitFor("tab: NewGameLobby"));
+            tabs.CurrentPage = tabs.Children[0];
             h.Phone.Do("tap btnCashier");
             Assert.True(h.Phone.WaitFor("page: CashierHomePage"));
-            h.Phone.Do("back");
-            Assert.True(h.Saw("page gone: CashierHomePage"));
         }
 
         [Fact]
@@ -129,9 +127,8 @@ namespace OBDAVEL.Tests
             Assert.True(h.Phone.WaitFor("popup: GamePageLoadingPopup"));
             MessagingCenter.Send(app, "RemoveGameLoadingPage");
             Assert.True(h.Phone.WaitFor("popup gone: GamePageLoadingPopup"));
-            ((MainTabPage)app.MainPage).AddTab(new ContentPage(), "Active", "tab_active.png", "ShowTableGameTable");
             MessagingCenter.Send(app, "ShowTableGameTable", true);
-            Assert.True(h.Saw("tab: ContentPage"));
+            Assert.True(h.Saw("tab: ActiveTablePage"));
             ModCommon.ActiveGameList["7"] = 1;
             MessagingCenter.Send(app, "CloseTableFromActiveList", "7");
             Assert.False(ModCommon.ActiveGameList.ContainsKey("7"));

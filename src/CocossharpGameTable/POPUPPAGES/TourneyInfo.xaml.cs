@@ -125,7 +125,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         }
 
         #region Dispose
-        readonly SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        readonly SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         ~TourneyInfo()
         {

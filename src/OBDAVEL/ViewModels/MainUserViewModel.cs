@@ -118,11 +118,35 @@ namespace OBDAVEL.ViewModels
             set { SetProperty(ref _vipChips, value, "VIPChips"); }
         }
 
+        private string _profileImageSource;
+        /// <summary>
+        /// The player's picture: a default avatar's image name or an uploaded picture's address.
+        /// </summary>
+        public string ProfileImageSource
+        {
+            get { return _profileImageSource; }
+            set { SetProperty(ref _profileImageSource, value, "ProfileImageSource"); }
+        }
+
         private bool _isEmailVerified;
         public bool IsEmailVerified
         {
             get { return _isEmailVerified; }
             set { SetProperty(ref _isEmailVerified, value, "IsEmailVerified"); }
+        }
+
+        private string _userName;
+        public string UserName
+        {
+            get { return _userName; }
+            set { SetProperty(ref _userName, value, "UserName"); }
+        }
+
+        private string _avatarName = "DefaultAvatar";
+        public string AvatarName
+        {
+            get { return _avatarName; }
+            set { SetProperty(ref _avatarName, value, "AvatarName"); }
         }
         #endregion
 
@@ -153,6 +177,15 @@ namespace OBDAVEL.ViewModels
             {
                 ModCommon.TraceLog("Error MainUserViewModel-LoadRememberedUser " + ex.Message.ToString());
             }
+        }
+
+        /// <summary>
+        /// While remember-me is on, App_Id keeps the credentials, encrypted; otherwise it is cleared.
+        /// </summary>
+        public void SaveRememberedUser()
+        {
+            SettingsImplementationChanges.App_Id = SettingsImplementationChanges.IsRememberMe ?
+                new Encryption().Encrypt(UserEmail + "|" + Password + "|" + ModCommon.GetRandomString()) : "";
         }
         #endregion
 
@@ -270,6 +303,7 @@ namespace OBDAVEL.ViewModels
                 {
                     case "LOGINSUCCESS":
                         UserId = Convert.ToInt32(Fields[1]);
+                        UserName = Fields[2];
                         SkinID = Convert.ToInt32(Fields[3]);
                         PlayerChip = Convert.ToDouble(Fields[4], CultureInfo.InvariantCulture);
                         PlayerTourneyChips = Convert.ToDouble(Fields[5], CultureInfo.InvariantCulture);
