@@ -69,18 +69,13 @@ namespace OBDAVEL.Tests
         public void ArrivingFromHomeButtonsPicksTheTab()
         {
             using var h = LoggedIn();
-            var tabs = (MainTabPage)Application.Current.MainPage;
-            var lobby = tabs.CurrentPage;
-            var home = new ContentPage();
-            tabs.Children.Add(home);
-            tabs.CurrentPage = home;
-            App.objMainUserViewModel.IsTourney = true;
-            tabs.CurrentPage = lobby;
+            h.Phone.Do("tab HomeLobby");
+            h.Phone.Do("tap btnTournies");
+            Assert.True(h.Phone.RunUntil(() => h.Phone.Top is NewTourneyLobby));
             Assert.True(Shows(h, Omaha));
-            tabs.CurrentPage = home;
-            App.objMainUserViewModel.IsTourney = false;
-            App.objMainUserViewModel.IsSitNGo = true;
-            tabs.CurrentPage = lobby;
+            h.Phone.Do("tab HomeLobby");
+            h.Phone.Do("tap btnfreerolls");
+            Assert.True(h.Phone.RunUntil(() => h.Phone.Top is NewTourneyLobby));
             Assert.True(Shows(h, Holdem));
         }
 
