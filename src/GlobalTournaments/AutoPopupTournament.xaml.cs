@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBDAVEL.LanguageHelpers;
-using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.CommanPages;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
-using TouchEffect;
 using TouchEffect.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -131,10 +127,9 @@ namespace OBDAVEL.Views.GlobalTournaments
         {
             try
             {
-                // Joining is allowed only while the new total stays under the maximum, so reaching
-                // it is refused: with MaxTableOpenCount 4, two active games plus two selections
-                // make 4 and are rejected.
-                if ((ModCommon.ActiveGameList.Count + tableCount) >= ModCommon.MaxTableOpenCount)
+                // Joining is allowed while the new total stays within the maximum: with
+                // MaxTableOpenCount 3, one active game plus two selections make 3 and are allowed.
+                if ((ModCommon.ActiveGameList.Count + tableCount) > ModCommon.MaxTableOpenCount)
                 {
                     return false;
                 }
@@ -142,7 +137,7 @@ namespace OBDAVEL.Views.GlobalTournaments
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", ex.Message, ex.StackTrace));
             }
             return true;
         }

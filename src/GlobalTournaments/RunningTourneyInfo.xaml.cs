@@ -21,7 +21,8 @@ namespace OBDAVEL.Views.GlobalTournaments
         public int TourID;
         private TourneyPlayersData playerDatas;
         private bool disposed;
-        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // Owns nothing: IntPtr.Zero is descriptor 0 on Linux, which an owning handle would close.
+        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public RunningTourneyInfo()
         {
@@ -76,7 +77,7 @@ namespace OBDAVEL.Views.GlobalTournaments
         {
             try
             {
-                PopupClose?.Invoke();
+                // PopupClose is raised by OnDisappearing once the popup is gone.
                 // Popping only when the stack is not empty avoids popping with nothing open.
                 if (PopupNavigation.Instance.PopupStack.Count > 0)
                     PopupNavigation.Instance.PopAsync(true);

@@ -6,11 +6,9 @@ using OBDAVEL.WebCall;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static OBDAVEL.UtilityClasses.ModCommon;
-using OBDAVEL.Views.Settings;
 
 namespace OBDAVEL.Views.GlobalTournaments
 {

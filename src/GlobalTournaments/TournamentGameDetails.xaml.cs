@@ -25,7 +25,8 @@ namespace OBDAVEL.Views.GlobalTournaments
         SharedTimer TournamentTimer;
         SharedTimer TournamentLobbyRefreshTimer;
         private bool disposed = false;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // Owns nothing: IntPtr.Zero is descriptor 0 on Linux, which an owning handle would close.
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public TournamentGameDetails(object TourID, bool IsFromLobby, string Password)
         {

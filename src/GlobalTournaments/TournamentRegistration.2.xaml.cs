@@ -1,557 +1,15 @@
-using OBDAVEL.Models;
-using OBDAVEL.Services;
-using OBDAVEL.Utility;
+using System;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Pages;
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
-using System.Text;
-using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.ViewModels.Lobby;
-using OBDAVEL.APIHelper;
-using Newtonsoft.Json.Linq;
-using OBDAVEL.Views.Settings;
-using OBDAVEL.ViewModels.HomeScreenTabbar;
-using OBDAVEL.ServerModels;
 using OBDAVEL.LanguageHelpers;
 using OBDAVEL.Views.ActionButton;
 
 namespace OBDAVEL.Views.GlobalTournaments
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TournamentRegistration : Rg.Plugins.Popup.Pages.PopupPage
     {
-        #region PROPERTIES  
-        MainUserViewModel MainUserDetails { get; set; }
-        public PopupPage closepopup;
-        public double popupcloseheightrequest;
-        GlobalTournamentsDetail _globalTournamentsDetail;
-        public bool IsAvailableBalance = false;
-        public bool IsPaymentByCash = false;
-
-        public List<TourneyTicket> objRegisteredTicket { get; set; }
-
-        public List<TourneyTicket> objTourneyRegTicket { get; set; }
-
-        public List<TourneyTicket> objDisTourneyRegTicket { get; set; }
-
-        public bool isUseTicket { get; set; }
-
-        public TourneyTicket objSelecteTicket { get; set; }
-
-        #endregion
-
-        /// <summary>
-        /// To intialize Popup Register for Tournament
-        /// </summary>
-        #region Constructor  
-
-        bool isLoadedTicketList = false;
-        bool isTicketSelected = false;
-        public TournamentRegistration()
-        {
-            InitializeComponent();
-
-            MainUserDetails = App.objMainUserViewModel;
-            MainUserDetails.PropertyChanged += MainUserDetailsPropertyChanged;
-            // This repeats the animation set in InitializeComponent with the same values. The one
-            // assigned last is the one in effect.
-            this.Animation = new ScaleAnimation
-            {
-                PositionIn = MoveAnimationOptions.Center,
-                PositionOut = MoveAnimationOptions.Center,
-                ScaleIn = 1.0,
-                ScaleOut = 1.0,
-                DurationIn = 200,
-                DurationOut = 200,
-                EasingIn = Easing.CubicIn,
-                EasingOut = Easing.SpringOut,
-                HasBackgroundAnimation = true
-            };
-            // A background tap must not dismiss the popup; closing goes only through the close,
-            // cancel, deposit or OK handlers.
-            this.CloseWhenBackgroundIsClicked = false;
-            this.HasKeyboardOffset = false;
-        }
-
-
-        /// <summary>
-        /// All radio images start hidden except the unselected ticket option, so no payment method
-        /// is preselected.
-        /// </summary>
-        public TournamentRegistration(GlobalTournamentsDetail globalTournamentsDetail) : this()
-        {
-            _globalTournamentsDetail = globalTournamentsDetail;
-            PayCashBtn1.IsVisible = false;
-            PayCashBtn2.IsVisible = false;
-            TourneyChipsBtn1.IsVisible = false;
-            TourneyChipsBtn2.IsVisible = false;
-            VIPPointsBtn1.IsVisible = false;
-            VIPPointsBtn2.IsVisible = false;
-            UseTicketsBtn1.IsVisible = true;
-            UseTicketsBtn2.IsVisible = false;
-            // This text is later replaced through the TicketName binding whenever a BindingContext
-            // provides that value.
-            LblTicketName.Text = _globalTournamentsDetail.TourneyName;
-            LabelFees();
-            LoadMyRegisteredTickets();
-        }
-
-        /// <summary>
-        /// Changes are forwarded only when PlayerChipDisplay has a value, whichever property raised
-        /// the event.
-        /// </summary>
-        void MainUserDetailsPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if ((sender as MainUserViewModel).PlayerChipDisplay != null)
-                TournamentRegistration_PropertyChanged((sender as MainUserViewModel).PlayerChipDisplay);
-        }
-
-        private void LabelFees()
-        {
-            TournamentFeesLbl.Text = _globalTournamentsDetail.EntryFee;
-        }
-        #endregion
-
-        /// <summary>
-        /// Pop up Events
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        #region R_Popup
-        async void OnBtnDepositClick(object sender, EventArgs e)
-        {
-            await NavigateOut();
-        }
-
-        async void OnBtnCancel(object sender, EventArgs e)
-        {
-            await NavigateOut();
-        }
-
-        private void TournamentRegistration_PropertyChanged(string objChip)
-        {
-        }
-
-        public virtual async void OnBtnClosePopup(object sender, EventArgs e)
-        {
-            await NavigateOut();
-        }
-
-        async void OnOK(object sender, EventArgs e)
-        {
-            // A chosen ticket takes precedence over any balance option, and the return keeps the
-            // balance branches from running as well.
-            if (this.isTicketSelected)
-            {
-                // Only a ticket whose status is exactly "Available" is registered with; any other
-                // status closes the popup and shows the access-denied message instead.
-                if (this.objSelecteTicket.TicketStatus == "Available")
-                {
-                    // The popup is popped before the registration request, so any result or error
-                    // message appears over the page underneath.
-                    await Navigation.PopPopupAsync();
-                    await RegisterTourneyWithTicket();
-                }
-                else
-                {
-                    await Navigation.PopPopupAsync();
-                    MessageDialogs.ShowMessage(App.ResMgr.GetString("TicketAccessDenied.Text"), App.ResMgr.GetString("LblOk.Text"));
-                }
-                return;
-            }
-
-            // IsAvailableBalance is set by both the tournament-chips and the VIP-points options,
-            // so both go through the same registration call.
-            if (this.IsAvailableBalance)
-            {
-                await Navigation.PopPopupAsync();
-                await TourneyRegistration();
-            }
-            else if (this.IsPaymentByCash)
-            {
-                await Navigation.PopPopupAsync();
-            }
-            else
-            {
-                await Navigation.PopPopupAsync();
-                MessageDialogs.ShowMessage(App.ResMgr.GetString("MsgPayment.Text"), App.ResMgr.GetString("LblOk.Text"));
-            }
-        }
-
-        public async void TournyRegisterServicerCall()
-        {
-        }
-        #endregion
-
-        /// <summary>
-        /// Pop up option methods
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        #region R_Popup
-        public virtual void OnPayCash(object sender, EventArgs e)
-        {
-            // The two payment flags are cleared before one is set, so at most one of them is true
-            // after any option tap.
-            this.IsAvailableBalance = false;
-            this.IsPaymentByCash = false;
-            this.IsPaymentByCash = true;
-            var objRadioSelect = new RadioSelect();
-            objRadioSelect.OnPayTouneyChips(PayCashBtn1, PayCashBtn2);
-            var objradiosService = new RadioSelect();
-            objradiosService.OnDesignChipImage(TourneyChipsBtn1, TourneyChipsBtn2);
-            objradiosService.OnDesignChipImage(VIPPointsBtn1, VIPPointsBtn2);
-            objradiosService.OnDesignChipImage(UseTicketsBtn1, UseTicketsBtn2);
-            // Picking a balance option drops any ticket choice and hides the picker, so OnOK
-            // cannot fall into the ticket branch.
-            this.isUseTicket = false;
-            this.isTicketSelected = false;
-            TicketPicker.IsVisible = false;
-            IconSort.IsVisible = false;
-            LblTicketName.IsVisible = false;
-            LblAvailableTicket.IsVisible = false;
-        }
-
-        public virtual void OnPayTourneyChips(object sender, EventArgs e)
-        {
-            this.IsAvailableBalance = false;
-            this.IsPaymentByCash = false;
-            this.IsAvailableBalance = true;
-            RadioSelect objradiosService = new RadioSelect();
-            objradiosService.OnPayTouneyChips(TourneyChipsBtn1, TourneyChipsBtn2);
-            objradiosService.OnDesignChipImage(PayCashBtn1, PayCashBtn2);
-            objradiosService.OnDesignChipImage(VIPPointsBtn1, VIPPointsBtn2);
-            objradiosService.OnDesignChipImage(UseTicketsBtn1, UseTicketsBtn2);
-            this.isUseTicket = false;
-            this.isTicketSelected = false;
-            TicketPicker.IsVisible = false;
-            IconSort.IsVisible = false;
-            LblTicketName.IsVisible = false;
-            LblAvailableTicket.IsVisible = false;
-        }
-
-        public virtual void OnPayVIPPoints(object sender, EventArgs e)
-        {
-            this.IsAvailableBalance = false;
-            this.IsPaymentByCash = false;
-            this.IsAvailableBalance = true;
-            RadioSelect objradiosService = new RadioSelect();
-            objradiosService.OnPayTouneyChips(VIPPointsBtn1, VIPPointsBtn2);
-            objradiosService.OnDesignChipImage(PayCashBtn1, PayCashBtn2);
-            objradiosService.OnDesignChipImage(TourneyChipsBtn1, TourneyChipsBtn2);
-            objradiosService.OnDesignChipImage(UseTicketsBtn1, UseTicketsBtn2);
-            this.isUseTicket = false;
-            this.isTicketSelected = false;
-            TicketPicker.IsVisible = false;
-            IconSort.IsVisible = false;
-            LblTicketName.IsVisible = false;
-            LblAvailableTicket.IsVisible = false;
-        }
-
-        public void OnUseTickets(object sender, EventArgs e)
-        {
-            // Both balance flags and the previous ticket are cleared first. When
-            // objRegisteredTicket is null, nothing else changes apart from hiding UseTicketsBtn1.
-            this.IsAvailableBalance = false;
-            this.IsPaymentByCash = false;
-            UseTicketsBtn1.IsVisible = false;
-            this.isTicketSelected = false;
-            this.objSelecteTicket = null;
-            if (objRegisteredTicket != null)
-            {
-                // With an empty list, the picker stays hidden and only the selected-state image is
-                // shown, so OnOK later reports that payment is not possible.
-                if (objRegisteredTicket.Count == 0)
-                {
-                    TicketPicker.IsVisible = false;
-                    IconSort.IsVisible = false;
-                    LblTicketName.IsVisible = false;
-                    UseTicketsBtn2.IsVisible = true;
-                    return;
-                }
-                UseTicketsBtn2.IsVisible = false;
-                TicketPicker.IsVisible = true;
-                IconSort.IsVisible = false;
-                LblTicketName.IsVisible = true;
-                this.isUseTicket = true;
-                // This is the only caller of LoadPickerData, which also marks the list as loaded
-                // for OnTapSelectTicket.
-                LoadPickerData(objRegisteredTicket);
-                RadioSelect objRSelect = new RadioSelect();
-                objRSelect.OnPayTouneyChips(UseTicketsBtn1, UseTicketsBtn2);
-                objRSelect.OnDesignChipImage(PayCashBtn1, PayCashBtn2);
-                objRSelect.OnDesignChipImage(TourneyChipsBtn1, TourneyChipsBtn2);
-                objRSelect.OnDesignChipImage(VIPPointsBtn1, VIPPointsBtn2);
-                return;
-            }
-        }
-
-        /// <summary>
-        /// Register tourney with tickets
-        /// </summary>
-        private async Task RegisterTourneyWithTicket()
-        {
-            try
-            {
-                User mainUser = MainUserDetails.MainUser;
-
-                if (Utility.Methods.CheckForInternetConnection())
-                    return;
-
-                var tourneyObj = _globalTournamentsDetail.TourneyId;
-
-                //using JSON
-                dynamic jSonObject = "";
-                string apiEndPoint;
-                HTTPClientHandler handler;
-
-                object param = new
-                {
-                    result = new { player_id = mainUser.Player_id, gamenight = " ", ticket_id = this.objSelecteTicket.TicketId, tourneyId = tourneyObj },
-                    status = "1"
-                };
-
-                apiEndPoint = "TourneyTicketRegistration";
-                handler = new HTTPClientHandler();
-            }
-            catch (Exception ex)
-            {
-                MessageDialogs.ShowMessage(Utility.Constants.MSGSomethingElse, Utility.Constants.MSGOk);
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-                return;
-            }
-        }
-
-        /// <summary>
-        /// Register tourney entry service
-        /// </summary>
-        private async Task TourneyRegistration()
-        {
-            try
-            {
-                User mainUser = MainUserDetails.MainUser;
-                HTTPClientHandler handler;
-                if (Utility.Methods.CheckForInternetConnection())
-                    return;
-
-                var tourneyObj = _globalTournamentsDetail.TourneyId;
-
-                //using JSON
-                dynamic jSonObject = "";
-                string apiEndPoint;
-
-                object param = new
-                {
-                    result = new
-                    {
-                        player_id = mainUser.Player_id,
-                        tourneyId = tourneyObj,
-                        memberType = mainUser.MemberType
-                    },
-                    status = "1"
-                };
-
-                apiEndPoint = "globaltourneyregistration";
-                handler = new HTTPClientHandler();
-            }
-            catch (Exception ex)
-            {
-                MessageDialogs.ShowMessage(Utility.Constants.MSGSomethingElse, Utility.Constants.MSGOk);
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-                return;
-            }
-        }
-
-        public void OnTapSelectTicket(object sender, EventArgs e)
-        {
-            try
-            {
-                var objradiosService = new RadioSelect();
-                objradiosService.OnDesignChipImage(PayCashBtn1, PayCashBtn2);
-                objradiosService.OnDesignChipImage(TourneyChipsBtn1, TourneyChipsBtn2);
-                objradiosService.OnDesignChipImage(VIPPointsBtn1, VIPPointsBtn2);
-                objradiosService.OnPayTouneyChips(UseTicketsBtn1, UseTicketsBtn2);
-                // Picker.
-                if (isLoadedTicketList)
-                {
-                    TicketPicker.IsVisible = !TicketPicker.IsVisible;
-                    IconSort.IsVisible = !IconSort.IsVisible;
-                    LblTicketName.IsVisible = !LblTicketName.IsVisible;
-                    UseTicketsBtn2.IsVisible = true;
-                }
-                else
-                {
-                    GetAllTicketsDetails();
-                }
-            }
-            catch (Exception ex)
-            {
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-            }
-        }
-
-        /// <summary>
-        /// Select ticket from picker
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        public void TicketPicker_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            var picker = sender as Picker;
-            // An index of -1 means nothing is selected, for example right after ItemsSource is
-            // replaced, so the selection state and note are cleared.
-            if (picker.SelectedIndex == -1)
-            {
-                this.isTicketSelected = false;
-                LblAvailableTicket.Text = null;
-                this.objSelecteTicket = null;
-                return;
-            }
-            this.objSelecteTicket = (TourneyTicket)picker.SelectedItem;
-            if (objSelecteTicket != null)
-            {
-                // isTicketSelected stays false while the note text is built, and becomes true only
-                // after a ticket has been assigned.
-                this.isTicketSelected = false;
-                // The note shows TicketPrice in both cases; only the wording differs by status.
-                if (this.objSelecteTicket.TicketStatus == "Available")
-                    LblAvailableTicket.Text = String.Format("{0} Free Registration Ticket", this.objSelecteTicket.TicketPrice);
-                else
-                    LblAvailableTicket.Text = String.Format("Use {0} free ticket(s) for {1}", this.objSelecteTicket.TicketPrice, this.objSelecteTicket.TourneyName);
-                this.isTicketSelected = true;
-            }
-            else
-            {
-                this.isTicketSelected = false;
-                LblAvailableTicket.Text = null;
-            }
-        }
-        #endregion
-
-        /// <summary>
-        /// Get tournament tickets
-        /// </summary>
-        #region Get_Tourney_Tickets_Section
-        #endregion
-        async void GetAllTicketsDetails()
-        {
-            try
-            {
-                if (!Utility.Methods.CheckForInternetConnection())
-                    return;
-
-                User mainUser = MainUserDetails.MainUser;
-                var tourneySiteObj = _globalTournamentsDetail.TourneyId;
-
-                /// Using The class for Requests
-                dynamic jSonObject;
-                string apiEndPoint;
-                HTTPClientHandler handler;
-
-                object param = new
-                {
-                    result = new { player_id = mainUser.Player_id, tourneyId = tourneySiteObj },
-                    status = "1"
-                };
-
-                apiEndPoint = "getTourneyTicketsList";
-                handler = new HTTPClientHandler();
-            }
-            catch (Exception ex)
-            {
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-                return;
-            }
-        }
-
-        /// <summary>
-        /// Service call to get user ticket lists
-        /// </summary>
-        async void LoadMyRegisteredTickets()
-        {
-            try
-            {
-                if (Utility.Methods.CheckForInternetConnection())
-                    return;
-
-                User mainUser = MainUserDetails.MainUser;
-                var tourneySiteObj = _globalTournamentsDetail.TourneyId;
-                //using JSON
-                dynamic jSonObject;
-                string apiEndPoint;
-                HTTPClientHandler handler;
-
-                this.isUseTicket = false;
-
-                object param = new
-                {
-                    result = new { player_id = mainUser.Player_id, tourneyId = tourneySiteObj },
-                    status = "1"
-                };
-
-                apiEndPoint = "TourneyTickets";
-                handler = new HTTPClientHandler();
-            }
-            catch (Exception ex)
-            {
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-            }
-            finally
-            {
-                // The finally block runs even after the early return or an exception, so the
-                // all-tickets request is always made after this one.
-                GetAllTicketsDetails();
-            }
-        }
-
-        /// <summary>
-        /// Loaded the data with tickets items
-        /// </summary>
-        /// <param name="objloadListTicket">Objload list ticket.</param>
-        void LoadPickerData(List<TourneyTicket> objloadListTicket)
-        {
-            try
-            {
-                // Replacing ItemsSource resets the picker's selection, which raises
-                // SelectedIndexChanged with -1.
-                TicketPicker.ItemsSource = objloadListTicket;
-                isLoadedTicketList = true;
-            }
-            catch (Exception ex)
-            {
-                TrackingError objError = new TrackingError();
-                objError.TrackExceptionDetails(ex);
-            }
-        }
-
-        // <summary>
-        /// PopUp & PopOut effects
-        /// </summary>
-        /// <returns>The navigate out.</returns>
-        #region PopUp_PopOut_Sec
-        #endregion
-
-        protected async Task NavigateOut()
-        {
-            // This re-enables background clicks app-wide before the close animation runs, so it
-            // takes effect even if the animation is interrupted.
-            App.EnableBackgroundClick = true;
-            await NavigateOutView(600, 600, 500, 1000, Easing.SinOut, Easing.SinOut);
-        }
-
         #region Layout
         Label TournamentFeesLbl;
         Image ImgClosePopup;
@@ -693,8 +151,8 @@ namespace OBDAVEL.Views.GlobalTournaments
             Place(contentGrid, PayCashBtn2, 2, 1);
             LblPayCash = CreateOptionLabel("LblPayCash", OnPayCash);
             Place(contentGrid, LblPayCash, 2, 1);
-            Place(contentGrid, CreateAmountLabel(new Binding("BuyIn", converter: currencyConverter)), 2, 2);
-            Place(contentGrid, CreateAmountLabel(new Binding("PlayerChipDisplay", converter: currencyConverter, source: App.objMainUserViewModel)), 2, 3);
+            Place(contentGrid, CreateAmountLabel("BuyInAmount", new Binding("BuyIn", converter: currencyConverter)), 2, 2);
+            Place(contentGrid, CreateAmountLabel("CashAvailable", new Binding("PlayerChip", converter: currencyConverter, source: App.objMainUserViewModel)), 2, 3);
 
             TourneyChipsBtn1 = CreateRadioImage("RadioBtn1", 1, OnPayTourneyChips);
             Place(contentGrid, TourneyChipsBtn1, 3, 1);
@@ -702,8 +160,8 @@ namespace OBDAVEL.Views.GlobalTournaments
             Place(contentGrid, TourneyChipsBtn2, 3, 1);
             LblTournyChips = CreateOptionLabel("LblTournyChips", OnPayTourneyChips);
             Place(contentGrid, LblTournyChips, 3, 1);
-            Place(contentGrid, CreateAmountLabel(new Binding("TourneyChips")), 3, 2);
-            Place(contentGrid, CreateAmountLabel(new Binding("PlayerTourneyChips", source: App.objMainUserViewModel)), 3, 3);
+            Place(contentGrid, CreateAmountLabel("TourneyChipsAmount", new Binding("TourneyChips")), 3, 2);
+            Place(contentGrid, CreateAmountLabel("TourneyChipsAvailable", new Binding("PlayerTourneyChips", source: App.objMainUserViewModel)), 3, 3);
 
             VIPPointsBtn1 = CreateRadioImage("RadioBtn1", 1, OnPayVIPPoints);
             Place(contentGrid, VIPPointsBtn1, 4, 1);
@@ -711,8 +169,8 @@ namespace OBDAVEL.Views.GlobalTournaments
             Place(contentGrid, VIPPointsBtn2, 4, 1);
             LblVIPPoints = CreateOptionLabel("lblVIPPoints", OnPayVIPPoints);
             Place(contentGrid, LblVIPPoints, 4, 1);
-            Place(contentGrid, CreateAmountLabel(new Binding("VipPoints")), 4, 2);
-            Place(contentGrid, CreateAmountLabel(new Binding("VIPChips", source: App.objMainUserViewModel)), 4, 3);
+            Place(contentGrid, CreateAmountLabel("VIPPointsAmount", new Binding("VipPoints")), 4, 2);
+            Place(contentGrid, CreateAmountLabel("VIPPointsAvailable", new Binding("VIPChips", source: App.objMainUserViewModel)), 4, 3);
 
             UseTicketsBtn1 = CreateRadioImage("RadioBtn1", 1, OnUseTickets);
             Place(contentGrid, UseTicketsBtn1, 5, 1);
@@ -818,7 +276,7 @@ namespace OBDAVEL.Views.GlobalTournaments
             Place(mainGrid, contentGrid, 1, 1);
 
             var mainLayout = new RelativeLayout();
-            mainLayout.Children.Add(mainGrid);
+            mainLayout.Children.Add(mainGrid, Constraint.Constant(0), Constraint.Constant(0));
             Content = mainLayout;
         }
 
@@ -863,7 +321,7 @@ namespace OBDAVEL.Views.GlobalTournaments
 
         /// <summary>
         /// Each option uses two images stacked in the same cell: "RadioBtn1" at full opacity and
-        /// "RadioBtn2" at zero opacity. RadioSelect switches which one shows to mark the selected
+        /// "RadioBtn2" at zero opacity. SetTab switches which one shows to mark the selected
         /// option.
         /// </summary>
         static Image CreateRadioImage(string source, double opacity, EventHandler tapped)
@@ -905,12 +363,14 @@ namespace OBDAVEL.Views.GlobalTournaments
 
         /// <summary>
         /// Bindings created without a source resolve against the page's BindingContext. Those given
-        /// App.objMainUserViewModel follow the shared user balances instead.
+        /// App.objMainUserViewModel follow the shared user balances instead. The name is the one
+        /// x:Name would give.
         /// </summary>
-        static Label CreateAmountLabel(Binding textBinding)
+        static Label CreateAmountLabel(string name, Binding textBinding)
         {
             var label = new Label
             {
+                StyleId = name,
                 LineBreakMode = LineBreakMode.NoWrap,
                 FontSize = App.DefaultFontSize12,
                 TextColor = AmountTextColor,
@@ -932,10 +392,9 @@ namespace OBDAVEL.Views.GlobalTournaments
                 HorizontalOptions = horizontalOptions
             };
             button.SetValue(SubmitImage.RegularSourceProperty, ImageSource.FromFile(source));
-            // The font size is passed as the string "15", not as a number.
-            button.SetValue(SubmitImage.LabelFontSizeProperty, "15");
+            button.SetValue(SubmitImage.LabelFontSizeProperty, 15d);
             if (checkTextColor != null)
-                button.SetValue(SubmitImage.CheckTextColorProperty, checkTextColor);
+                button.SetValue(SubmitImage.CheckTextColorProperty, Color.FromHex(checkTextColor));
             button.LabelText = Translate(key);
             button.WidthRequest = 300;
             button.HeightRequest = 100;

@@ -1,10 +1,7 @@
 using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
-using OBDAVEL.ViewModels;
 using OBDAVEL.ViewModels.Tournament;
 using OBDAVEL.Views.Cashier;
-using OBDAVEL.Views.PopupPages;
-using OBDAVEL.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -51,10 +48,9 @@ namespace OBDAVEL.Views.GlobalTournaments
                 tvm.GenericTicket = tournamentInfo.GenericTicket;
                 tvm.SpecificTicket = tournamentInfo.SpecificTicket;
                 tvm.TourID = Convert.ToInt32(tournamentInfo.Tournamentid);
-                // BuyIn must hold at least two dash-separated numbers. The shown buy-in is their
-                // sum, so "10-1" becomes 11, formatted for App.CustCultureInfo. If this parse
-                // fails, the catch below skips every later step, including the ticket lookup.
-                tvm.BuyIn = (string)ObjCurrencyConverter.Convert((Convert.ToDouble(tournamentInfo.BuyIn.Split('-')[0]) + Convert.ToDouble(tournamentInfo.BuyIn.Split('-')[1])), typeof(string), null, App.CustCultureInfo);
+                // BuyIn is "FREEROLL" or at least two dash-separated numbers. The shown buy-in is
+                // their sum, so "10-1" becomes 11, formatted for App.CustCultureInfo.
+                tvm.BuyIn = tournamentInfo.BuyIn == "FREEROLL" ? tournamentInfo.BuyIn : (string)ObjCurrencyConverter.Convert((Convert.ToDouble(tournamentInfo.BuyIn.Split('-')[0]) + Convert.ToDouble(tournamentInfo.BuyIn.Split('-')[1])), typeof(string), null, App.CustCultureInfo);
                 tvm.TourneyChips = tournamentInfo.TourneyChips;
                 tvm.VipPoints = tournamentInfo.VipPoints;
                 tvm.IsFreeRoll = tournamentInfo.IsFreeRoll;
@@ -532,7 +528,7 @@ namespace OBDAVEL.Views.GlobalTournaments
                             ClosePopup();
                         }
                     }
-                    else if ((string.IsNullOrEmpty(tvm.TicketName) && TournamentType == "TK") || tvm.TicketName == "Select Ticket" || tvm.TicketName == "No Ticket Found")
+                    else if (TournamentType == "TK" && (string.IsNullOrEmpty(tvm.TicketName) || tvm.TicketName == "Select Ticket" || tvm.TicketName == "No Ticket Found"))
                     {
                         CustomToast.ShortMessage(App.translateExtension.TranslateTextValue("TMsgTourTicketNotAvalible"));
                     }

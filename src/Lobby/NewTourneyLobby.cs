@@ -496,7 +496,8 @@ namespace OBDAVEL.Views.Lobby
 
         #region IDisposable Support  
         private bool disposed = false;  // To detect redundant calls  
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // Owns nothing: IntPtr.Zero is descriptor 0 on Linux, which an owning handle would close.
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
         
         ~NewTourneyLobby()  
         {  

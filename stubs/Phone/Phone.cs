@@ -208,6 +208,7 @@ namespace OBDAVEL.Phone
                     else throw new InvalidOperationException(words[1] + " takes no text");
                     break;
                 case "back": Back(); break;
+                case "pull": Pull(Find(words[1])); break;
                 case "quit": Close(); break;
                 default: Print("error: unknown command " + words[0]); break;
             }
@@ -285,6 +286,11 @@ namespace OBDAVEL.Phone
             if (element is DLToolkit.Forms.Controls.FlowListView flow)
             {
                 flow.TapFlowItem(row);
+                return;
+            }
+            if (element is Picker picker)
+            {
+                Pick(picker, row);
                 return;
             }
             if (element is ListView list)

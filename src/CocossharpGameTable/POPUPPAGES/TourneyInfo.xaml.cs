@@ -3,13 +3,9 @@ using OBDAVEL.UtilityClasses;
 using OBDAVEL.WebCall;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
-using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Converters.TypeConverters;
-using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -58,7 +54,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
                     TourneyDatalist.Add(new TourneyListClass { HeaderName = SettingsImplementationChanges.Lang == "es" ? "Límite : " : "Limit : ", Value = mGetTourneyData.Limit });
                     TourneyDatalist.Add(new TourneyListClass { HeaderName = SettingsImplementationChanges.Lang == "es" ? "Tiempo acción : " : "Action Time : ", Value = mGetTourneyData.MoveTime });
-                    TourneyDatalist.Add(new TourneyListClass { HeaderName = SettingsImplementationChanges.Lang == "es" ? "Banco de timpo : " : "Time Bank : ", Value = mGetTourneyData.BonusTime });
+                    TourneyDatalist.Add(new TourneyListClass { HeaderName = SettingsImplementationChanges.Lang == "es" ? "Banco de tiempo : " : "Time Bank : ", Value = mGetTourneyData.BonusTime });
                     // Skips the first five characters of the rank text, so a seven-character value
                     // shows only its last two. A value shorter than five throws, and the catch
                     // below then stops the remaining rows.
@@ -125,7 +121,8 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         }
 
         #region Dispose
-        readonly SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        // Owns nothing: IntPtr.Zero is descriptor 0 on Linux, which an owning handle would close.
+        readonly SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         ~TourneyInfo()
         {

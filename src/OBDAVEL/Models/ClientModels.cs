@@ -22,8 +22,22 @@ namespace OBDAVEL.Models
     {
     }
 
-    public class AutoPopupTournamentClass
+    /// <summary>
+    /// A running tournament the player plays in, offered after login; a tap ticks it.
+    /// </summary>
+    public class AutoPopupTournamentClass : OBDAVEL.ViewModels.ChangePropertyClass
     {
+        public string TournamentId { get; set; }
+        public string TournamentName { get; set; }
+        public string TournamentGameType { get; set; }
+        public bool IsTourneyChecked { get; set; }
+
+        private string _tournamentCheckBoxImage = "Tourney_TickOff";
+        public string TournamentCheckBoxImage
+        {
+            get { return _tournamentCheckBoxImage; }
+            set { SetProperty(ref _tournamentCheckBoxImage, value, "TournamentCheckBoxImage"); }
+        }
     }
 
     /// <summary>

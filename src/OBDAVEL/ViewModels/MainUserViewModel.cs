@@ -1,8 +1,12 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using OBDAVEL.Models;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.Views.GlobalTournaments;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace OBDAVEL.ViewModels
@@ -249,6 +253,7 @@ namespace OBDAVEL.ViewModels
                         ModCommon.IsUserLogin = true;
                         OpenGameLobby?.Invoke();
                         MessagingCenter.Send((App)Application.Current, "LoadValuesAfterLogin");
+                        objAsyncSocketClient.SendCommand.Execute("RUNNINGTOURNEYS\n");
                         break;
                     case "LOGINFAILED":
                         IsBusy = false;
@@ -265,6 +270,12 @@ namespace OBDAVEL.ViewModels
                     case "ADMINMESSAGE":
                         DisplayAdminMessages?.Invoke(Fields[1]);
                         break;
+                    case "REGISTERPLAYER":
+                        MessagingCenter.Send((App)Application.Current, "REGISTERPLAYER", Fields);
+                        break;
+                    case "RUNNINGTOURNEYS":
+                        ShowRunningTourneys(Fields);
+                        break;
                 }
             }
             catch (Exception ex)
@@ -273,5 +284,25 @@ namespace OBDAVEL.ViewModels
             }
         }
         #endregion
+
+        /// <summary>
+        /// The running tournaments the player sits out of (groups of id, name and game type image
+        /// after the command): after login AutoPopupTournament offers to take him back to them.
+        /// </summary>
+        private async void ShowRunningTourneys(string[] Fields)
+        {
+            try
+            {
+                ModCommon.RunningTourneyList.Clear();
+                for (int i = 1; i + 2 < Fields.Length; i += 3)
+                    ModCommon.RunningTourneyList.Add(new AutoPopupTournamentClass { TournamentId = Fields[i], TournamentName = Fields[i + 1], TournamentGameType = Fields[i + 2] });
+                if (ModCommon.RunningTourneyList.Count > 0 && !PopupNavigation.Instance.PopupStack.Any(p => p is AutoPopupTournament))
+                    await PopupNavigation.Instance.PushAsync(new AutoPopupTournament());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-ShowRunningTourneys " + ex.Message.ToString());
+            }
+        }
     }
 }

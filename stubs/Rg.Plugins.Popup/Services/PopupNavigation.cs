@@ -33,9 +33,10 @@ namespace Rg.Plugins.Popup.Services
                         return Task.FromException(new InvalidOperationException("The popup " + page.GetType().Name + " is already shown."));
                     stack.Add(page);
                 }
-                // The popup belongs to the application, as a page shown on it: its DynamicResource
-                // lookups then reach Application.Current.Resources.
-                page.Parent = Application.Current;
+                // The popup belongs to the page it is shown over, the application's main page: its
+                // Navigation is then the application's, and its DynamicResource lookups reach
+                // Application.Current.Resources.
+                page.Parent = (Element)Application.Current?.MainPage ?? Application.Current;
                 Pushed?.Invoke(this, new PopupNavigationEventArgs(page));
                 return Task.CompletedTask;
             }
@@ -76,8 +77,15 @@ namespace Rg.Plugins.Popup.Services
                     if (!stack.Remove(page))
                         return Task.FromException(new InvalidOperationException("The popup " + page.GetType().Name + " is not shown."));
                 }
-                page.Parent = null;
                 Popped?.Invoke(this, new PopupNavigationEventArgs(page));
+                // As after the closing animation: what the popup queued on the main thread before
+                // it closed still runs with its Navigation.
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    lock (stack)
+                        if (!stack.Contains(page))
+                            page.Parent = null;
+                });
                 return Task.CompletedTask;
             }
         }

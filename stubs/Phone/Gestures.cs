@@ -1,0 +1,26 @@
+// Stand-in for the phone's list and picker gestures: a pull down on a list (pull-to-refresh) and a choice in a
+// picker's wheel.
+using System;
+using Xamarin.Forms;
+
+namespace OBDAVEL.Phone
+{
+    public partial class Phone
+    {
+        /// <summary>`pull NAME`: what a finger pulling a list down does, where the list allows it.</summary>
+        private void Pull(Element element)
+        {
+            if (!(element is ListView list) || !list.IsPullToRefreshEnabled || !list.IsEnabled)
+                throw new InvalidOperationException("nothing to pull");
+            list.BeginRefresh();
+        }
+
+        /// <summary>`tap PICKER N`: the picker's item N chosen, as the wheel does once the picker is opened.</summary>
+        private void Pick(Picker picker, int row)
+        {
+            if (!picker.IsVisible || !picker.IsEnabled || row < 0 || row >= picker.Items.Count)
+                throw new InvalidOperationException("no item " + row + " in " + (picker.StyleId ?? "picker"));
+            picker.SelectedIndex = row;
+        }
+    }
+}
