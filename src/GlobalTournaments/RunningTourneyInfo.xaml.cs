@@ -76,7 +76,7 @@ namespace OBDAVEL.Views.GlobalTournaments
         {
             try
             {
-                PopupClose?.Invoke();
+                // PopupClose is raised by OnDisappearing once the popup is gone.
                 // Popping only when the stack is not empty avoids popping with nothing open.
                 if (PopupNavigation.Instance.PopupStack.Count > 0)
                     PopupNavigation.Instance.PopAsync(true);

@@ -214,6 +214,7 @@ namespace OBDAVEL.Phone
                     break;
                 case "back": Back(); break;
                 case "tab": SelectTab(command.Substring(3).Trim()); break;
+                case "pull": Pull(Find(words[1])); break;
                 case "quit": Close(); break;
                 default: Print("error: unknown command " + words[0]); break;
             }
@@ -298,6 +299,11 @@ namespace OBDAVEL.Phone
             if (element is DLToolkit.Forms.Controls.FlowListView flow)
             {
                 flow.TapFlowItem(row);
+                return;
+            }
+            if (element is Picker picker)
+            {
+                Pick(picker, row);
                 return;
             }
             if (element is ListView list)

@@ -77,8 +77,15 @@ namespace Rg.Plugins.Popup.Services
                     if (!stack.Remove(page))
                         return Task.FromException(new InvalidOperationException("The popup " + page.GetType().Name + " is not shown."));
                 }
-                page.Parent = null;
                 Popped?.Invoke(this, new PopupNavigationEventArgs(page));
+                // As after the closing animation: what the popup queued on the main thread before
+                // it closed still runs with its Navigation.
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    lock (stack)
+                        if (!stack.Contains(page))
+                            page.Parent = null;
+                });
                 return Task.CompletedTask;
             }
         }
