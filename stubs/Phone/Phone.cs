@@ -1,5 +1,5 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N [INNER]], type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [INNER]], tab NAME, pull NAME, type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
