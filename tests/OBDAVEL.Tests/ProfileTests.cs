@@ -40,6 +40,15 @@ namespace OBDAVEL.Tests
         static T Named<T>(Harness h, string name) where T : Element => (T)OBDAVEL.Phone.Phone.Named(h.Phone.Top)[name];
 
         [Fact]
+        public void SwitchAccountFromSettingsLogsOut()
+        {
+            using var h = OpenProfile();
+            OpenSetting(h, 8, "SwitchAccountPopup");
+            Step(h, "tap ImgYes", "closed");
+            Assert.True(h.Phone.RunUntil(() => h.Server.Sessions.Count == 0));
+        }
+
+        [Fact]
         public void ProfileShowsPlayerAndGoesBack()
         {
             using var h = OpenProfile();
