@@ -59,6 +59,13 @@ namespace OBDAVEL.Server
                 string.Equals((string)p["Email"], userNameOrEmail.Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>The player of that UserId, or null.</summary>
+        public JObject PlayerById(JToken userId)
+        {
+            string id = Lobby.Text(userId);
+            return id == "" ? null : Table("players").OfType<JObject>().FirstOrDefault(p => Lobby.Text(p["UserId"]) == id);
+        }
+
         public void AddLog(string line)
         {
             lock (Sync) Log.Add(line);

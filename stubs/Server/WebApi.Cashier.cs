@@ -195,8 +195,7 @@ namespace OBDAVEL.Server
             return null;
         }
 
-        private JObject Player(string userId) =>
-            userId == null ? null : State.Table("players").OfType<JObject>().FirstOrDefault(p => (string)p["UserId"] == userId);
+        private JObject Player(string userId) => State.PlayerById(userId);
 
         private static JArray List(JObject cashier, string name)
         {

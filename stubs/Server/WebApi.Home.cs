@@ -6,8 +6,7 @@ namespace OBDAVEL.Server
 {
     public partial class WebApi
     {
-        private JObject HomePlayer(JToken request) =>
-            State.Table("players").OfType<JObject>().FirstOrDefault(p => Lobby.Text(p["UserId"]) == LoginText(request, "UserId"));
+        private JObject HomePlayer(JToken request) => State.PlayerById(LoginText(request, "UserId"));
 
         /// <summary>
         /// GetRewardDetails {UserId, SkinID} -> {Title, PageLink, Version} of the skin's rewards page (seed/rewards.json),

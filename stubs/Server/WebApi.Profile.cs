@@ -11,8 +11,7 @@ namespace OBDAVEL.Server
         private static readonly Random CodeRandom = new Random();
 
         /// <summary>The player the request's UserId names, or null.</summary>
-        private JObject RequestPlayer(JToken request) =>
-            request is JObject obj ? State.Table("players").OfType<JObject>().FirstOrDefault(p => Lobby.Text(p["UserId"]) == Lobby.Text(obj["UserId"])) : null;
+        private JObject RequestPlayer(JToken request) => request is JObject obj ? State.PlayerById(obj["UserId"]) : null;
 
 
         /// <summary>ChangePassword {UserId, OldPassword, NewPassword} -> {Status, Message}</summary>

@@ -100,7 +100,7 @@ namespace OBDAVEL.Server
         public object GetProfileDataOnTable(JToken request, string[] pathArgs)
         {
             string userId = Id(request, "UserId"), playerId = Id(request, "PlayerId");
-            JObject player = State.Table("players").OfType<JObject>().FirstOrDefault(p => (string)p["UserId"] == playerId);
+            JObject player = State.PlayerById(playerId);
             if (player == null) return null;
             var hands = HandsOf(playerId).ToList();
             var balances = Sessions(playerId).Select(s => s.Sum(h => Net(h, playerId))).ToList();
@@ -131,7 +131,7 @@ namespace OBDAVEL.Server
             return note;
         }
 
-        private bool IsPlayer(string playerId) => State.Table("players").OfType<JObject>().Any(p => (string)p["UserId"] == playerId);
+        private bool IsPlayer(string playerId) => State.PlayerById(playerId) != null;
 
         /// <summary>SavePlayerNote {UserId, PlayerId, Note, NoteColor 1..6}.</summary>
         public object SavePlayerNote(JToken request, string[] pathArgs)
