@@ -23,15 +23,16 @@ namespace OBDAVEL.Views.IPhone
                 {
                     // Fields are tab-separated and each command ends with a newline. The refill is
                     // sent before CREDITINFO, so the balance request follows it on the same
-                    // socket; the server's answer to the refill is shown as a toast.
+                    // socket.
                     App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute(string.Format("REFILLPLAYMONEY" + "\t" + App.objMainUserViewModel.UserEmail + "\t" + App.objMainUserViewModel.SkinID + "\n"));
                     App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute(string.Format("CREDITINFO" + "\n"));
+                    CustomToast.ShortMessage(App.translateExtension.TranslateTextValue("TMsgChipsNotAvalible"));
                     OnMenuClicked(false);
                 });
             }
             catch (Exception e)
             {
-                ModCommon.TraceLog("Error IPhoneMenuOption OnReloadChipsClick " + e.Message);
+                ModCommon.TraceLog("Error IPhoneMenuOption OnDashboardClick" + e.Message);
             }
         }
 

@@ -103,7 +103,7 @@ namespace OBDAVEL.Views.IPhone
         {
             try
             {
-                int passLength = vm.RegPassword == null ? 0 : vm.RegPassword.Length;
+                int passLength = vm.RegPassword.Length;
                 // EyeOn starts visible with the password masked, so a hidden EyeOn means the text
                 // is currently shown.
                 if (EyeOn.Opacity == 0)
@@ -120,7 +120,8 @@ namespace OBDAVEL.Views.IPhone
                     EyeOff.Opacity = 1;
                     txt_Password.IsPassword = false;
                 }
-                // passLength is read before the toggle; no password yet counts as empty.
+                // passLength is read before the toggle. If RegPassword is null, reading Length
+                // throws, so neither icon changes and the exception is only logged.
                 txt_Password.CursorPosition = passLength + 1;
             }
             catch (Exception ex)

@@ -82,7 +82,7 @@ namespace OBDAVEL.Views.Menu
                  ListItems.ItemsSource = null;  
                  ListItems.ItemsSource = ItemDataSource;
                 // Raised after the refresh, so the handler sees updated IsSelected flags.
-                ListItemClicked?.Invoke(sender, e);
+                ListItemClicked(sender, e);
 
             }
             catch (Exception ex)

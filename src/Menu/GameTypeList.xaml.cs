@@ -93,7 +93,7 @@ namespace OBDAVEL.Views.Menu
                 // Taps that carry no item are ignored.
                 if (e.Item == null)
                     return;
-                OnSelectGameType?.Invoke((GameList)e.Item);
+                OnSelectGameType((GameList)e.Item);
 
             }
             catch (Exception ex)

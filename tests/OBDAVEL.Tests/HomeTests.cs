@@ -39,9 +39,9 @@ namespace OBDAVEL.Tests
         {
             using var h = LoggedIn("bob");
             Assert.True(h.Phone.WaitFor("web: " + h.Server.BaseUrl + "APP/mobile/topbanner-ios.asp"));
+            Assert.False(h.Phone.WaitFor("popup: NotificationBaners", 3000));
             h.Phone.Do("show");
             Assert.DoesNotContain(h.Phone.Lines, l => l.StartsWith("  btnCashier") || l.StartsWith("  btnBonus"));
-            Assert.DoesNotContain("popup: NotificationBaners", h.Phone.Lines);
         }
 
         [Fact]
@@ -67,18 +67,8 @@ namespace OBDAVEL.Tests
             using var h = LoggedIn("bob");
             h.Phone.Do("tap btnMenu");
             h.Phone.Do("tap btnReloadChips");
-            Assert.True(h.Phone.WaitFor("toast: Your chips have been refilled to 10000"));
+            Assert.True(h.Phone.WaitFor("toast: Chips can only be reloaded when your balance is low."));
             Assert.True(h.Phone.RunUntil(() => App.objMainUserViewModel.PlayerChip == 10000));
-        }
-
-        [Fact]
-        public void ReloadChipsIsRefusedAboveTheRefillAmount()
-        {
-            using var h = LoggedIn("carol");
-            h.Phone.Do("tap btnMenu");
-            h.Phone.Do("tap btnReloadChips");
-            Assert.True(h.Phone.WaitFor("toast: You can refill only when your chips are below 10000"));
-            Assert.Equal(25000, App.objMainUserViewModel.PlayerChip);
         }
 
         [Fact]

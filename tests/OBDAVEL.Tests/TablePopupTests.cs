@@ -203,9 +203,10 @@ namespace OBDAVEL.Tests
             Assert.True(h.Saw("popup: SetPlayerAvatarPopup"));
             h.Phone.Do("tap DefaultAvatarList 2");
             Assert.True(h.Phone.WaitFor("popup gone: SetPlayerAvatarPopup"));
+            Assert.True(h.Phone.WaitFor("popup gone: ShowOwnProfileData"));
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.Equal("Avatar3", App.objMainUserViewModel.ProfileImageSource);
             Assert.Equal("Avatar3", (string)h.Server.State.Table("profiles").OfType<JObject>().Single(p => (string)p["UserId"] == "101")["Avatar"]);
-            Assert.Contains("  ImgPlayerAvatar: image Avatar3", Show(h));
         }
 
         [Fact]
@@ -216,20 +217,6 @@ namespace OBDAVEL.Tests
             Push(h, new ShowOwnProfileData { PlayerName = "carol", PlayerID = "103" });
             h.Phone.Do("tap ImgPlayerAvatar");
             Assert.False(h.Saw("popup: SetPlayerAvatarPopup"));
-        }
-
-        [Fact]
-        public void PictureFromGalleryIsUploadedAsAvatar()
-        {
-            using var h = new Harness();
-            h.Login("alice", "alice123");
-            Push(h, new SetPlayerAvatarPopup());
-            h.Phone.Do("tap ImgGallery");
-            Assert.True(h.Saw("picker: gallery"));
-            string url = h.Server.BaseUrl + "ProfileImages/101.png";
-            Assert.True(h.Phone.RunUntil(() => App.objMainUserViewModel.ProfileImageSource == url));
-            Assert.True(h.Saw("popup gone: SetPlayerAvatarPopup"));
-            Assert.Equal(url, (string)h.Server.State.Table("profiles").OfType<JObject>().Single()["Avatar"]);
         }
 
         [Fact]

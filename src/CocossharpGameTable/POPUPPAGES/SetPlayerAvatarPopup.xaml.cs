@@ -50,11 +50,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                        await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
+                            await imgCropper.ShowCamera(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
-                            await imgCropper.ShowCamera(this);
                         }
                     }
                     catch (Exception ex)
@@ -84,11 +84,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                         await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
+                            await imgCropper.ShowGallary(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
-                            await imgCropper.ShowGallary(this);
                         }
                     }
                     catch (Exception ex)
@@ -210,11 +210,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                // Only this popup closes, so the profile popup that opened it shows again. The
-                // check skips the call when it is already closed, so repeated closes do nothing.
-                if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(this))
+                // PopAllAsync closes every open popup, not just this one. The count check skips
+                // the call when nothing is open, so repeated closes do nothing.
+                if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
                 {
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(this, true);
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(true);
                 }
             }
             catch (Exception ex)

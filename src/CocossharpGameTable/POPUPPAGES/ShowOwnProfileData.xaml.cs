@@ -180,8 +180,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
         protected override bool OnBackButtonPressed()
         {
-            OnBtnClosePopup(this, EventArgs.Empty);
-            return true;
+            return false;
         }
 
         #region Dispose

@@ -84,8 +84,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES {
 		}
 
 		protected override bool OnBackButtonPressed() {
-			OnBtnClosePopup(this, EventArgs.Empty);
-			return true;
+			return false;
 		}
 
 		private bool disposed = false;

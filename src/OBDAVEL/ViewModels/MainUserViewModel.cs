@@ -327,9 +327,6 @@ namespace OBDAVEL.ViewModels
                         PlayerTourneyChips = Convert.ToDouble(Fields[2], CultureInfo.InvariantCulture);
                         VIPChips = Convert.ToDouble(Fields[3], CultureInfo.InvariantCulture);
                         break;
-                    case "REFILLPLAYMONEY":
-                        CustomToast.ShortMessage(Fields[2]);
-                        break;
                     case "VERSION":
                         OnVersion(Fields);
                         break;
