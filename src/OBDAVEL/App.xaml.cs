@@ -31,12 +31,7 @@ namespace OBDAVEL
         public static double DefaultFontSize20 = 20;
         public static double DefaultFontSize22 = 22;
         public static double DefaultFontSize25 = 25;
-        public static double CardWidth = 30;
-        public static double CardHeight = 42;
-        public static Color TableCallColor = Color.FromHex("#FFD700");
         public static List<string> PlayerCardsList = new List<string>();
-        public static bool IsEventUpdateDisplay = false;
-        public static bool EnableBackgroundClick = false;
         #endregion
 
         public App()
