@@ -1,6 +1,7 @@
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
 using OBDAVEL.Views.Menu;
-using Xamarin.Forms;
+using Rg.Plugins.Popup.Services;
 using Xunit;
 
 namespace OBDAVEL.Tests
@@ -34,15 +35,17 @@ namespace OBDAVEL.Tests
             using var h = new Harness();
             h.Login("alice", "alice123");
             ModCommon.ObjGameTypeList = null;
-            OBDAVEL.Models.GameList picked = null;
-            var list = new GameTypeList();
-            list.OnSelectGameType += game => picked = game;
-            Application.Current.MainPage.Navigation.PushModalAsync(new ContentPage { Content = list });
+            var popup = new SelectHandForVisualizer();
+            PopupNavigation.Instance.PushAsync(popup);
+            var list = (GameTypeList)Phone.Phone.Named(popup)["ObjGameTypeList"];
             Assert.True(h.Phone.RunUntil(() => list.GameList.Count == 6));
+            h.Phone.Do("tap lblGameType");
             h.Phone.Do("show");
             Assert.Contains("    [0] Texas Hold'em", h.Phone.Lines);
             h.Phone.Do("tap ListGameType 4");
-            Assert.Equal("18", picked.GameID);
+            Assert.False(list.IsVisible);
+            h.Phone.Do("show");
+            Assert.Contains("  lblGameType: 5-Card Omaha", h.Phone.Lines);
         }
     }
 }

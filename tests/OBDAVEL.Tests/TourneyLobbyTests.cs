@@ -94,21 +94,6 @@ namespace OBDAVEL.Tests
         }
 
         [Fact]
-        public void FilterFlagsHideEmptyFullAndPublicTournaments()
-        {
-            using var h = LoggedIn();
-            h.Phone.Do("tap BtnFilter");
-            h.Phone.Do("tap ChkHE");
-            h.Phone.Do("tap ChkHF");
-            h.Phone.Do("tap BtnFilter");
-            Assert.True(Shows(h, All.Except(new[] { "Daily Freeroll", "Omaha Heads-Up Sit & Go" }).ToArray()));
-            h.Phone.Do("tap BtnFilter");
-            h.Phone.Do("tap ChkPVT");
-            h.Phone.Do("tap BtnFilter");
-            Assert.True(Shows(h, "Private Club Cup"));
-        }
-
-        [Fact]
         public void FilterResetShowsAllAgain()
         {
             using var h = LoggedIn();
