@@ -79,6 +79,7 @@ namespace OBDAVEL.Views.Lobby
 		private Image IconSwipeDownGesture;
 		private Label lblSortBlinds;
 		private Label lblSortBuyIn;
+		private Label lblNickname;
 
 		private void InitializeComponent()
 		{
@@ -141,6 +142,21 @@ namespace OBDAVEL.Views.Lobby
 			Grid.SetColumn(CV_TopAdvertiseBanner, 0);
 			Grid.SetColumnSpan(CV_TopAdvertiseBanner, 3);
 			MainGrid.Children.Add(CV_TopAdvertiseBanner);
+
+			lblNickname = new Label
+			{
+				TextColor = Color.White,
+				HorizontalOptions = LayoutOptions.End,
+				VerticalOptions = LayoutOptions.Start,
+				Margin = new Thickness(0, 5, 5, 0)
+			};
+			lblNickname.SetBinding(Label.TextProperty, new Binding("UserName", source: App.objMainUserViewModel));
+			var nicknameTap = new TapGestureRecognizer();
+			nicknameTap.Tapped += OnNickname_Tapped;
+			lblNickname.GestureRecognizers.Add(nicknameTap);
+			Grid.SetRow(lblNickname, 0);
+			Grid.SetColumn(lblNickname, 2);
+			MainGrid.Children.Add(lblNickname);
 
 			GameMenuBG = new Image
 			{
