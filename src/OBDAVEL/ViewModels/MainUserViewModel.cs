@@ -313,6 +313,7 @@ namespace OBDAVEL.ViewModels
                         VIPChips = Convert.ToDouble(Fields[6], CultureInfo.InvariantCulture);
                         ModCommon.IsPlayMoneyUser = Fields[7] == "Y";
                         IsEmailVerified = Fields[9] == "Y";
+                        ProfileImageSource = AvatarName = Fields[10];
                         ModCommon.IsUserLogin = true;
                         OpenGameLobby?.Invoke();
                         MessagingCenter.Send((App)Application.Current, "LoadValuesAfterLogin");

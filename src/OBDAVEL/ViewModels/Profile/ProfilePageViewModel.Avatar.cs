@@ -48,7 +48,7 @@ namespace OBDAVEL.ViewModels.Profile
         {
             if (Reply != null && Reply.Status == "Y")
             {
-                App.objMainUserViewModel.ProfileImageSource = Avatar;
+                App.objMainUserViewModel.ProfileImageSource = App.objMainUserViewModel.AvatarName = Avatar;
                 MessagingCenter.Send((App)Application.Current, "ChangePlayerAvatar", Avatar);
             }
             else
