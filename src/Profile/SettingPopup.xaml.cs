@@ -11,7 +11,8 @@ namespace OBDAVEL.Views.Profile
     {
         ProfilePageViewModel vm = new ProfilePageViewModel();
         /// <summary>
-        /// These popups are created once and reused. Their IsPageOpen flag keeps the same instance
+        /// These popups are created once and reused, Switch Account anew at each opening as it is
+        /// emptied when it closes. Their IsPageOpen flag keeps the same instance
         /// from being pushed twice.
         /// </summary>
         GeneralSettingPopupPage ObjGeneralSettingPopupPage = new GeneralSettingPopupPage();
@@ -146,6 +147,7 @@ namespace OBDAVEL.Views.Profile
                 }
                 if (strmenuname == "SwitchAccount" && !ObjSwitchAccountPopup.IsPageOpen)
                 {
+                    ObjSwitchAccountPopup = new SwitchAccountPopup("SETTINGS");
                     ObjSwitchAccountPopup.IsPageOpen = true;
                     await PopupNavigation.Instance.PushAsync(ObjSwitchAccountPopup, true);
                     return;
