@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using OBDAVEL.UtilityClasses;
+using OBDAVEL.Views.CocossharpGameTable.POPUPPAGES;
 using OBDAVEL.ViewModels.Profile;
 using OBDAVEL.Views.Profile;
 using Newtonsoft.Json.Linq;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
@@ -11,14 +13,12 @@ namespace OBDAVEL.Tests
 {
     public class ProfileTests
     {
-        /// <summary>Logs in and opens the profile page as the home lobby does.</summary>
+        /// <summary>Logs in and opens the profile page with a tap on the home lobby's nickname.</summary>
         internal static Harness OpenProfile(string user = "alice", string password = "alice123")
         {
             var h = new Harness();
             h.Login(user, password);
-            App.objMainUserViewModel.isBackBtnVisible = true;
-            Application.Current.MainPage.Navigation.PushModalAsync(new ProfilePage());
-            Assert.True(h.Phone.WaitFor("page: ProfilePage"));
+            Step(h, "tap lblNickname", "page: ProfilePage");
             return h;
         }
 
@@ -44,6 +44,9 @@ namespace OBDAVEL.Tests
         {
             using var h = OpenProfile();
             OpenSetting(h, 8, "SwitchAccountPopup");
+            Step(h, "tap ImgNo", "popup gone: SwitchAccountPopup");
+            Step(h, "tap SettingsMenu 8", "popup: SwitchAccountPopup");
+            Assert.NotNull(((ContentPage)h.Phone.Top).Content);
             Step(h, "tap ImgYes", "closed");
             Assert.True(h.Phone.RunUntil(() => h.Server.Sessions.Count == 0));
         }
@@ -57,6 +60,32 @@ namespace OBDAVEL.Tests
             Assert.Contains("  lblPlayerChip: 2500", h.Phone.Lines);
             Assert.Contains("  lblVIPChips: 40", h.Phone.Lines);
             Step(h, "tap btnBack", "page gone: ProfilePage");
+            foreach (string lobby in new[] { "NewGameLobby", "NewTourneyLobby" })
+            {
+                h.Phone.Do("tab " + lobby);
+                h.Phone.Do("show");
+                Assert.Contains("  lblNickname: alice", h.Phone.Lines);
+                Step(h, "tap lblNickname", "page: ProfilePage");
+                Step(h, "tap btnBack", "page gone: ProfilePage");
+            }
+        }
+
+        [Fact]
+        public void AvatarKeptByServerShowsAfterLoginAndChangesOnBoth()
+        {
+            using var h = new Harness(seed: s => s.Table("profiles").Add(new JObject { ["UserId"] = "101", ["Avatar"] = "Avatar4" }));
+            h.Login("alice", "alice123");
+            Step(h, "tap lblNickname", "page: ProfilePage");
+            var profile = h.Phone.Top;
+            h.Phone.Do("show");
+            Assert.Contains("  ImgAvatar: image Avatar4", h.Phone.Lines);
+            PopupNavigation.Instance.PushAsync(new ShowOwnProfileData { PlayerName = "alice", PlayerID = "101" });
+            h.Phone.Pump();
+            h.Phone.Do("show");
+            Assert.Contains("  ImgPlayerAvatar: image Avatar4", h.Phone.Lines);
+            Step(h, "tap ImgPlayerAvatar", "popup: SetPlayerAvatarPopup");
+            Step(h, "tap DefaultAvatarList 2", "popup gone: SetPlayerAvatarPopup");
+            Assert.Equal("Avatar3", ((FileImageSource)((Image)OBDAVEL.Phone.Phone.Named(profile)["ImgAvatar"]).Source).File);
         }
 
         [Fact]
