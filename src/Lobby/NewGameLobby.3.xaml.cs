@@ -48,6 +48,7 @@ namespace OBDAVEL.Views.Lobby
 			this.PlayGameCommand = new Command(StartGame);
 			this.FilterGameCommand = new Command(FilterGame);
 			this.PlayAllCommand = new Command(PlayAllGame);
+			vm.RefreshLobbyTables += LoadLobbydata;
 		}
 
 		#endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using OBDAVEL.UtilityClasses;
 using Xamarin.Forms;
 using Xunit;
@@ -81,6 +82,18 @@ namespace OBDAVEL.Tests
             Assert.Single(Tables(h), t => t == "Texas Twice");
             Do(h, "tap Btn6CardsGames");
             Assert.Equal(new[] { "Six Card Omaha" }, Tables(h));
+        }
+
+        [Fact]
+        public void PullingTheListReloadsTheTabShown()
+        {
+            using var h = Lobby();
+            Do(h, "tap BtnPLOGames");
+            lock (h.Server.State.Sync)
+                h.Server.State.Table("tables").Add(JObject.Parse("{tableid: 20, TableName: 'Omaha New', GameID: '2', SmallBlind: 1, BigBlind: 2, MinBuyIn: 40, MaxBuyIn: 200, Maxplayers: 6, Players: 0, Waiting: 0, Password: '', IsGPSEnable: false, IsFast: false}"));
+            Do(h, "pull GameTableList");
+            Assert.Equal(new[] { "Omaha Four", "Omaha Big", "Omaha New" }, Tables(h));
+            Assert.False(((ListView)OBDAVEL.Phone.Phone.Named(h.Phone.Top)["GameTableList"]).IsRefreshing);
         }
 
         [Fact]

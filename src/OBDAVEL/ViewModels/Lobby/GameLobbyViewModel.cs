@@ -113,6 +113,19 @@ namespace OBDAVEL.ViewModels.Lobby
 
         public bool IsVisibleGestureAnimation { get; set; }
 
+        public event Action RefreshLobbyTables;
+        public ICommand FlowListRefreshCommand => new Command(OnFlowListRefresh);
+
+        /// <summary>
+        /// Pull-to-refresh of the cash-game list: the page loads the tables of its game and
+        /// filters again.
+        /// </summary>
+        private void OnFlowListRefresh()
+        {
+            RefreshLobbyTables?.Invoke();
+            IsRefreshing = false;
+        }
+
         private string _password;
         public string Password
         {
