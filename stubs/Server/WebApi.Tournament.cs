@@ -102,7 +102,10 @@ namespace OBDAVEL.Server
             }));
         }
 
-        /// <summary>GetTournamentTables, request {TourId, UserId}: the tables the entrants sit at, and whether the player sits there.</summary>
+        /// <summary>
+        /// GetTournamentTables, request {TourId, UserId}: the tables the entrants sit at, and whether the player sits there; the
+        /// tournament's game (GameID as in seed/gametypes.json), minutes of a level and start time with each.
+        /// </summary>
         public object GetTournamentTables(JToken request, string[] pathArgs)
         {
             JObject t = Tournament(request);
@@ -113,7 +116,8 @@ namespace OBDAVEL.Server
             {
                 ["Tournamentid"] = t["TourID"], ["tableid"] = g.Key, ["TableID"] = g.Key.ToString(), ["TourName"] = t["TourName"],
                 ["GameType"] = t["GameType"], ["Cnt"] = g.Count() + "/" + t["MaxPerTable"], ["TTChips"] = g.Sum(e => Num(e["Chips"])),
-                ["CurrentLevel"] = "Level " + t["CurrentLevel"], ["IsPlayerSeated"] = g.Any(e => (string)e["UserId"] == userId)
+                ["CurrentLevel"] = "Level " + t["CurrentLevel"], ["IsPlayerSeated"] = g.Any(e => (string)e["UserId"] == userId),
+                ["GameID"] = (string)t["GameType"] == "OH" ? "2" : "1", ["LevelTime"] = t["BlindUpMinutes"], ["StartDateTime"] = t["StartTime"]
             }));
         }
 

@@ -142,6 +142,19 @@ namespace OBDAVEL.Tests
         }
 
         [Fact]
+        public void OpenedTableShowsItsLevelTimeStartAndGameOnTheActiveTablesTab()
+        {
+            using var h = Open(1, "Omaha Turbo Sprint");
+            h.Phone.Do("tap ImgTable");
+            Assert.True(Rows(h, "TableListView", 2));
+            h.Phone.Do("tap TableListView 0");
+            Assert.True(h.Phone.WaitFor("tab: ActiveTablePage"));
+            h.Phone.Do("show");
+            Assert.Contains(h.Phone.Lines, l => l.StartsWith("    [0] Omaha Turbo Sprint | 5 min | ") && l.Contains(" Jun "));
+            Assert.Equal(2, ModCommon.ActiveGameList["1002-1"]);
+        }
+
+        [Fact]
         public void TableLimitRefusesAnotherTableButNotAnOpenOne()
         {
             using var h = Open(1, "Omaha Turbo Sprint");

@@ -142,6 +142,9 @@ namespace OBDAVEL.Models
         public double TTChips { get; set; }
         public string CurrentLevel { get; set; }
         public bool IsPlayerSeated { get; set; }
+        public string GameID { get; set; }
+        public string LevelTime { get; set; }
+        public string StartDateTime { get; set; }
     }
 
     public class TourneyPayoutData : List<TourneyPayout>
