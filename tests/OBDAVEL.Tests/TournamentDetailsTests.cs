@@ -46,7 +46,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("show");
             foreach (string line in new[] { "  PricePoolTxt: 160", "  BuyInTxt: 20+2", "  EntriesTxt: 6", "  lblRemainPlayerTxt: 5", "  CLevelTxt: 2", "  NextLevelText: 100/200", "  RubyTxt: 3", "  BreakTxt: 5 / 60 min" })
                 Assert.Contains(line, h.Phone.Lines);
-            Assert.DoesNotContain(h.Phone.Lines, l => l.StartsWith("  IsBountyLbl"));
+            Assert.DoesNotContain(h.Phone.Lines, l => l.StartsWith("  IsBounty"));
         }
 
         [Fact]
