@@ -265,6 +265,17 @@ namespace OBDAVEL.Tests
         }
 
         [Fact]
+        public void JoinClosesItsLoadingPopupOnceTheTableIsHandedOn()
+        {
+            using var h = SatOut();
+            h.Phone.Do("tap ActiveTourneyList 0");
+            h.Phone.Do("tap ImgJoin");
+            Assert.True(h.Phone.WaitFor("popup: GamePageLoadingPopup"));
+            Assert.True(h.Phone.WaitFor("tab: ActiveTablePage"));
+            Assert.True(h.Phone.WaitFor("popup gone: GamePageLoadingPopup"));
+        }
+
+        [Fact]
         public void JoinKeepsWithinTheOpenTableLimit()
         {
             using var h = SatOut();

@@ -11,7 +11,8 @@ namespace OBDAVEL.ViewModels.CommanPages
     {
         /// <summary>
         /// Takes the player back to his table of a running tournament: the server gives the table
-        /// he sits at, and it is handed to the game table, as a tapped tournament table is.
+        /// he sits at, and it is handed to the game table, as a tapped tournament table is; then the
+        /// loading popup Join showed is closed.
         /// </summary>
         public async void GetRunningTourneyData(string TourneyId)
         {
@@ -35,6 +36,7 @@ namespace OBDAVEL.ViewModels.CommanPages
             {
                 ModCommon.TraceLog("Error CommonPagesViewModel-GetRunningTourneyData " + ex.Message.ToString());
             }
+            await ModCommon.ClosePopupPage();
         }
     }
 }
