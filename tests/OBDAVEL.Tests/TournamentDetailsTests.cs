@@ -46,7 +46,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("show");
             foreach (string line in new[] { "  PricePoolTxt: 160", "  BuyInTxt: 20+2", "  EntriesTxt: 6", "  lblRemainPlayerTxt: 5", "  CLevelTxt: 2", "  NextLevelText: 100/200", "  RubyTxt: 3", "  BreakTxt: 5 / 60 min" })
                 Assert.Contains(line, h.Phone.Lines);
-            Assert.DoesNotContain(h.Phone.Lines, l => l.StartsWith("  IsBountyLbl"));
+            Assert.DoesNotContain(h.Phone.Lines, l => l.StartsWith("  IsBounty"));
         }
 
         [Fact]
@@ -139,6 +139,19 @@ namespace OBDAVEL.Tests
             {
                 MessagingCenter.Unsubscribe<App, bool>(this, "ShowTableGameTable");
             }
+        }
+
+        [Fact]
+        public void OpenedTableShowsItsLevelTimeStartAndGameOnTheActiveTablesTab()
+        {
+            using var h = Open(1, "Omaha Turbo Sprint");
+            h.Phone.Do("tap ImgTable");
+            Assert.True(Rows(h, "TableListView", 2));
+            h.Phone.Do("tap TableListView 0");
+            Assert.True(h.Phone.WaitFor("tab: ActiveTablePage"));
+            h.Phone.Do("show");
+            Assert.Contains(h.Phone.Lines, l => l.StartsWith("    [0] Omaha Turbo Sprint | 5 min | ") && l.Contains(" Jun "));
+            Assert.Equal(2, ModCommon.ActiveGameList["1002-1"]);
         }
 
         [Fact]
