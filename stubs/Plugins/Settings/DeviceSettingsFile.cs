@@ -1,4 +1,4 @@
-// Stand-in for the device's settings storage behind Plugin.Settings and Xamarin.Essentials.Preferences:
+// Stand-in for the device's settings storage behind Plugin.Settings:
 // one JSON object in the file named by OBDAVEL_SETTINGS (default ~/.obdavel/settings.json), read again when that
 // name changes (another device) and written at each change.
 using System;
@@ -28,12 +28,6 @@ namespace Plugins
                 }
                 return values;
             }
-        }
-
-        public static bool Contains(string key)
-        {
-            lock (sync)
-                return Values.ContainsKey(key);
         }
 
         public static T Get<T>(string key, T defaultValue)
