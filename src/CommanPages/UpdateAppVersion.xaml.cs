@@ -58,7 +58,7 @@ namespace OBDAVEL.Views.CommanPages
                 ImgUpdate.IsEnabled = false;
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    Uri uri = new Uri(ModCommon.UpdateURL.TrimEnd('/') + "/obdavel.apk");
+                    Uri uri = new Uri(ModCommon.UpdateURL + "/obdavel.apk");
                     openURL(uri.ToString());
                     // Logout failures are logged and swallowed so the app still closes.
                     try

@@ -21,16 +21,21 @@ namespace OBDAVEL.Server
         private volatile bool stopped;
 
         public string BaseUrl { get; private set; }
-        public int HttpPort { get; private set; }
         public int LobbyPort { get; private set; }
         public State State { get; private set; }
         public WebApi Api { get; private set; }
         public Lobby Lobby { get; private set; }
 
-        /// <summary>Starts both listeners with fresh seed state; a port of 0 picks a free one.</summary>
-        public static GameServer Start(int httpPort = 0, int lobbyPort = 0)
+        /// <summary>Where the server prints the mails it sends.</summary>
+        public TextWriter Output { get; private set; }
+
+        /// <summary>
+        /// Starts both listeners with fresh state from the seed directory (default: seed/ beside the server); a port of 0
+        /// picks a free one.
+        /// </summary>
+        public static GameServer Start(int httpPort = 0, int lobbyPort = 0, string seedDirectory = null, TextWriter output = null)
         {
-            var server = new GameServer { State = State.Load() };
+            var server = new GameServer { State = State.Load(seedDirectory), Output = output ?? TextWriter.Null };
             server.Api = new WebApi(server);
             server.Lobby = new Lobby(server);
             server.lobby = new TcpListener(IPAddress.Loopback, lobbyPort);
@@ -52,7 +57,6 @@ namespace OBDAVEL.Server
                 try { listener.Start(); }
                 catch (HttpListenerException) when (port == 0 && attempt < 10) { listener.Close(); continue; }
                 http = listener;
-                HttpPort = p;
                 BaseUrl = "http://127.0.0.1:" + p + "/";
                 return;
             }
@@ -65,6 +69,12 @@ namespace OBDAVEL.Server
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
+        }
+
+        /// <summary>A mail to the address: printed on the server's output, as the mail server would deliver it.</summary>
+        public void Mail(string to, string text)
+        {
+            Output.WriteLine("mail: to " + to + ": " + text);
         }
 
         public void Stop()
@@ -88,12 +98,6 @@ namespace OBDAVEL.Server
         /// <summary>The sessions logged in as the player with that UserId.</summary>
         public IEnumerable<Session> SessionsOf(string userId) =>
             Sessions.Where(s => s.Player != null && (string)s.Player["UserId"] == userId);
-
-        /// <summary>Sends one line to every logged-in session.</summary>
-        public void Broadcast(params string[] fields)
-        {
-            foreach (Session s in Sessions.Where(s => s.Player != null)) s.Send(fields);
-        }
 
         /// <summary>Sends one line to each session of the player with that UserId.</summary>
         public void SendToPlayer(string userId, params string[] fields)

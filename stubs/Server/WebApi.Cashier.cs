@@ -65,7 +65,7 @@ namespace OBDAVEL.Server
             if ((string)order["Status"] == "Paid") return new { Status = "Y", Message = "Already paid", OrderId = orderId };
 
             decimal amount = (decimal)order["Amount"];
-            JObject player = Player((string)cashier["UserId"]);
+            JObject player = State.PlayerById((string)cashier["UserId"]);
             order["Status"] = "Paid";
             order["TxnId"] = txnId;
             player["PlayerChip"] = (decimal)player["PlayerChip"] + amount;
@@ -185,7 +185,7 @@ namespace OBDAVEL.Server
         private string Account(JToken request, out JObject player, out JObject cashier)
         {
             string userId = request is JObject r ? (string)r["UserId"] : null;
-            player = Player(userId);
+            player = State.PlayerById(userId);
             cashier = null;
             if (player == null || !Server.SessionsOf(userId).Any()) return "Please login first";
             if (Lobby.YN(player["IsPlayMoney"]) == "Y") return "The cashier is only for real money accounts";
@@ -194,8 +194,6 @@ namespace OBDAVEL.Server
             if (cashier == null) table.Add(cashier = new JObject { ["UserId"] = userId });
             return null;
         }
-
-        private JObject Player(string userId) => State.PlayerById(userId);
 
         private static JArray List(JObject cashier, string name)
         {

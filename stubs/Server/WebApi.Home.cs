@@ -6,15 +6,13 @@ namespace OBDAVEL.Server
 {
     public partial class WebApi
     {
-        private JObject HomePlayer(JToken request) => State.PlayerById(LoginText(request, "UserId"));
-
         /// <summary>
         /// GetRewardDetails {UserId, SkinID} -> {Title, PageLink, Version} of the skin's rewards page (seed/rewards.json),
         /// for real-money players only; null otherwise.
         /// </summary>
         public object GetRewardDetails(JToken request, string[] pathArgs)
         {
-            JObject player = HomePlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             if (player == null || Lobby.YN(player["IsPlayMoney"]) == "Y") return null;
             JObject reward = State.Table("rewards").OfType<JObject>().FirstOrDefault(r => Lobby.Text(r["SkinID"]) == Lobby.Text(player["SkinID"]));
             if (reward == null) return null;
@@ -32,7 +30,7 @@ namespace OBDAVEL.Server
         /// </summary>
         public object GetNotifications(JToken request, string[] pathArgs)
         {
-            JObject player = HomePlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             if (player == null) return new object[0];
             return State.Table("notifications").OfType<JObject>()
                 .Where(n => Lobby.YN(n["Active"]) == "Y" && (Lobby.Text(n["UserId"]) == "" || Lobby.Text(n["UserId"]) == Lobby.Text(player["UserId"])))

@@ -31,7 +31,7 @@ namespace OBDAVEL.Server
                 "",                                            // 2
                 Server.BaseUrl,                                // 3 WebAPi
                 "",                                            // 4
-                Server.BaseUrl,                                // 5 UpdateURL
+                Server.BaseUrl.TrimEnd('/'),                   // 5 UpdateURL (the app adds "/obdavel.apk")
                 Server.BaseUrl,                                // 6 BaseURL
                 (string)settings["IOSApproved"] ?? "N",        // 7 IsIOSApproved
                 "",                                            // 8
@@ -45,8 +45,6 @@ namespace OBDAVEL.Server
         private static string LoginText(JToken request, string name) =>
             request is JObject obj && obj[name] != null && obj[name].Type != JTokenType.Null ? ((string)obj[name]).Trim() : "";
 
-        private static object LoginAnswer(bool ok, string message) => new { Status = ok ? "Y" : "N", Message = message };
-
         /// <summary>
         /// RegisterPlayer {UserName, Password, SkinName, Device} -> {Status Y|N, Message}. A new play-money
         /// player of the skin, with the settings' RefillAmount as chips; a user name with "@" is also the e-mail.
@@ -56,13 +54,13 @@ namespace OBDAVEL.Server
             string user = LoginText(request, "UserName"), password = LoginText(request, "Password");
             JObject settings = State.Settings;
             if (!string.Equals(LoginText(request, "SkinName"), (string)settings["SkinName"], StringComparison.OrdinalIgnoreCase))
-                return LoginAnswer(false, "Unknown skin");
+                return Reply(false, "Unknown skin");
             if (user.Length < 4 || user.Length > 30 || user.Any(char.IsWhiteSpace))
-                return LoginAnswer(false, "The user name must have 4 to 30 characters and no spaces");
+                return Reply(false, "The user name must have 4 to 30 characters and no spaces");
             if (password.Length < 6)
-                return LoginAnswer(false, "The password must have at least 6 characters");
+                return Reply(false, "The password must have at least 6 characters");
             if (State.FindPlayer(user) != null)
-                return LoginAnswer(false, "The user name " + user + " is already taken");
+                return Reply(false, "The user name " + user + " is already taken");
             JArray players = State.Table("players");
             int userId = players.OfType<JObject>().Select(p => (int?)p["UserId"] ?? 0).DefaultIfEmpty(100).Max() + 1;
             players.Add(new JObject
@@ -72,27 +70,29 @@ namespace OBDAVEL.Server
                 ["PlayerTourneyChips"] = 0, ["VIPChips"] = 0, ["IsPlayMoney"] = true, ["IsEmailVerified"] = false,
                 ["Blocked"] = false, ["Device"] = LoginText(request, "Device")
             });
-            return LoginAnswer(true, "Welcome " + user + ", your account is ready: please log in");
+            return Reply(true, "Welcome " + user + ", your account is ready: please log in");
         }
 
         /// <summary>
         /// ForgotPassword {UserName (or e-mail), SkinName} -> {Status Y|N, Message}. A known player with an
-        /// e-mail gets a reset link there (kept in the table "passwordresets").
+        /// e-mail gets a reset link there (its token kept in the table "passwordresets").
         /// </summary>
         public object ForgotPassword(JToken request, string[] pathArgs)
         {
             string user = LoginText(request, "UserName");
             JObject player = State.FindPlayer(user);
             if (player == null)
-                return LoginAnswer(false, "No account found for " + user);
+                return Reply(false, "No account found for " + user);
             if (Lobby.YN(player["Blocked"]) == "Y")
-                return LoginAnswer(false, "Your account is blocked, please contact support");
+                return Reply(false, "Your account is blocked, please contact support");
             string email = (string)player["Email"] ?? "";
             int at = email.IndexOf('@');
             if (at < 1)
-                return LoginAnswer(false, "No e-mail address is registered for this account, please contact support");
-            State.Table("passwordresets").Add(new JObject { ["UserId"] = player["UserId"], ["Email"] = email, ["Time"] = DateTime.UtcNow });
-            return LoginAnswer(true, "A link to reset your password has been sent to " + email[0] + new string('*', at - 1) + email.Substring(at));
+                return Reply(false, "No e-mail address is registered for this account, please contact support");
+            string token = Guid.NewGuid().ToString("N");
+            State.Table("passwordresets").Add(new JObject { ["UserId"] = player["UserId"], ["Email"] = email, ["Token"] = token, ["Time"] = DateTime.UtcNow });
+            Server.Mail(email, "reset your password at " + Server.BaseUrl + "resetpassword?token=" + token);
+            return Reply(true, "A link to reset your password has been sent to " + email[0] + new string('*', at - 1) + email.Substring(at));
         }
 
         /// <summary>GetMyIP: the caller's address as a JSON string.</summary>

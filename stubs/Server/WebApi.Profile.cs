@@ -10,14 +10,10 @@ namespace OBDAVEL.Server
     {
         private static readonly Random CodeRandom = new Random();
 
-        /// <summary>The player the request's UserId names, or null.</summary>
-        private JObject RequestPlayer(JToken request) => request is JObject obj ? State.PlayerById(obj["UserId"]) : null;
-
-
         /// <summary>ChangePassword {UserId, OldPassword, NewPassword} -> {Status, Message}</summary>
         public object ChangePassword(JToken request, string[] pathArgs)
         {
-            JObject player = RequestPlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             string oldPassword = (string)request["OldPassword"] ?? "", newPassword = (string)request["NewPassword"] ?? "";
             if (player == null) return Reply(false, "Please login first");
             if ((string)player["Password"] != oldPassword) return Reply(false, "Your old password is wrong");
@@ -27,10 +23,10 @@ namespace OBDAVEL.Server
             return Reply(true, "Your password has been changed");
         }
 
-        /// <summary>SendEmailOTP {UserId, Email}: keeps a new 6-digit code for the player in emailcodes (the mail sent) -> {Status, Message}</summary>
+        /// <summary>SendEmailOTP {UserId, Email}: mails a new 6-digit code to the address and keeps it for the player in emailcodes -> {Status, Message}</summary>
         public object SendEmailOTP(JToken request, string[] pathArgs)
         {
-            JObject player = RequestPlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             string email = ((string)request["Email"] ?? "").Trim();
             if (player == null) return Reply(false, "Please login first");
             int at = email.IndexOf('@');
@@ -39,14 +35,16 @@ namespace OBDAVEL.Server
                 return Reply(false, "This e-mail address is already in use");
             JArray codes = State.Table("emailcodes");
             foreach (JToken old in codes.Where(c => Lobby.Text(c["UserId"]) == Lobby.Text(player["UserId"])).ToList()) old.Remove();
-            codes.Add(new JObject { ["UserId"] = player["UserId"], ["Email"] = email, ["Code"] = CodeRandom.Next(100000, 1000000).ToString(CultureInfo.InvariantCulture) });
+            string code = CodeRandom.Next(100000, 1000000).ToString(CultureInfo.InvariantCulture);
+            codes.Add(new JObject { ["UserId"] = player["UserId"], ["Email"] = email, ["Code"] = code });
+            Server.Mail(email, "your verification code is " + code);
             return Reply(true, "A verification code has been sent to " + email);
         }
 
         /// <summary>VerifyEmailOTP {UserId, Email, OTP}: the right code binds the e-mail and marks it verified -> {Status, Message}</summary>
         public object VerifyEmailOTP(JToken request, string[] pathArgs)
         {
-            JObject player = RequestPlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             if (player == null) return Reply(false, "Please login first");
             JToken code = State.Table("emailcodes").FirstOrDefault(c => Lobby.Text(c["UserId"]) == Lobby.Text(player["UserId"]));
             if (code == null || !string.Equals((string)code["Email"], ((string)request["Email"] ?? "").Trim(), StringComparison.OrdinalIgnoreCase))
@@ -61,7 +59,7 @@ namespace OBDAVEL.Server
         /// <summary>SaveFeedback {UserId, FeedbackType B|S, Message (1..100 characters)} -> {Status, Message}</summary>
         public object SaveFeedback(JToken request, string[] pathArgs)
         {
-            JObject player = RequestPlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             string type = (string)request["FeedbackType"], message = ((string)request["Message"] ?? "").Trim();
             if (player == null) return Reply(false, "Please login first");
             if (type != "B" && type != "S") return Reply(false, "Please choose bug or suggestion");
@@ -75,7 +73,7 @@ namespace OBDAVEL.Server
         /// <summary>GetFeedbackList {UserId} -> [{FeedbackType, Message, FeedbackDate}], the player's own, newest first</summary>
         public object GetFeedbackList(JToken request, string[] pathArgs)
         {
-            JObject player = RequestPlayer(request);
+            JObject player = State.PlayerById((request as JObject)?["UserId"]);
             if (player == null) return new JArray();
             return new JArray(State.Table("feedback").OfType<JObject>().Where(f => Lobby.Text(f["UserId"]) == Lobby.Text(player["UserId"]))
                 .OrderByDescending(f => (string)f["FeedbackDate"], StringComparer.Ordinal)

@@ -65,7 +65,7 @@ namespace OBDAVEL.Server
         /// <summary>
         /// GetTournamentRegStatus, request {TourId, UserId}: TourRegData. REGALWD is "Y" while registration is open
         /// (registering, or running up to the late registration level), the player is not an entrant and a seat is left;
-        /// MinLimit is the cash the registration takes; then the bounty.
+        /// MinLimit is the cash the registration takes (buy-in, fee and bounty); then the bounty.
         /// </summary>
         public object GetTournamentRegStatus(JToken request, string[] pathArgs)
         {
@@ -79,7 +79,7 @@ namespace OBDAVEL.Server
             return new JObject
             {
                 ["REGALWD"] = allowed ? "Y" : "N",
-                ["MinLimit"] = AmountText(Num(t["BuyIn"]) + Num(t["EntryFee"])),
+                ["MinLimit"] = AmountText(CashPrice(t)),
                 ["BountyType"] = type,
                 ["BountyFee"] = bounty.HasValues ? AmountText(bounty["Fee"]) : "",
                 ["BountyPool"] = type == "KNOCKOUT" || type == "PROGRESSIVE" ? AmountText(Num(bounty["Fee"]) * entrants.Count) : "",
@@ -191,6 +191,9 @@ namespace OBDAVEL.Server
                 ["IsLateReg"] = (int)t["LateRegLevel"] > 0, ["IsBounty"] = t["Bounty"].HasValues, ["IsDoubleUp"] = t.Value<bool?>("IsDoubleUp") == true
             };
         }
+
+        /// <summary>What registering with cash costs: the buy-in, the fee and the bounty, the parts of the details' BuyIn.</summary>
+        private static double CashPrice(JObject t) => Num(t["BuyIn"]) + Num(t["EntryFee"]) + (t["Bounty"].HasValues ? Num(t["Bounty"]["Fee"]) : 0);
 
         private static bool IsFreeroll(JObject t) => Num(t["BuyIn"]) == 0 && Num(t["EntryFee"]) == 0;
 

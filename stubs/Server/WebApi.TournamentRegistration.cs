@@ -65,8 +65,8 @@ namespace OBDAVEL.Server
 
         #region Registration (lobby socket)
         /// <summary>
-        /// Registers the player for the tournament, paying by mode: O freeroll, RM cash (buy-in + fee), TC tournament chips,
-        /// VP VIP points, TK the ticket named. Returns the reply fields: Y or N, the tournament id, the message.
+        /// Registers the player for the tournament, paying by mode: O freeroll, RM cash (buy-in + fee + bounty), TC tournament
+        /// chips, VP VIP points, TK the ticket named. Returns the reply fields: Y or N, the tournament id, the message.
         /// </summary>
         internal string[] Register(JObject player, string tourId, string ticketId, string mode)
         {
@@ -85,7 +85,7 @@ namespace OBDAVEL.Server
                     if (!IsFreeroll(t)) reason = "This tournament is not a freeroll.";
                     break;
                 case "RM":
-                    balance = "PlayerChip"; price = Num(t["BuyIn"]) + Num(t["EntryFee"]);
+                    balance = "PlayerChip"; price = CashPrice(t);
                     break;
                 case "TC":
                     balance = "PlayerTourneyChips"; price = Num(t["TourneyChips"]);
