@@ -1,11 +1,13 @@
 // Stand-in for the phone: boots the app as the launcher does, shows each screen as text lines and
-// turns typed commands into touches (show, tap NAME [N [INNER]], tab NAME, pull NAME, type NAME TEXT, back, quit).
+// turns typed commands into touches (show, tap NAME [N [INNER]], tab NAME, pull NAME, rotate, type NAME TEXT, back, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using OBDAVEL.UtilityClasses;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -25,10 +27,15 @@ namespace OBDAVEL.Phone
 
         private Phone(TextWriter screen) { Screen = screen; }
 
-        /// <summary>Starts the app against the web API at serverBaseUrl, as a phone's launcher would.</summary>
+        /// <summary>
+        /// Starts the app against the web API at serverBaseUrl (default the server's own, http://127.0.0.1:8080/), as a
+        /// phone's launcher would, once that server answers.
+        /// </summary>
         public static Phone Boot(string serverBaseUrl, TextWriter screen = null)
         {
             var phone = new Phone(screen ?? TextWriter.Null);
+            if (string.IsNullOrEmpty(serverBaseUrl)) serverBaseUrl = "http://127.0.0.1:8080/";
+            phone.WaitForServer(serverBaseUrl);
             SynchronizationContextSet(phone.Queue);
             Device.PlatformServices = new PlatformServices(phone.Queue, uri => phone.Print("open: " + uri));
             Device.Info = new PhoneDeviceInfo();
@@ -36,11 +43,8 @@ namespace OBDAVEL.Phone
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IDeserializer, Deserializer>();
             DeviceServices.Register(phone);
-            if (!string.IsNullOrEmpty(serverBaseUrl))
-            {
-                ModCommon.MainAPIService_URL = serverBaseUrl;
-                ModCommon.WebAPi = serverBaseUrl;
-            }
+            ModCommon.MainAPIService_URL = serverBaseUrl;
+            ModCommon.WebAPi = serverBaseUrl;
             phone.Watch();
             // A new phone: no message subscriptions of an earlier run's pages are left, and the
             // animation clock is made anew on this phone's UI queue.
@@ -51,6 +55,19 @@ namespace OBDAVEL.Phone
             phone.Show(phone.App.MainPage);
             phone.Pump();
             return phone;
+        }
+
+        /// <summary>Waits until the server at the URL answers (any answer), so the app's first call reaches it.</summary>
+        private void WaitForServer(string url)
+        {
+            using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) })
+                for (bool told = false; ; told = true)
+                {
+                    try { client.GetAsync(url).GetAwaiter().GetResult().Dispose(); return; }
+                    catch (Exception) when (!told) { Print("waiting: server " + url); }
+                    catch (Exception) { }
+                    Thread.Sleep(250);
+                }
         }
 
         static void SynchronizationContextSet(UiQueue queue) => System.Threading.SynchronizationContext.SetSynchronizationContext(queue);
@@ -215,6 +232,7 @@ namespace OBDAVEL.Phone
                 case "back": Back(); break;
                 case "tab": SelectTab(command.Substring(3).Trim()); break;
                 case "pull": Pull(Find(words[1])); break;
+                case "rotate": Rotate(); break;
                 case "quit": Close(); break;
                 default: Print("error: unknown command " + words[0]); break;
             }
@@ -261,13 +279,14 @@ namespace OBDAVEL.Phone
         private Element Find(string name)
         {
             var top = Top ?? throw new InvalidOperationException("no page");
-            if (Named(top).TryGetValue(name, out var element) && (!(element is VisualElement named) || IsShown(named))) return element;
-            var found = ShownNamed(top, name) ?? element ?? top.Descendants().OfType<VisualElement>().FirstOrDefault(v => IsShown(v) && Shows(v, name));
+            if (Named(top).TryGetValue(name, out var element) && OnScreen(element)) return element;
+            var found = ShownNamed(top, name) ?? top.Descendants().OfType<VisualElement>().FirstOrDefault(v => IsShown(v) && Shows(v, name));
             return found ?? throw new InvalidOperationException("no view " + name + " on " + top.GetType().Name);
         }
 
         private void Tap(Element element)
         {
+            if (!OnScreen(element)) throw new InvalidOperationException("no view " + (element.StyleId ?? element.GetType().Name) + " on " + Top.GetType().Name);
             if (!TakesTaps(element)) element = CoveringTap(element) ?? element;
             for (var e = element; e != null; e = e.Parent)
             {
@@ -342,7 +361,7 @@ namespace OBDAVEL.Phone
             Print("screen: " + top.GetType().Name);
             foreach (var pair in Named(top))
             {
-                if (pair.Value is VisualElement v && !IsShown(v)) continue;
+                if (!OnScreen(pair.Value)) continue;
                 string text = Describe(pair.Value);
                 if (text != null) Print("  " + pair.Key + ": " + text);
                 foreach (var rowText in Rows(pair.Value)) Print("    " + rowText);
@@ -353,6 +372,14 @@ namespace OBDAVEL.Phone
         {
             for (Element e = v; e != null; e = e.Parent) if (e is VisualElement ve && !ve.IsVisible) return false;
             return true;
+        }
+
+        /// <summary>Whether the element is in the top page's tree and shown: it and its parents up to the page visible.</summary>
+        bool OnScreen(Element element)
+        {
+            var top = Top;
+            for (; element != null && element != top; element = element.Parent) if (element is VisualElement v && !v.IsVisible) return false;
+            return element != null;
         }
 
         static string Describe(Element e)

@@ -154,9 +154,7 @@ namespace OBDAVEL.Tests
         public void RotatingSwitchesListAndGrid()
         {
             using var h = LoggedIn();
-            var turn = (MR.Gestures.RelativeLayout)((ContentPage)h.Phone.Top).Content;
-            turn.HandleRotate(90);
-            h.Phone.Pump();
+            h.Phone.Do("rotate");
             Assert.False(View<ListView>(h, "TourneyList1").IsVisible);
             Assert.True(Shows(h, All));
             h.Phone.Do("show");
@@ -164,8 +162,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("tap TourneyList2 3");
             Assert.True(h.Phone.WaitFor("page: TournamentGameDetails"));
             h.Phone.Do("back");
-            turn.HandleRotate(90);
-            h.Phone.Pump();
+            h.Phone.Do("rotate");
             Assert.True(View<ListView>(h, "TourneyList1").IsVisible);
             Assert.True(Shows(h, All));
         }
