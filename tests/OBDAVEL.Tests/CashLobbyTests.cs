@@ -142,7 +142,7 @@ namespace OBDAVEL.Tests
         {
             using var h = Lobby();
             h.Phone.Do("tap lblSortBuyIn");
-            Assert.Equal(new[] { "Texas Starter", "Omaha Big", "Texas High Roller" }, Tables(h).Where((t, i) => i == 0 || i >= 10));
+            Assert.Equal(new[] { "Texas Starter", "Texas Heads-Up", "Omaha Big", "Texas High Roller" }, Tables(h).Where((t, i) => i == 0 || i >= 9));
             h.Phone.Do("tap lblSortBuyIn");
             Assert.Equal("Texas High Roller", Tables(h)[0]);
             h.Phone.Do("tap ListViewIcon");

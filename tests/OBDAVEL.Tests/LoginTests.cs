@@ -95,7 +95,7 @@ namespace OBDAVEL.Tests
             Assert.True(h.Saw("toast: Welcome newbie, your account is ready: please log in"));
             h.Phone.Do("tap btnLogin");
             Assert.True(h.Phone.RunUntil(() => Application.Current.MainPage is MainTabPage));
-            Assert.Equal(105, App.objMainUserViewModel.UserId);
+            Assert.Equal(106, App.objMainUserViewModel.UserId);
         }
 
         [Fact]
@@ -111,7 +111,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("tap Btn_RegisterUser");
             Assert.True(h.Phone.WaitFor("toast: The user name Carol is already taken"));
             Assert.Equal("IPhoneRegister", h.Phone.Top.GetType().Name);
-            Assert.Equal(4, h.Server.State.Table("players").Count);
+            Assert.Equal(5, h.Server.State.Table("players").Count);
         }
 
         [Fact]

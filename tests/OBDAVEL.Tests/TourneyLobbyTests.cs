@@ -115,7 +115,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("tap BtnFilter");
             h.Phone.Do("tap ChkFREEROLL");
             h.Phone.Do("tap BtnFilter");
-            Assert.True(Shows(h, "Daily Freeroll"));
+            Assert.True(Shows(h, "Daily Freeroll", "Hold'em Sit & Go 6-Max"));
             h.Phone.Do("tap BtnFilter");
             h.Phone.Do("tap BtnFilterReset");
             Assert.True(Shows(h, All));
