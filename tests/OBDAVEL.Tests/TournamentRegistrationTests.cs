@@ -78,6 +78,15 @@ namespace OBDAVEL.Tests
         }
 
         [Fact]
+        public void CashPaysTheBuyInFeeAndBountyStated()
+        {
+            using var h = Register("alice", 3);
+            h.Phone.Do("tap BtnOk");
+            Assert.True(h.Phone.WaitFor("toast: You are registered for Knockout Bounty Hunt."));
+            Assert.True(h.Phone.RunUntil(() => App.objMainUserViewModel.PlayerChip == 2420));
+        }
+
+        [Fact]
         public void AlreadyRegisteredGetsTheToast()
         {
             using var h = Register("alice", 0);
