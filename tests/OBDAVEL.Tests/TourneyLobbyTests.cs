@@ -100,7 +100,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("tap BtnFilter");
             h.Phone.Do("tap ChkFREEROLL");
             h.Phone.Do("tap BtnFilter");
-            Assert.True(Shows(h, "Daily Freeroll"));
+            Assert.True(Shows(h, "Daily Freeroll", "Hold'em Sit & Go 6-Max"));
             h.Phone.Do("tap BtnFilter");
             h.Phone.Do("tap BtnFilterReset");
             Assert.True(Shows(h, All));
@@ -139,9 +139,7 @@ namespace OBDAVEL.Tests
         public void RotatingSwitchesListAndGrid()
         {
             using var h = LoggedIn();
-            var turn = (MR.Gestures.RelativeLayout)((ContentPage)h.Phone.Top).Content;
-            turn.HandleRotate(90);
-            h.Phone.Pump();
+            h.Phone.Do("rotate");
             Assert.False(View<ListView>(h, "TourneyList1").IsVisible);
             Assert.True(Shows(h, All));
             h.Phone.Do("show");
@@ -149,8 +147,7 @@ namespace OBDAVEL.Tests
             h.Phone.Do("tap TourneyList2 3");
             Assert.True(h.Phone.WaitFor("page: TournamentGameDetails"));
             h.Phone.Do("back");
-            turn.HandleRotate(90);
-            h.Phone.Pump();
+            h.Phone.Do("rotate");
             Assert.True(View<ListView>(h, "TourneyList1").IsVisible);
             Assert.True(Shows(h, All));
         }
