@@ -41,7 +41,7 @@ namespace OBDAVEL.Server
             session.Send("CREDITINFO", Text(player["PlayerChip"]), Text(player["PlayerTourneyChips"]), Text(player["VIPChips"]));
         }
 
-        /// <summary>REFILLPLAYMONEY\t{email}\t{SkinID}: tops a play-money player below the settings' RefillAmount up to it.</summary>
+        /// <summary>REFILLPLAYMONEY\t{email}\t{SkinID}: tops a play-money player below the settings' RefillAmount up to it (no answer: the client asks CREDITINFO).</summary>
         public void On_REFILLPLAYMONEY(Session session, string[] fields)
         {
             JObject player = State.FindPlayer(Field(fields, 1));
@@ -51,9 +51,8 @@ namespace OBDAVEL.Server
             else if (Field(fields, 2) != Text(player["SkinID"])) reason = "Invalid skin";
             else if (YN(player["IsPlayMoney"]) != "Y") reason = "Refill is only for play money accounts";
             else if (((decimal?)player["PlayerChip"] ?? 0m) >= amount) reason = "You can refill only when your chips are below " + Text(amount);
-            if (reason != null) { session.Send("REFILLPLAYMONEY", "N", reason); return; }
+            if (reason != null) { State.AddLog("REFILLPLAYMONEY refused: " + reason); return; }
             player["PlayerChip"] = amount;
-            session.Send("REFILLPLAYMONEY", "Y", "Your chips have been refilled to " + Text(amount));
         }
 
         /// <summary>LOGOUT[\t{email}] -> LOGOUTSUCCESS</summary>
