@@ -1,7 +1,6 @@
 // The game server stand-in, login area of the lobby: login, logout, balances, play-money refill, version, error log.
 using System;
 using System.Globalization;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace OBDAVEL.Server
@@ -27,10 +26,9 @@ namespace OBDAVEL.Server
             if (player == null || (string)player["Password"] != password) { session.Send("LOGINFAILED", "Invalid user name or password"); return; }
             if (YN(player["Blocked"]) == "Y") { session.Send("LOGINFAILED", "Your account is blocked, please contact support"); return; }
             session.Player = player;
-            JObject profile = State.Table("profiles").OfType<JObject>().FirstOrDefault(p => Text(p["UserId"]) == Text(player["UserId"]));
             session.Send("LOGINSUCCESS", Text(player["UserId"]), Text(player["UserName"]), Text(player["SkinID"]),
                 Text(player["PlayerChip"]), Text(player["PlayerTourneyChips"]), Text(player["VIPChips"]),
-                YN(player["IsPlayMoney"]), Text(player["Email"]), YN(player["IsEmailVerified"]), Text(profile?["Avatar"] ?? "Avatar1"));
+                YN(player["IsPlayMoney"]), Text(player["Email"]), YN(player["IsEmailVerified"]), Server.Api.AvatarOf(Text(player["UserId"])));
         }
 
         /// <summary>CREDITINFO -> CREDITINFO\t{PlayerChip}\t{PlayerTourneyChips}\t{VIPChips} (after login).</summary>

@@ -110,7 +110,7 @@ namespace OBDAVEL.Server
             return new JObject
             {
                 ["UserName"] = player["UserName"],
-                ["Avatar"] = Profile(playerId, false)?["Avatar"] ?? "Avatar1",
+                ["Avatar"] = AvatarOf(playerId),
                 ["TotalHands"] = hands.Count,
                 ["TotalGames"] = balances.Count,
                 ["Winner"] = balances.Count(b => b > 0),
@@ -176,6 +176,9 @@ namespace OBDAVEL.Server
             if (profile == null && make) profiles.Add(profile = new JObject { ["UserId"] = userId });
             return profile;
         }
+
+        /// <summary>The player's avatar: the one chosen, else the first default one.</summary>
+        internal string AvatarOf(string userId) => (string)Profile(userId, false)?["Avatar"] ?? "Avatar1";
 
         /// <summary>SavePlayerAvatar {UserId, AvatarName}: one of the default avatars becomes the player's picture.</summary>
         public object SavePlayerAvatar(JToken request, string[] pathArgs)
