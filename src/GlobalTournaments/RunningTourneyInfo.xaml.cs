@@ -108,7 +108,7 @@ namespace OBDAVEL.Views.GlobalTournaments
 
         ~RunningTourneyInfo()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()

@@ -37,6 +37,8 @@ namespace OBDAVEL.Views.GlobalTournaments
 			}
 			catch (global::System.Exception ex)
 			{
+				IsTapped = false;
+				tvm.IsEnableButton = true;
 				ModCommon.TraceLog(("Error TournamentGameDetails-OpenGameTable " + ex.Message.ToString()));
 			}
 		}

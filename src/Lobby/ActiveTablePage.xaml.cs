@@ -196,7 +196,7 @@ namespace OBDAVEL.Views.Lobby {
     #region -- Dispose --
 
     ~ActiveTablePage() {
-      Dispose();
+      Dispose(false);
     }
 
     public void Dispose() {

@@ -292,8 +292,8 @@ namespace OBDAVEL.Views.Lobby
         #region 3. Destructors and dispose Method
         ~NewGameLobby()
         {
-            // Dispose also suppresses finalization, so this runs at most once per object.
-            Dispose();
+            // From the finalizer only this object's own state is released, not the handle.
+            Dispose(false);
         }
         // Implement IDisposable.
         // Do not make this method virtual.

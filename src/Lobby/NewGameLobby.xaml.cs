@@ -72,6 +72,7 @@ namespace OBDAVEL.Views.Lobby {
 
       } catch (Exception ex) {
         IsTapped = false;
+        vm.IsBusy = false;
         await ModCommon.ClosePopupPage();
         ModCommon.TraceLog("Error Lobby-Handle_ItemTapped [INNER]" + ex.Message.ToString());
       }

@@ -302,8 +302,8 @@ namespace OBDAVEL.Views.Lobby
                 {
                     ImgNoDataFound.IsVisible = false;
                 }
-                // The busy indicator covers the fetch and the binding. It is cleared only when
-                // both succeed.
+                // The busy indicator covers the fetch and the binding, and is cleared when they end
+                // or fail.
                 vm.IsBusy = true;
                 ObjLobbyTables = await vm.GetAllMTTTables();
 
@@ -315,6 +315,7 @@ namespace OBDAVEL.Views.Lobby
             }
             catch (Exception ex)
             {
+                vm.IsBusy = false;
                 ModCommon.TraceLog("Error TourneyLobby-LoadLobbydata " + ex.Message.ToString());
             }
         }
@@ -500,7 +501,7 @@ namespace OBDAVEL.Views.Lobby
         
         ~NewTourneyLobby()  
         {  
-            this.Dispose();  
+            this.Dispose(false);  
         }  
         public void Dispose()    
         {    

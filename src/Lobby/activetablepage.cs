@@ -68,6 +68,8 @@ namespace OBDAVEL.Views.Lobby
 			}
 			catch (Exception ex)
 			{
+				ActiveTableList.IsEnabled = true;
+				vm.IsBusy = false;
 				ModCommon.TraceLog ("Error ActiveTab-OnCloseTable " + ex.Message);
 			}
 		}

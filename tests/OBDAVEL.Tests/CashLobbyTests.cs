@@ -212,6 +212,9 @@ namespace OBDAVEL.Tests
                 h.Phone.Do("tap ImgOK");
                 Assert.True(h.Saw("popup gone: GPSPopup"));
                 Environment.SetEnvironmentVariable("OBDAVEL_PERMISSION", "Granted");
+                Environment.SetEnvironmentVariable("OBDAVEL_GPS", "unknown");
+                Do(h, "tap GameTableList 5");
+                Assert.False(h.Saw("popup: GameTableOptions"));
                 Environment.SetEnvironmentVariable("OBDAVEL_GPS", "40.4168,-3.7038");
                 h.Phone.Do("tap GameTableList 5");
                 Assert.True(h.Phone.WaitFor("popup: GameTableOptions"));

@@ -40,6 +40,8 @@ namespace OBDAVEL.Tests
             h.Login("alice", "alice123");
             h.Phone.Do("tab NewTourneyLobby");
             Assert.True(Shows(h, All), string.Join(", ", Names(h)));
+            // The lobby loads the list twice as it appears: the later answer lands before a test goes on.
+            h.Phone.RunUntil(() => false, 500);
             return h;
         }
 
