@@ -55,7 +55,7 @@ namespace OBDAVEL.Views.CommanPages
                     Browser.Source = liveSource;
                 }
                 else if (CallFrom == "BottomBanner") {
-                    liveSource.Url = ModCommon.IsPlayMoneyUser ? ModCommon.BaseURL + "APP/mobile/topbanner-ios.asp" : ModCommon.BaseURL + "APP/mobile/bottombanner-android.asp";
+                    liveSource.Url = ModCommon.IsPlayMoneyUser ? ModCommon.BaseURL + "APP/mobile/bottombanner-ios.asp" : ModCommon.BaseURL + "APP/mobile/bottombanner-android.asp";
                     Browser.Source = htmlSource;
                     await Task.Delay(1000);
                     Browser.Source = liveSource;

@@ -48,13 +48,12 @@ namespace OBDAVEL.Views.CommanPages
                 ImgMaintanance.IsVisible = true;
             }
         }
-        void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
+        async void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
         {
             try
             {
                 ShowActivityIndicator(true);
-                // Disabled to block repeat taps; only ShowActivityIndicator(false) turns it back
-                // on.
+                // Disabled to block repeat taps; ShowActivityIndicator(false) turns it back on.
                 ImgUpdate.IsEnabled = false;
                 if (Device.RuntimePlatform == Device.Android)
                 {
@@ -63,7 +62,7 @@ namespace OBDAVEL.Views.CommanPages
                     // Logout failures are logged and swallowed so the app still closes.
                     try
                     {
-                        App.objMainUserViewModel.SendLogout();
+                        await App.objMainUserViewModel.SendLogout();
                         ModCommon.UnsubscribeMessage();
                     }
                     catch (Exception ex)
@@ -87,6 +86,8 @@ namespace OBDAVEL.Views.CommanPages
                 {
                     Uri uri = new Uri(ModCommon.IOSDownloadLink);
                     this.openURL(uri.ToString());
+                    // The store opens outside the app, so the button works again on return.
+                    ShowActivityIndicator(false);
                 }
 
             }

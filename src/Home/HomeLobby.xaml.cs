@@ -204,6 +204,7 @@ namespace OBDAVEL.Views.Home
             }
             catch (Exception ex)
             {
+                IsClicked = false;
                 ModCommon.TraceLog("Error HomePage OnOpenCashierTapped " + ex.Message.ToString());
             }
         }
@@ -240,6 +241,7 @@ namespace OBDAVEL.Views.Home
             }
             catch (Exception ex)
             {
+                IsClicked = false;
                 ModCommon.TraceLog("Error HomePage OnBellTap " + ex.Message.ToString());
             }
         }
@@ -261,6 +263,7 @@ namespace OBDAVEL.Views.Home
             }
             catch (Exception ex)
             {
+                IsClicked = false;
                 ModCommon.TraceLog("Error HomePage OnGiftTap " + ex.Message.ToString());
             }
         }
@@ -496,7 +499,7 @@ namespace OBDAVEL.Views.Home
 
         ~HomeLobby()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()

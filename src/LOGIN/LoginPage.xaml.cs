@@ -46,7 +46,8 @@ namespace OBDAVEL.Views.LOGIN
             Email.Completed += (sender, e) => Password.Focus();
             // The keyboard's return key on the password field runs the login command directly.
             Password.Completed += (sender, e) => { if (App.objMainUserViewModel != null) App.objMainUserViewModel.OpenLobby.Execute(null); };
-            // Fire-and-forget: the constructor does not wait, and failures are only logged.
+            // Fire-and-forget: the constructor does not wait; a failure is logged and leaves the
+            // login enabled, which connects again when tapped.
             CheckVersions();
         }
         #endregion
@@ -86,7 +87,12 @@ namespace OBDAVEL.Views.LOGIN
                 App.objMainUserViewModel.Tapped = false;
                 App.objMainUserViewModel.IsEnableLogin = true;
             }
-            catch (Exception e) { ModCommon.TraceLog("Error Login-CheckVersions " + e.Message); }
+            catch (Exception e)
+            {
+                App.objMainUserViewModel.IsBusy = false;
+                App.objMainUserViewModel.IsEnableLogin = true;
+                ModCommon.TraceLog("Error Login-CheckVersions " + e.Message);
+            }
         }
         #endregion CheckVersions()
 

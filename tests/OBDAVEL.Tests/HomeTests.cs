@@ -103,7 +103,7 @@ namespace OBDAVEL.Tests
             dynamic encryption = Activator.CreateInstance(typeof(App).Assembly.GetType("OBDAVEL.UtilityClasses.Encryption"));
             Assert.StartsWith("bob|bob123|1|0|", (string)encryption.Decrypt(sid));
             Application.Current.MainPage.Navigation.PushModalAsync(new ContentPage { Content = new AppBanners { CallFrom = "BottomBanner" } });
-            Assert.True(h.Phone.WaitFor("web: " + h.Server.BaseUrl + "APP/mobile/topbanner-ios.asp"));
+            Assert.True(h.Phone.WaitFor("web: " + h.Server.BaseUrl + "APP/mobile/bottombanner-ios.asp"));
         }
 
         [Fact]

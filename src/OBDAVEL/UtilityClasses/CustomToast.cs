@@ -91,8 +91,8 @@ namespace OBDAVEL.UtilityClasses
         }
 
         /// <summary>
-        /// Shows an alert on the main thread, chosen by code "1" short, "2" long, "3" top. An
-        /// unknown code shows nothing, and IsAppActive is not checked here.
+        /// Shows an alert on the main thread, chosen by code "1" short, "2" long, "3" top, "4"
+        /// bottom. An unknown code shows nothing, and IsAppActive is not checked here.
         /// </summary>
         public static void DisplayMsg(string Message, string MsgType)
         {
@@ -112,7 +112,7 @@ namespace OBDAVEL.UtilityClasses
                             DependencyService.Get<IMessage>().LongTopAlert(Message, 100);
                             break;
                         case "4":
-                            DependencyService.Get<IMessage>().LongTopAlert(Message, 100);
+                            DependencyService.Get<IMessage>().LongBottomAlert(Message, 250);
                             break;
                     }
                 }
