@@ -28,7 +28,7 @@ namespace OBDAVEL.Views.Profile
             // translated text from the XAML.
             if (this.message == "SETTINGS")
             {
-                AlertMessage.Text = "Do you really want to switch user?";
+                AlertMessage.Text = App.translateExtension.TranslateTextValue("AlertMessage");
             }
             else if (this.message == "LOGOUT")
             {

@@ -70,11 +70,8 @@ namespace OBDAVEL.Server
         }
 
         /// <summary>A MM/dd/yyyy day, whatever separator the phone's culture put between its parts.</summary>
-        private static DateTime VisualizerDate(JToken value)
-        {
-            string[] parts = ((string)value ?? "").Split('/', '-', '.', ' ');
-            return new DateTime(int.Parse(parts[2]), int.Parse(parts[0]), int.Parse(parts[1]));
-        }
+        private static DateTime VisualizerDate(JToken value) =>
+            DateTime.ParseExact((string)value, "MM/dd/yyyy", CultureInfo.InvariantCulture);
 
         /// <summary>GetPlayerSessions {UserId}: the player's game sessions (day, number, hands, chips won or lost), the last one first.</summary>
         public object GetPlayerSessions(JToken request, string[] pathArgs)

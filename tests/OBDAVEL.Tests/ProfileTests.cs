@@ -127,6 +127,8 @@ namespace OBDAVEL.Tests
             Assert.IsType<SoundSettingPopupPage>(h.Phone.Top);
             h.Phone.Do("show");
             Assert.Contains("  RB_MuteImage: image RadioBtn2", h.Phone.Lines);
+            Step(h, "tap lblSaveButton", "popup gone: SoundSettingPopupPage");
+            Assert.True(SettingsImplementationChanges.IsMuteAll && SettingsImplementationChanges.IsTurnEnd);
         }
 
         [Fact]
@@ -138,6 +140,7 @@ namespace OBDAVEL.Tests
             try
             {
                 OpenSetting(h, 2, "ThemeSettingPopupPage");
+                Assert.True(((ContentPage)h.Phone.Top).Content.Width > 0);
                 h.Phone.Do("tap TableItemList 2");
                 h.Phone.Do("tap FaceCardItemList 3");
                 h.Phone.Do("tap BackCardItemList 1");

@@ -104,7 +104,12 @@ namespace OBDAVEL.Tests
         {
             using var h = new Harness();
             h.Login("alice", "alice123");
+            // A device whose dates are written with '-' still sends them as the service reads them.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator = "-";
             var popup = new SelectHandForVisualizer();
+            CultureInfo.CurrentCulture = culture;
             Push(h, popup);
             h.Phone.Do("tap btnSearch");
             Assert.True(h.Saw("toast: Please select a game type."));

@@ -2,6 +2,7 @@ using OBDAVEL.UtilityClasses;
 using OBDAVEL.ViewModels.CommanPages;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -49,11 +50,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
                 vm.V_StartDate = TodaysDate.ToString("dd/MM/yyyy");
                 vm.V_EndDate = TodaysDate.ToString("dd/MM/yyyy");
-                vm.SendStartDate = TodaysDate.ToString("MM/dd/yyyy");
+                vm.SendStartDate = TodaysDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                 // The sent range starts today and ends tomorrow, covering just today. Display
-                // strings are day-first and sent strings are month-first. In these custom formats
-                // '/' is the current culture's date separator.
-                vm.SendEndDate = TodaysDate.AddDays(1).ToString("MM/dd/yyyy");
+                // strings are day-first in the device's date separator; sent strings are
+                // month-first with '/'.
+                vm.SendEndDate = TodaysDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                 vm.EnableVisualizerFilters = true;
             }
             catch (Exception Ex)
@@ -115,7 +116,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                     if (IsStartDateSelected)
                     {
                         vm.V_EndDate = StartDate.ToString("dd/MM/yyyy");
-                        vm.SendEndDate = StartDate.AddDays(1).ToString("MM/dd/yyyy");
+                        vm.SendEndDate = StartDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                     }
                     HideCalendar();
                 }
@@ -141,7 +142,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                     if (IsStartDateSelected)
                     {
                         vm.V_EndDate = StartDate.ToString("dd/MM/yyyy");
-                        vm.SendEndDate = StartDate.AddDays(1).ToString("MM/dd/yyyy");
+                        vm.SendEndDate = StartDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                     }
                     HideCalendar();
                 }
@@ -193,7 +194,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                     StartDate = e.DateTime;
                     CalendarCtrl.SelectedDate = e.DateTime;
                     vm.V_StartDate = StartDate.ToString("dd/MM/yyyy");
-                    vm.SendStartDate = StartDate.ToString("MM/dd/yyyy");
+                    vm.SendStartDate = StartDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                     lblFromDate.TextColor = Color.White;
                     lblToDate.TextColor = Color.FromHex("#C4B042");
                 }
@@ -224,7 +225,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                             vm.V_EndDate = EndDate.ToString("dd/MM/yyyy");
                             // The sent end is one day past the chosen end, so the chosen end day
                             // is included. Start 10/03 with end 12/03 sends 03/10 to 03/13.
-                            vm.SendEndDate = EndDate.AddDays(1).ToString("MM/dd/yyyy");
+                            vm.SendEndDate = EndDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                             lblToDate.TextColor = Color.White;
                             CalendarCtrl.IsVisible = false;
                         }
@@ -270,6 +271,12 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
+                // As when the calendar is closed from a date: a start without an end is that day alone.
+                if (IsStartDateSelected)
+                {
+                    vm.V_EndDate = StartDate.ToString("dd/MM/yyyy");
+                    vm.SendEndDate = StartDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                }
                 HideCalendar();
             }
             catch (Exception Ex)
@@ -414,8 +421,8 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                 vm.SelectedGameName = "Select Game Type";
                 vm.V_StartDate = TodaysDate.ToString("dd/MM/yyyy");
                 vm.V_EndDate = TodaysDate.ToString("dd/MM/yyyy");
-                vm.SendStartDate = TodaysDate.ToString("MM/dd/yyyy");
-                vm.SendEndDate = TodaysDate.AddDays(1).ToString("MM/dd/yyyy");
+                vm.SendStartDate = TodaysDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                vm.SendEndDate = TodaysDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                 HandDetailList.ItemsSource = null;
                 ModCommon.ObjHandVisualizerList.Clear();
                 ObjGameTypeList.IsVisible = false;

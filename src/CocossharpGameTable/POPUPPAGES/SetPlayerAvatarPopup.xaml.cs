@@ -50,11 +50,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                        await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
-                            await imgCropper.ShowCamera(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
+                            await imgCropper.ShowCamera(this);
                         }
                     }
                     catch (Exception ex)
@@ -84,11 +84,11 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                         await ClosePopup();
                         using (var imgCropper = new NativeControls.ImageCropper())
                         {
-                            await imgCropper.ShowGallary(this);
                             imgCropper.Success = (imageFile) =>
                             {
                                 this.UploadPlayerAvatar(imageFile);
                             };
+                            await imgCropper.ShowGallary(this);
                         }
                     }
                     catch (Exception ex)

@@ -66,6 +66,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception ex)
             {
+                ModCommon.TraceLog("Error  ShowOwnEmojiPopup GetProfileData " + ex.Message.ToString() + ex.StackTrace);
 
             }
         }
@@ -186,7 +187,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         #region Dispose
          ~ShowOwnProfileData()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()

@@ -92,7 +92,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES {
 
 		~TableExitPopup()
 		{
-			Dispose();
+			Dispose(false);
 		}
 
 		public void Dispose()

@@ -44,8 +44,8 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
                 GetTourneyData mGetTourneyData = await GetTourneyInfoData();
 
-                // This is null only when the response deserializes to null. A failed call instead
-                // returns an empty GetTourneyData, so the rows still appear with default values.
+                // This is null when the call fails or the response deserializes to null; no rows
+                // are shown then.
                 if (mGetTourneyData != null)
                 {
                     // Only "es" selects Spanish headers. Any other language value gets English.
@@ -91,6 +91,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception ex)
             {
+                ObjTourneyInfo = null;
                 ModCommon.TraceLog("Error TourneyInfo-GetTourneyInfoData " + ex.Message.ToString());
             }
 
@@ -125,7 +126,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
         ~TourneyInfo()
         {
-            Dispose();
+            Dispose(false);
         }
         public void Dispose()
         {

@@ -117,7 +117,7 @@ namespace OBDAVEL.Views.GameTables.SubViews
         #region GC
         ~FoldCheckPopup()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()
