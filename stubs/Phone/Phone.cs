@@ -46,10 +46,10 @@ namespace OBDAVEL.Phone
             ModCommon.MainAPIService_URL = serverBaseUrl;
             ModCommon.WebAPi = serverBaseUrl;
             phone.Watch();
-            // A new phone: no message subscriptions of an earlier run's pages are left, and the
-            // animation clock is made anew on this phone's UI queue.
+            // A new phone: no message subscriptions of an earlier run's pages are left. The animation
+            // clock stays one for the process, as its handles are: an earlier page's late stop then
+            // removes its own animation, not one of this phone's.
             typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            typeof(Ticker).GetProperty("Default").SetValue(null, null);
             phone.App = new App();
             phone.Attach(phone.App);
             phone.Show(phone.App.MainPage);
@@ -109,7 +109,7 @@ namespace OBDAVEL.Phone
             _ => page
         };
 
-        private static Phone Active;
+        internal static Phone Active;
 
         private void Watch()
         {

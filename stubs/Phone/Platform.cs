@@ -50,7 +50,7 @@ namespace OBDAVEL.Phone
             }, null), null, interval, Timeout.InfiniteTimeSpan);
         }
 
-        public Ticker CreateTicker() => new PhoneTicker(Queue);
+        public Ticker CreateTicker() => new PhoneTicker();
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
         {
@@ -80,12 +80,11 @@ namespace OBDAVEL.Phone
         }
     }
 
+    /// <summary>The animation clock, on the UI queue of the phone started last.</summary>
     class PhoneTicker : Ticker
     {
-        private readonly UiQueue Queue;
         private Timer Timer;
-        public PhoneTicker(UiQueue queue) { Queue = queue; }
-        protected override void EnableTimer() => Timer = new Timer(_ => Queue.Post(__ => SendSignals(), null), null, 16, 16);
+        protected override void EnableTimer() => Timer = new Timer(_ => Phone.Active.Queue.Post(__ => SendSignals(), null), null, 16, 16);
         protected override void DisableTimer() { Timer?.Dispose(); Timer = null; }
     }
 

@@ -73,7 +73,7 @@ namespace OBDAVEL.Tests
             using var h = LoggedIn();
             h.Phone.Do("tab HomeLobby");
             h.Phone.Do("tap btnTournies");
-            Assert.True(h.Phone.RunUntil(() => h.Phone.Top is NewTourneyLobby));
+            Assert.True(h.Phone.RunUntil(() => h.Phone.Top is NewTourneyLobby), string.Join("\n", h.Phone.Lines));
             Assert.True(Shows(h, Omaha));
             h.Phone.Do("tab HomeLobby");
             h.Phone.Do("tap btnfreerolls");
