@@ -35,7 +35,7 @@ namespace OBDAVEL.Views.GlobalTournaments
             __InitComponentRuntime();
             // The rows of the three lists are built by the page's templates, which take their
             // converters from this page and the application.
-            EntryListView.ItemTemplate = new DataTemplate(new jl { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
+            EntryListView.ItemTemplate = new DataTemplate(new EntryCellTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
             TableListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
             RewardListView.ItemTemplate = new DataTemplate(new PayoutCellTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
         }
@@ -221,7 +221,7 @@ namespace OBDAVEL.Views.GlobalTournaments
         }
         #endregion
 
-        private sealed partial class jl
+        private sealed partial class EntryCellTemplate
         {
             internal object[] parentValues;
             internal TournamentGameDetails root;

@@ -4,7 +4,7 @@ namespace OBDAVEL.Views.IPhone
 {
     /// <summary>
     /// The content of a tournament row in the lobby's list template; the lobby shows its rows
-    /// with its own row template (NewTourneyLobby.ha).
+    /// with its own row template (NewTourneyLobby.TourneyRowTemplate).
     /// </summary>
     public class RegisterList28 : ContentView
     {

@@ -177,7 +177,7 @@ namespace OBDAVEL.Views.Lobby
             ActiveTableList.FlowItemTapped += Handle_ItemTapped;
             ActiveTableList.SetBinding(ListView.IsRefreshingProperty, "IsRefreshing");
             ActiveTableList.SetBinding(ListView.RefreshCommandProperty, "ActiveTableRefreshCommand");
-            var cellTemplate = new fm { root = this };
+            var cellTemplate = new ActiveTableCardTemplate { page = this };
             var template = new DataTemplate(cellTemplate.LoadDataTemplate);
             cellTemplate.parentValues = new object[] { template, ActiveTableList, grdActiveTab, mainLayout, this };
             ActiveTableList.FlowColumnTemplate = template;

@@ -4,13 +4,13 @@ namespace OBDAVEL.Views.Lobby
 {
 	public partial class ActiveTablePage : ContentPage, System.IDisposable
 	{
-		private sealed partial class fm
+		private sealed partial class ActiveTableCardTemplate
 		{
 			/// <summary>
 			/// The page whose OnCloseTable the close box calls, and the elements whose resources
 			/// FindResource looks in first.
 			/// </summary>
-			internal ActiveTablePage root;
+			internal ActiveTablePage page;
 			internal object[] parentValues;
 
 			/// <summary>
@@ -388,10 +388,9 @@ namespace OBDAVEL.Views.Lobby
 				// Like the X it covers, the box is there only on a watched table's card.
 				imgShowt.SetBinding(BoxView.IsVisibleProperty, "IsWatcher");
 				TapGestureRecognizer tappedEventt = new TapGestureRecognizer();
-				// The tap handler is wired to this.root, the enclosing page's field, not the local
-				// Grid named root declared above. Renaming either one can silently change which
-				// object's OnCloseTable is used.
-				tappedEventt.Tapped += this.root.OnCloseTable;
+				// The tap handler is wired to this.page, the enclosing page's field; the local Grid
+				// named root declared above is the card itself and has no OnCloseTable.
+				tappedEventt.Tapped += this.page.OnCloseTable;
 				imgShowt.GestureRecognizers.Add(tappedEventt);
 				root.Children.Add(imgShowt);
 

@@ -393,7 +393,7 @@ namespace OBDAVEL.Views.Lobby
 			Grid.SetColumn(GameTableList2, 0);
 			Grid.SetColumnSpan(GameTableList2, 3);
 			GameTableList2.FlowItemTapped += Handle_ItemTapped;
-			var flowItemTemplate = new gr { parentValues = new object[] { this } };
+			var flowItemTemplate = new TableCardTemplate { parentValues = new object[] { this } };
 			GameTableList2.FlowColumnTemplate = new DataTemplate(flowItemTemplate.LoadDataTemplate);
 			MainGrid.Children.Add(GameTableList2);
 

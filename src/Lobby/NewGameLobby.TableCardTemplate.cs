@@ -3,7 +3,7 @@ namespace OBDAVEL.Views.Lobby {
     
     
     public partial class NewGameLobby : Xamarin.Forms.ContentPage {
-        private sealed partial class gr {
+        private sealed partial class TableCardTemplate {
             /// <summary>
             /// The elements whose resources FindConverter looks in first (the page).
             /// </summary>

@@ -6,7 +6,7 @@ namespace OBDAVEL.Views.Lobby {
     /// </summary>
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage, global::System.IDisposable {
         
-        private sealed partial class hb {
+        private sealed partial class TourneyCardTemplate {
             internal object[] parentValues;
 
             /// <summary>

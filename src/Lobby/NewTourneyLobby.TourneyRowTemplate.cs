@@ -6,7 +6,7 @@ using Xamarin.Forms.Internals;
 namespace OBDAVEL.Views.Lobby {
 
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage {
-        private sealed partial class ha {
+        private sealed partial class TourneyRowTemplate {
             internal object[] parentValues;
 
             /// <summary>

@@ -25,8 +25,8 @@ namespace OBDAVEL.Views.Lobby
             InitializeComponent();
             // Rows and cards are built by the page's own templates, which take their converters
             // from this page's resources.
-            TourneyList1.ItemTemplate = new DataTemplate(new ha { parentValues = new object[] { this } }.LoadDataTemplate);
-            TourneyList2.FlowColumnTemplate = new DataTemplate(new hb { parentValues = new object[] { this } }.LoadDataTemplate);
+            TourneyList1.ItemTemplate = new DataTemplate(new TourneyRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
+            TourneyList2.FlowColumnTemplate = new DataTemplate(new TourneyCardTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
 
             // The view model raises this event to request a fresh load of the tournament list.
             vm.UpdateMTTtables += () =>
