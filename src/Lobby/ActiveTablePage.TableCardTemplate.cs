@@ -88,8 +88,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameName = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.CenterAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					WidthRequest = 258,
@@ -108,8 +108,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameStatus = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					HeightRequest = 45,
@@ -143,8 +143,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblTotalPlayers = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.EndAndExpand,
 					HeightRequest = 45,
@@ -211,8 +211,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblCurrentPlayers = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					TextColor = new Color(0.3803921639919281, 1, 0, 1),
@@ -250,8 +250,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameName2 = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.CenterAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					WidthRequest = 258,
@@ -302,8 +302,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameStatustt = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Start,
 					HorizontalOptions = LayoutOptions.Center,
 					VerticalOptions = LayoutOptions.Start,
 					Margin = new Thickness(20, 0, 0, 0),
@@ -334,8 +334,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblStartDateTime = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("End"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.End,
 					TextColor = Color.White,
 					FontSize = App.DefaultFontSize10
 				};

@@ -393,8 +393,7 @@ namespace OBDAVEL.Views.Lobby
 			Grid.SetColumn(GameTableList2, 0);
 			Grid.SetColumnSpan(GameTableList2, 3);
 			GameTableList2.FlowItemTapped += Handle_ItemTapped;
-			var flowItemTemplate = new TableCardTemplate { parentValues = new object[] { this } };
-			GameTableList2.FlowColumnTemplate = new DataTemplate(flowItemTemplate.LoadDataTemplate);
+			GameTableList2.FlowColumnTemplate = new DataTemplate(new TableCardTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
 			MainGrid.Children.Add(GameTableList2);
 
 			#endregion

@@ -93,7 +93,6 @@ namespace OBDAVEL.Views.Lobby {
 
                 // Font sizes are read from App once per card build, so a later change to
                 // App.DefaultFontSize25 does not affect cards already built.
-                double num0 = App.DefaultFontSize25;
                 global::Xamarin.Forms.Label label0 = new global::Xamarin.Forms.Label();
                 global::Xamarin.Forms.Grid.SetRow(label0, 2);
                 global::Xamarin.Forms.Grid.SetColumn(label0, 1);
@@ -104,7 +103,7 @@ namespace OBDAVEL.Views.Lobby {
                 // the text from TourName. Both bind to the same item.
                 label0.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Binding("ColorCode", converter: FindConverter("TourneyNameColor")));
                 label0.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("TourName"));
-                label0.FontSize = num0;
+                label0.FontSize = App.DefaultFontSize25;
                 label0.Margin = new global::Xamarin.Forms.Thickness(7.0, 0.0, 0.0, 0.0);
                 grid0.Children.Add(label0);
 
@@ -127,7 +126,6 @@ namespace OBDAVEL.Views.Lobby {
                 image1.Margin = new global::Xamarin.Forms.Thickness(5.0, 0.0, -5.0, 0.0);
                 grid0.Children.Add(image1);
 
-                double num1 = App.DefaultFontSize12;
                 global::Xamarin.Forms.Label label1 = new global::Xamarin.Forms.Label();
                 global::Xamarin.Forms.Grid.SetRow(label1, 3);
                 global::Xamarin.Forms.Grid.SetColumn(label1, 1);
@@ -139,7 +137,7 @@ namespace OBDAVEL.Views.Lobby {
                 // StartAndTime is formatted for display by the UTCTimeConverter converter.
                 label1.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("StartAndTime", converter: FindConverter("UTCTimeConverter")));
                 label1.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
-                label1.FontSize = num1;
+                label1.FontSize = App.DefaultFontSize12;
                 grid0.Children.Add(label1);
 
                 global::Xamarin.Forms.Image image2 = new global::Xamarin.Forms.Image();
@@ -153,7 +151,6 @@ namespace OBDAVEL.Views.Lobby {
                 image2.Margin = new global::Xamarin.Forms.Thickness(5.0, 0.0, -5.0, 0.0);
                 grid0.Children.Add(image2);
 
-                double num2 = App.DefaultFontSize12;
                 global::Xamarin.Forms.Label label2 = new global::Xamarin.Forms.Label();
                 // Unlike the other labels, this one has no column span, so the player count is
                 // confined to the left half of the card.
@@ -163,7 +160,7 @@ namespace OBDAVEL.Views.Lobby {
                 label2.VerticalOptions = global::Xamarin.Forms.LayoutOptions.Center;
                 label2.TextColor = global::Xamarin.Forms.Color.White;
                 label2.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("Players"));
-                label2.FontSize = num2;
+                label2.FontSize = App.DefaultFontSize12;
                 label2.Margin = new global::Xamarin.Forms.Thickness(28.0, 2.0, 0.0, 0.0);
                 grid0.Children.Add(label2);
 
@@ -285,7 +282,6 @@ namespace OBDAVEL.Views.Lobby {
                 stackLayout0.Children.Add(image13);
                 grid0.Children.Add(stackLayout0);
 
-                double num3 = App.DefaultFontSize14;
                 global::Xamarin.Forms.Label label3 = new global::Xamarin.Forms.Label();
                 global::Xamarin.Forms.Grid.SetRow(label3, 6);
                 global::Xamarin.Forms.Grid.SetColumn(label3, 1);
@@ -294,7 +290,7 @@ namespace OBDAVEL.Views.Lobby {
                 label3.TextColor = global::Xamarin.Forms.Color.White;
                 label3.HorizontalTextAlignment = global::Xamarin.Forms.TextAlignment.Start;
                 label3.VerticalTextAlignment = global::Xamarin.Forms.TextAlignment.Start;
-                label3.FontSize = num3;
+                label3.FontSize = App.DefaultFontSize14;
                 // The -5 top margin pulls the status text up toward the icon row. The 5 bottom
                 // margin keeps it clear of the card's lower edge.
                 label3.Margin = new global::Xamarin.Forms.Thickness(7.0, -5.0, 0.0, 5.0);

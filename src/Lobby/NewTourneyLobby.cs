@@ -205,7 +205,7 @@ namespace OBDAVEL.Views.Lobby
                             // A details page is pushed only when the modal stack is empty or its
                             // top page is not already a TournamentGameDetails, so repeated taps do
                             // not stack a second details page.
-                            if (this.Navigation.ModalStack.Count == 0 || (this.Navigation.ModalStack[this.Navigation.ModalStack.Count - 1] as dynamic).GetType() != typeof(TournamentGameDetails))
+                            if (this.Navigation.ModalStack.Count == 0 || this.Navigation.ModalStack[this.Navigation.ModalStack.Count - 1].GetType() != typeof(TournamentGameDetails))
                             {
                           
                                 await Navigation.PushModalAsync(new TournamentGameDetails(TournamentData.TourID, true, TournamentData.Password));
@@ -430,7 +430,7 @@ namespace OBDAVEL.Views.Lobby
             {
                 if (TourneyFilterOption.IsVisible)
                 {
-                    TourneyFilterOption.IsVisible = false.Equals(true);
+                    TourneyFilterOption.IsVisible = false;
                     this.LoadLobbydata();
                     CustomToast.ShortMessage(App.translateExtension.TranslateTextValue("TMsgTourSettingSet"));
                 }
