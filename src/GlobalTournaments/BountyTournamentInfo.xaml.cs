@@ -14,11 +14,11 @@ namespace OBDAVEL.Views.GlobalTournaments
         TournamentViewModel tvm;
         public bool IsPageOpen;
         OBDAVEL.Models.TourRegData playerRegStatus = new Models.TourRegData();
-        public BountyTournamentInfo(dynamic TempObj)
+        public BountyTournamentInfo(dynamic TourID)
         {
             tvm = new TournamentViewModel(0);
             // Throws if the argument cannot convert to Int32. The constructor does not catch this.
-            tvm.TourID = Convert.ToInt32(TempObj);
+            tvm.TourID = Convert.ToInt32(TourID);
             BindingContext = tvm;
             InitializeComponent();
         }

@@ -54,10 +54,10 @@ namespace OBDAVEL.Views.GlobalTournaments
                     UserId = App.objMainUserViewModel.UserId
                 };
 
-                string VideoInfoJson = string.Empty;
-                VideoInfoJson = await WebServiceCall.GetDataFromAPI("GetRegAllowedStatus", FilteredTourneyInfo);
+                string RegStatusJson = string.Empty;
+                RegStatusJson = await WebServiceCall.GetDataFromAPI("GetRegAllowedStatus", FilteredTourneyInfo);
                 // If the call throws, the earlier status is kept.
-                playerRegStatus = JsonConvert.DeserializeObject<TourRegData>(VideoInfoJson);                
+                playerRegStatus = JsonConvert.DeserializeObject<TourRegData>(RegStatusJson);                
             }
             catch (Exception ex)
             {

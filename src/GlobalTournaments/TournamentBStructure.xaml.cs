@@ -13,12 +13,12 @@ namespace OBDAVEL.Views.GlobalTournaments
     public partial class TournamentBStructure : PopupPage
     {
         TournamentViewModel tvm;
-        TourneyTablesBlindStructure empObj;
+        TourneyTablesBlindStructure blindStructure;
         public bool IsPageOpen = false;
-        public TournamentBStructure(dynamic TempObj)
+        public TournamentBStructure(dynamic TourID)
         {
             tvm = new TournamentViewModel(0);
-            tvm.TourID = TempObj;
+            tvm.TourID = TourID;
             BindingContext = tvm;
             InitializeComponent();
             // Also reload whenever the view model signals a blind-structure change, not only when
@@ -43,8 +43,8 @@ namespace OBDAVEL.Views.GlobalTournaments
         {
             try
             {
-                empObj = await tvm.BindDataToBlindListView();
-                BlindstructListView.ItemsSource = empObj;
+                blindStructure = await tvm.BindDataToBlindListView();
+                BlindstructListView.ItemsSource = blindStructure;
             }
             catch (Exception ex)
             {
