@@ -9,10 +9,8 @@ namespace OBDAVEL.Views.Lobby {
         
         private global::OBDAVEL.ViewModels.Lobby.GameLobbyViewModel vm = new OBDAVEL.ViewModels.Lobby.GameLobbyViewModel();
         
-        public PasswordProtectedPanel(global::System.Object ObjLobbyData) {
-            global::System.String _shpt;
-            _shpt = ((global::System.String)(ObjLobbyData));
-            this._Password = _shpt;
+        public PasswordProtectedPanel(global::System.Object TablePassword) {
+            this._Password = ((global::System.String)(TablePassword));
             this.BindingContext = this.vm;
             this.InitializeComponent();
         }
