@@ -275,7 +275,7 @@ namespace OBDAVEL.Views.Lobby {
                 };
                 // ProvideValue is called with no service provider, so the text is resolved once
                 // when the card is built and does not change if the language changes later.
-                return (string)((global::Xamarin.Forms.Xaml.IMarkupExtension)translateExtension).ProvideValue(null);
+                return (string)translateExtension.ProvideValue(null);
             }
 
             /// <summary>
