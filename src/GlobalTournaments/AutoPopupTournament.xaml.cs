@@ -90,16 +90,16 @@ namespace OBDAVEL.Views.GlobalTournaments
             {
                 // ToList copies the ids now, so they outlive the clearing of RunningTourneyList in
                 // OnDisappearing once the popup closes below.
-                List<string> option = ModCommon.RunningTourneyList.Where(m => m.IsTourneyChecked == true).Select(m => m.TournamentId).ToList();
-                if (option.Count > 0)
+                List<string> selectedTourneyIds = ModCommon.RunningTourneyList.Where(m => m.IsTourneyChecked == true).Select(m => m.TournamentId).ToList();
+                if (selectedTourneyIds.Count > 0)
                 {
-                    if (SetOpenTableLimit(option.Count))
+                    if (SetOpenTableLimit(selectedTourneyIds.Count))
                     {
                         ClosePopup();
                         MessagingCenter.Send<App>((App)Xamarin.Forms.Application.Current, "AddGameLoadingPage");
-                        for (int i = 0; i < option.Count; i++)
+                        for (int i = 0; i < selectedTourneyIds.Count; i++)
                         {
-                            vm.GetRunningTourneyData(option[i].ToString());
+                            vm.GetRunningTourneyData(selectedTourneyIds[i].ToString());
                         }
                         // A modal page is popped only when one is on the stack.
                         if (Navigation.ModalStack.Count > 0)
