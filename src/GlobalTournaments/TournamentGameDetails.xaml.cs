@@ -424,7 +424,7 @@ namespace OBDAVEL.Views.GlobalTournaments
                 // The translation is resolved once when the row is built, with no service
                 // provider, so changing the language later does not update rows that already
                 // exist.
-                return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                return (string)new TranslateExtension { Text = key }.ProvideValue(null);
             }
         }
     }

@@ -128,9 +128,8 @@ namespace OBDAVEL.Views.Lobby
 				// change.
 				var translateExtension1 = new LanguageHelpers.TranslateExtension();
 				translateExtension1.Text = "lblbtnBlinds";
-				var valueProvider1 = translateExtension1.ProvideValue(null);
 				var span1 = new Span();
-				span1.Text = (string)valueProvider1;
+				span1.Text = (string)translateExtension1.ProvideValue(null);
 				var formattedString1 = new FormattedString();
 				formattedString1.Spans.Add(span1);
 				var span2 = new Span();
@@ -160,9 +159,8 @@ namespace OBDAVEL.Views.Lobby
 				lblTotalPlayers.SetBinding(Label.IsVisibleProperty, "IsTable");
 				var translateExtension2 = new LanguageHelpers.TranslateExtension();
 				translateExtension2.Text = "lblBuyIn";
-				var valueProvider4 = translateExtension2.ProvideValue(null);
 				var span3 = new Span();
-				span3.Text = (string)valueProvider4;
+				span3.Text = (string)translateExtension2.ProvideValue(null);
 				var formattedString2 = new FormattedString();
 				formattedString2.Spans.Add(span3);
 				var span4 = new Span();
