@@ -4,13 +4,13 @@ namespace OBDAVEL.Views.Lobby
 {
 	public partial class ActiveTablePage : ContentPage, System.IDisposable
 	{
-		private sealed partial class fm
+		private sealed partial class ActiveTableCardTemplate
 		{
 			/// <summary>
 			/// The page whose OnCloseTable the close box calls, and the elements whose resources
 			/// FindResource looks in first.
 			/// </summary>
-			internal ActiveTablePage root;
+			internal ActiveTablePage page;
 			internal object[] parentValues;
 
 			/// <summary>
@@ -88,8 +88,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameName = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.CenterAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					WidthRequest = 258,
@@ -108,8 +108,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameStatus = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					HeightRequest = 45,
@@ -128,9 +128,8 @@ namespace OBDAVEL.Views.Lobby
 				// change.
 				var translateExtension1 = new LanguageHelpers.TranslateExtension();
 				translateExtension1.Text = "lblbtnBlinds";
-				var valueProvider1 = translateExtension1.ProvideValue(null);
 				var span1 = new Span();
-				span1.Text = (string)valueProvider1;
+				span1.Text = (string)translateExtension1.ProvideValue(null);
 				var formattedString1 = new FormattedString();
 				formattedString1.Spans.Add(span1);
 				var span2 = new Span();
@@ -143,8 +142,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblTotalPlayers = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.EndAndExpand,
 					HeightRequest = 45,
@@ -160,9 +159,8 @@ namespace OBDAVEL.Views.Lobby
 				lblTotalPlayers.SetBinding(Label.IsVisibleProperty, "IsTable");
 				var translateExtension2 = new LanguageHelpers.TranslateExtension();
 				translateExtension2.Text = "lblBuyIn";
-				var valueProvider4 = translateExtension2.ProvideValue(null);
 				var span3 = new Span();
-				span3.Text = (string)valueProvider4;
+				span3.Text = (string)translateExtension2.ProvideValue(null);
 				var formattedString2 = new FormattedString();
 				formattedString2.Spans.Add(span3);
 				var span4 = new Span();
@@ -211,8 +209,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblCurrentPlayers = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Start,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.StartAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					TextColor = new Color(0.3803921639919281, 1, 0, 1),
@@ -250,8 +248,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameName2 = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center,
 					HorizontalOptions = LayoutOptions.CenterAndExpand,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					WidthRequest = 258,
@@ -302,8 +300,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblActiveGameStatustt = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Start"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Start,
 					HorizontalOptions = LayoutOptions.Center,
 					VerticalOptions = LayoutOptions.Start,
 					Margin = new Thickness(20, 0, 0, 0),
@@ -334,8 +332,8 @@ namespace OBDAVEL.Views.Lobby
 
 				Label lblStartDateTime = new Label
 				{
-					HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center"),
-					VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("End"),
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.End,
 					TextColor = Color.White,
 					FontSize = App.DefaultFontSize10
 				};
@@ -388,10 +386,9 @@ namespace OBDAVEL.Views.Lobby
 				// Like the X it covers, the box is there only on a watched table's card.
 				imgShowt.SetBinding(BoxView.IsVisibleProperty, "IsWatcher");
 				TapGestureRecognizer tappedEventt = new TapGestureRecognizer();
-				// The tap handler is wired to this.root, the enclosing page's field, not the local
-				// Grid named root declared above. Renaming either one can silently change which
-				// object's OnCloseTable is used.
-				tappedEventt.Tapped += this.root.OnCloseTable;
+				// The tap handler is wired to this.page, the enclosing page's field; the local Grid
+				// named root declared above is the card itself and has no OnCloseTable.
+				tappedEventt.Tapped += this.page.OnCloseTable;
 				imgShowt.GestureRecognizers.Add(tappedEventt);
 				root.Children.Add(imgShowt);
 

@@ -3,7 +3,7 @@ namespace OBDAVEL.Views.Lobby {
     
     
     public partial class NewGameLobby : Xamarin.Forms.ContentPage {
-        private sealed partial class gr {
+        private sealed partial class TableCardTemplate {
             /// <summary>
             /// The elements whose resources FindConverter looks in first (the page).
             /// </summary>
@@ -275,7 +275,7 @@ namespace OBDAVEL.Views.Lobby {
                 };
                 // ProvideValue is called with no service provider, so the text is resolved once
                 // when the card is built and does not change if the language changes later.
-                return (string)((global::Xamarin.Forms.Xaml.IMarkupExtension)translateExtension).ProvideValue(null);
+                return (string)translateExtension.ProvideValue(null);
             }
 
             /// <summary>
