@@ -6,7 +6,7 @@ namespace OBDAVEL.Views.IPhone
     /// The content of a tournament row in the lobby's list template; the lobby shows its rows
     /// with its own row template (NewTourneyLobby.ha).
     /// </summary>
-    public class RegisterList28 : ContentView
+    public class TourneyCellContent : ContentView
     {
     }
 }
