@@ -14,8 +14,8 @@ namespace OBDAVEL.Views.CommanPages
         /// Registered as "CallFrom" with default "TopBanner". Setting CallFrom later loads that
         /// banner.
         /// </summary>
-        public static readonly BindableProperty PlayerChipValueProperty = BindableProperty.Create("CallFrom", typeof(string),
-            typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, OnPlayerChipValueChanged);
+        public static readonly BindableProperty CallFromProperty = BindableProperty.Create("CallFrom", typeof(string),
+            typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, OnCallFromChanged);
         public AppBanners() {
             InitializeComponent();
             liveSource = new UrlWebViewSource();
@@ -34,11 +34,11 @@ namespace OBDAVEL.Views.CommanPages
         HtmlWebViewSource htmlSource;
         public bool IsPageOpen = false;
         public string CallFrom {
-            get { return (string)GetValue(PlayerChipValueProperty); }
-            set { SetValue(PlayerChipValueProperty, value); }
+            get { return (string)GetValue(CallFromProperty); }
+            set { SetValue(CallFromProperty, value); }
         }
 
-        static void OnPlayerChipValueChanged(BindableObject bindable, object oldValue, object newValue) {
+        static void OnCallFromChanged(BindableObject bindable, object oldValue, object newValue) {
             ((AppBanners)bindable).LoadContent((string)newValue);
         }
 
