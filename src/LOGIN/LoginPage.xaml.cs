@@ -136,7 +136,7 @@ namespace OBDAVEL.Views.LOGIN
                     try
                     {
                         SaveUserNamePassword();
-                        Application.Current.MainPage = (Page)ObjMainLobby;
+                        Application.Current.MainPage = ObjMainLobby;
                     }
                     catch (Exception ex) { ModCommon.TraceLog("Error Login-OpenPokerGameLobby[INNER] " + ex.Message); }
                 });
