@@ -46,11 +46,11 @@ namespace OBDAVEL.Views.Menu
 
                 var item = (ItemDataSource)e.Item;
 
-                var loans = (List<ItemDataSource>)ListItems.ItemsSource;
+                var shownItems = (List<ItemDataSource>)ListItems.ItemsSource;
 
                 // Entries are matched by Value, so every entry sharing the tapped Value is ticked
                 // and all others are cleared.
-                foreach (var ItemListS in loans)
+                foreach (var ItemListS in shownItems)
                 {
                     ItemListS.IsSelected = false;
                     if (ItemListS.Value == item.Value)
