@@ -59,7 +59,7 @@ namespace OBDAVEL.Views.Cashier
                 // hybridWebView exists only after InitializeComponent, so these two lines must
                 // follow it.
                 hybridWebView.objPayGatewayDetails = vm;
-                hybridWebView.RegisterAction(temp => MakePayment(temp));
+                hybridWebView.RegisterAction(message => MakePayment(message));
             }
             catch (Exception ex)
             {
@@ -72,8 +72,8 @@ namespace OBDAVEL.Views.Cashier
         /// <summary>
         /// This method is used to Make Payment
         /// </summary>
-        /// <param name="temp"></param>
-        public async void MakePayment(string temp)
+        /// <param name="message"></param>
+        public async void MakePayment(string message)
         {
             // Expects a '|'-separated message from the web view whose first field selects the
             // case. A message with fewer fields than a branch indexes throws, is logged, and
@@ -82,7 +82,7 @@ namespace OBDAVEL.Views.Cashier
 
             try
             {
-                gatewayresponse = temp.Split('|');
+                gatewayresponse = message.Split('|');
                 
                 OnSuccesCall ObjOnSuccessCall = new OnSuccesCall();
                 ObjOnSuccessCall.Message = gatewayresponse[0];
