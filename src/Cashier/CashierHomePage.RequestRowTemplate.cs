@@ -35,7 +35,7 @@ namespace OBDAVEL.Views.Cashier
 					FontSize = App.DefaultFontSize12,
 					HorizontalTextAlignment = TextAlignment.Center,
 					VerticalTextAlignment = TextAlignment.Center,
-					TextColor = new Color(1d, 1d, 1d, 1d)
+					TextColor = Color.White
 				};
 				Grid.SetRow(lblDate, 0);
 				Grid.SetColumn(lblDate, 0);
@@ -49,7 +49,7 @@ namespace OBDAVEL.Views.Cashier
 					FontSize = App.DefaultFontSize12,
 					HorizontalTextAlignment = TextAlignment.Center,
 					VerticalTextAlignment = TextAlignment.Center,
-					TextColor = new Color(1d, 1d, 1d, 1d)
+					TextColor = Color.White
 				};
 				Grid.SetRow(lblSolana, 0);
 				Grid.SetColumn(lblSolana, 1);
@@ -61,7 +61,7 @@ namespace OBDAVEL.Views.Cashier
 					FontSize = App.DefaultFontSize12,
 					HorizontalTextAlignment = TextAlignment.Center,
 					VerticalTextAlignment = TextAlignment.Center,
-					TextColor = new Color(1d, 1d, 1d, 1d)
+					TextColor = Color.White
 				};
 				Grid.SetRow(lblChips, 0);
 				Grid.SetColumn(lblChips, 2);
@@ -73,7 +73,7 @@ namespace OBDAVEL.Views.Cashier
 					FontSize = App.DefaultFontSize12,
 					HorizontalTextAlignment = TextAlignment.Center,
 					VerticalTextAlignment = TextAlignment.Center,
-					TextColor = new Color(1d, 1d, 1d, 1d)
+					TextColor = Color.White
 				};
 				Grid.SetRow(lblStatus, 0);
 				Grid.SetColumn(lblStatus, 3);

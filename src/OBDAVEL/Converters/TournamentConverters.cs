@@ -184,7 +184,7 @@ namespace OBDAVEL.UtilityClasses
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool && (bool)value ? Color.FromHex("#FFD700") : Color.White;
+            return value is bool && (bool)value ? Color.Gold : Color.White;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
