@@ -120,10 +120,7 @@ namespace OBDAVEL.Views.Cashier
 					return appResource;
 				return null;
 			}
-		}
 
-		private sealed partial class RequestRowTemplate
-		{
 			internal object[] parentValues;
 			internal CashierHomePage root;
 
