@@ -6,7 +6,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
 	public partial class SelectHandForVisualizer : Rg.Plugins.Popup.Pages.PopupPage
 	{
-		private sealed partial class sm
+		private sealed partial class HandDetailItemTemplate
 		{
 			internal SelectHandForVisualizer root;
 

@@ -425,7 +425,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetColumn(HandDetailList, 1);
             Grid.SetColumnSpan(HandDetailList, 4);
             HandDetailList.ItemTapped += Handle_ItemTapped;
-            HandDetailList.ItemTemplate = new DataTemplate(new sm { root = this }.LoadDataTemplate);
+            HandDetailList.ItemTemplate = new DataTemplate(new HandDetailItemTemplate { root = this }.LoadDataTemplate);
             contentGrid.Children.Add(HandDetailList);
 
             ObjGameTypeList = new GameTypeList
