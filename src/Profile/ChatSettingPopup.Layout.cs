@@ -5,7 +5,6 @@ using OBDAVEL.Views.Menu;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace OBDAVEL.Views.Profile {
 
@@ -84,7 +83,7 @@ namespace OBDAVEL.Views.Profile {
             lblchatheader.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblchatheader.HorizontalOptions = LayoutOptions.CenterAndExpand;
             lblchatheader.VerticalOptions = LayoutOptions.Center;
-            lblchatheader.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblchatheader" }).ProvideValue(null);
+            lblchatheader.Text = (string)new TranslateExtension { Text = "lblchatheader" }.ProvideValue(null);
             lblchatheader.FontSize = App.DefaultFontSize20;
             mainGrid.Children.Add(lblchatheader);
 
@@ -149,7 +148,7 @@ namespace OBDAVEL.Views.Profile {
             lblDealerchat = new Label();
             Grid.SetRow(lblDealerchat, 1);
             Grid.SetColumn(lblDealerchat, 0);
-            lblDealerchat.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblDealerchat" }).ProvideValue(null);
+            lblDealerchat.Text = (string)new TranslateExtension { Text = "lblDealerchat" }.ProvideValue(null);
             lblDealerchat.FontSize = 15D;
             lblDealerchat.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblDealerchat.HorizontalOptions = LayoutOptions.Start;
@@ -184,7 +183,7 @@ namespace OBDAVEL.Views.Profile {
             lblPlayerchat = new Label();
             Grid.SetRow(lblPlayerchat, 2);
             Grid.SetColumn(lblPlayerchat, 0);
-            lblPlayerchat.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblPlayerchat" }).ProvideValue(null);
+            lblPlayerchat.Text = (string)new TranslateExtension { Text = "lblPlayerchat" }.ProvideValue(null);
             lblPlayerchat.FontSize = 15D;
             lblPlayerchat.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblPlayerchat.HorizontalOptions = LayoutOptions.Start;
@@ -219,7 +218,7 @@ namespace OBDAVEL.Views.Profile {
             lblWinText = new Label();
             Grid.SetRow(lblWinText, 3);
             Grid.SetColumn(lblWinText, 0);
-            lblWinText.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblWinText" }).ProvideValue(null);
+            lblWinText.Text = (string)new TranslateExtension { Text = "lblWinText" }.ProvideValue(null);
             lblWinText.FontSize = 15D;
             lblWinText.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblWinText.HorizontalOptions = LayoutOptions.Start;
@@ -254,7 +253,7 @@ namespace OBDAVEL.Views.Profile {
             lblfontsize = new Label();
             Grid.SetRow(lblfontsize, 4);
             Grid.SetColumn(lblfontsize, 0);
-            lblfontsize.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblfontsize" }).ProvideValue(null);
+            lblfontsize.Text = (string)new TranslateExtension { Text = "lblfontsize" }.ProvideValue(null);
             lblfontsize.FontSize = 15D;
             lblfontsize.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblfontsize.HorizontalOptions = LayoutOptions.Start;
@@ -334,7 +333,7 @@ namespace OBDAVEL.Views.Profile {
             Grid.SetRow(lblDisableEmo, 5);
             Grid.SetColumn(lblDisableEmo, 0);
             Grid.SetColumnSpan(lblDisableEmo, 2);
-            lblDisableEmo.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblDisableEmo" }).ProvideValue(null);
+            lblDisableEmo.Text = (string)new TranslateExtension { Text = "lblDisableEmo" }.ProvideValue(null);
             lblDisableEmo.FontSize = 13D;
             lblDisableEmo.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
             lblDisableEmo.HorizontalOptions = LayoutOptions.StartAndExpand;
@@ -411,7 +410,7 @@ namespace OBDAVEL.Views.Profile {
             LblBack.SetValue(BiDi.WidthProperty, 390D);
             LblBack.SetValue(BiDi.HeightProperty, 90D);
             LblBack.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            LblBack.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "LblBack" }).ProvideValue(null);
+            LblBack.LabelText = (string)new TranslateExtension { Text = "LblBack" }.ProvideValue(null);
             LblBack.SetValue(SubmitImage.RegularScaleProperty, 1D);
             LblBack.SetValue(SubmitImage.PressedScaleProperty, 0.9D);
             LblBack.Completed += CancelHandle_TouchCompleted;
@@ -426,7 +425,7 @@ namespace OBDAVEL.Views.Profile {
             lblSaveButton.SetValue(BiDi.WidthProperty, 390D);
             lblSaveButton.SetValue(BiDi.HeightProperty, 90D);
             lblSaveButton.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            lblSaveButton.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblSaveButton" }).ProvideValue(null);
+            lblSaveButton.LabelText = (string)new TranslateExtension { Text = "lblSaveButton" }.ProvideValue(null);
             lblSaveButton.SetValue(SubmitImage.RegularScaleProperty, 1D);
             lblSaveButton.SetValue(SubmitImage.PressedScaleProperty, 0.9D);
             lblSaveButton.Completed += Handle_TouchCompleted;

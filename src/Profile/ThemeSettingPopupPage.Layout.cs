@@ -1,6 +1,5 @@
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 using OBDAVEL.UtilityClasses;
 using Newtonsoft.Json;
@@ -93,7 +92,7 @@ namespace OBDAVEL.Views.Profile
             Grid.SetColumn(lblThemeSettHdr, 0);
             Grid.SetColumnSpan(lblThemeSettHdr, 4);
             lblThemeSettHdr.SetDynamicResource(VisualElement.StyleProperty, "CommonLabelColor");
-            lblThemeSettHdr.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblThemeSettHdr" }).ProvideValue(null);
+            lblThemeSettHdr.Text = (string)new TranslateExtension { Text = "lblThemeSettHdr" }.ProvideValue(null);
             lblThemeSettHdr.FontSize = App.DefaultFontSize20;
             contentGrid.Children.Add(lblThemeSettHdr);
 
@@ -164,7 +163,7 @@ namespace OBDAVEL.Views.Profile
 
             lbltable = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lbltable" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lbltable" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
                 FontSize = App.DefaultFontSize14,
@@ -223,7 +222,7 @@ namespace OBDAVEL.Views.Profile
 
             lblFacecard = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblFacecard" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblFacecard" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
                 FontSize = App.DefaultFontSize14,
@@ -282,7 +281,7 @@ namespace OBDAVEL.Views.Profile
 
             lblBackcard = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblBackcard" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblBackcard" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
                 FontSize = App.DefaultFontSize14,
@@ -354,7 +353,7 @@ namespace OBDAVEL.Views.Profile
             LblBack.SetValue(BiDi.WidthProperty, 390d);
             LblBack.SetValue(BiDi.HeightProperty, 90d);
             LblBack.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            LblBack.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "LblBack" }).ProvideValue(null);
+            LblBack.LabelText = (string)new TranslateExtension { Text = "LblBack" }.ProvideValue(null);
             LblBack.SetValue(SubmitImage.RegularScaleProperty, 1d);
             LblBack.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             LblBack.Completed += CancelHandle_TouchCompleted;
@@ -371,7 +370,7 @@ namespace OBDAVEL.Views.Profile
             lblSaveButton.SetValue(BiDi.WidthProperty, 390d);
             lblSaveButton.SetValue(BiDi.HeightProperty, 90d);
             lblSaveButton.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            lblSaveButton.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblSaveButton" }).ProvideValue(null);
+            lblSaveButton.LabelText = (string)new TranslateExtension { Text = "lblSaveButton" }.ProvideValue(null);
             lblSaveButton.SetValue(SubmitImage.RegularScaleProperty, 1d);
             lblSaveButton.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             lblSaveButton.Completed += Handle_TouchCompleted;

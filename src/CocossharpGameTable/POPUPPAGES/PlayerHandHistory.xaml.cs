@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using OBDAVEL.LanguageHelpers;
 using OBDAVEL.NativeControls;
 using OBDAVEL.UtilityClasses;
@@ -141,7 +140,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
             var titleLabel = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblHandDetails" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblHandDetails" }.ProvideValue(null),
                 TextColor = Color.White,
                 FontSize = App.DefaultFontSize19,
                 VerticalOptions = LayoutOptions.Start,
@@ -164,7 +163,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             OnClickHandHistoryImage.SetValue(SubmitImage.LabelFontSizeProperty, 15d);
             OnClickHandHistoryImage.SetValue(BiDi.WidthProperty, 390d);
             OnClickHandHistoryImage.SetValue(BiDi.HeightProperty, 90d);
-            OnClickHandHistoryImage.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblHandHistory" }).ProvideValue(null);
+            OnClickHandHistoryImage.LabelText = (string)new TranslateExtension { Text = "lblHandHistory" }.ProvideValue(null);
             OnClickHandHistoryImage.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             OnClickHandHistoryImage.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             OnClickHandHistoryImage.Completed += OnClickHandHistory;
@@ -181,7 +180,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             OnClickReturnImage.SetValue(SubmitImage.LabelFontSizeProperty, 15d);
             OnClickReturnImage.SetValue(BiDi.WidthProperty, 390d);
             OnClickReturnImage.SetValue(BiDi.HeightProperty, 90d);
-            OnClickReturnImage.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblLastHand" }).ProvideValue(null);
+            OnClickReturnImage.LabelText = (string)new TranslateExtension { Text = "lblLastHand" }.ProvideValue(null);
             OnClickReturnImage.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             OnClickReturnImage.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             OnClickReturnImage.Completed += OnClickReturn;
@@ -237,7 +236,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(lblHandNumber, 0);
             Grid.SetColumn(lblHandNumber, 0);
             var handNumberText = new FormattedString();
-            handNumberText.Spans.Add(new Span { Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblHandID" }).ProvideValue(null) });
+            handNumberText.Spans.Add(new Span { Text = (string)new TranslateExtension { Text = "lblHandID" }.ProvideValue(null) });
             var handNumberSpan = new Span();
             handNumberSpan.SetBinding(Span.TextProperty, new Binding("HHCurentHandNo", stringFormat: ": {0}"));
             handNumberText.Spans.Add(handNumberSpan);
@@ -255,7 +254,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(lblHandBlinds, 0);
             Grid.SetColumn(lblHandBlinds, 1);
             var blindsText = new FormattedString();
-            blindsText.Spans.Add(new Span { Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblbtnBlinds" }).ProvideValue(null) });
+            blindsText.Spans.Add(new Span { Text = (string)new TranslateExtension { Text = "lblbtnBlinds" }.ProvideValue(null) });
             var blindsSpan = new Span();
             blindsSpan.SetBinding(Span.TextProperty, new Binding("HHCurentHandBlinds", converter: (IValueConverter)Resources["BigNumberToKMBConverter"], stringFormat: ":{0}"));
             blindsText.Spans.Add(blindsSpan);
@@ -273,7 +272,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(lblTourId, 0);
             Grid.SetColumn(lblTourId, 1);
             var tourIdText = new FormattedString();
-            tourIdText.Spans.Add(new Span { Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblTourID" }).ProvideValue(null) });
+            tourIdText.Spans.Add(new Span { Text = (string)new TranslateExtension { Text = "lblTourID" }.ProvideValue(null) });
             var tourIdSpan = new Span();
             tourIdSpan.SetBinding(Span.TextProperty, new Binding("HHTourId", stringFormat: ": {0}"));
             tourIdText.Spans.Add(tourIdSpan);
@@ -327,7 +326,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
             lblNoHandsPlayed = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblNoHandsPlayed" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblNoHandsPlayed" }.ProvideValue(null),
                 TextColor = Color.White,
                 FontSize = App.DefaultFontSize18,
                 HorizontalOptions = LayoutOptions.Center,

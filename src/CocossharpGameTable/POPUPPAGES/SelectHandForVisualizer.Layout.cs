@@ -7,7 +7,6 @@ using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using XamForms.Controls;
 using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
@@ -28,7 +27,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         /// </summary>
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static Color PanelColor
