@@ -89,7 +89,7 @@ namespace OBDAVEL.Views.Profile
             {
                 if (e.Item == null)
                     return;
-                BankListItemTapped(e.Item);
+                SoundListItemTapped(e.Item);
             }
             catch (Exception ex)
             {
@@ -101,23 +101,23 @@ namespace OBDAVEL.Views.Profile
         /// Swaps a row between its two stacked radio images; ImageOpacity2 == 1 is the selected
         /// state. A row with neither opacity at 1 is left as it is.
         /// </summary>
-        public async void BankListItemTapped(dynamic ObjTemp)
+        public async void SoundListItemTapped(dynamic TappedItem)
         {
             try
             {
-                if (ObjTemp.ImageOpacity2 == 1)
+                if (TappedItem.ImageOpacity2 == 1)
                 {
-                    ObjTemp.ImageOpacity2 = 0;
-                    ObjTemp.ImageOpacity1 = 1;
+                    TappedItem.ImageOpacity2 = 0;
+                    TappedItem.ImageOpacity1 = 1;
                 }
-                else if (ObjTemp.ImageOpacity1 == 1)
+                else if (TappedItem.ImageOpacity1 == 1)
                 {
-                    ObjTemp.ImageOpacity1 = 0;
-                    ObjTemp.ImageOpacity2 = 1;
+                    TappedItem.ImageOpacity1 = 0;
+                    TappedItem.ImageOpacity2 = 1;
                 }
                 // Any selected row switches the mute radio off on screen.
-                var ret = allSoundType.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
-                if (ret.Count > 0)
+                var SelectedSoundIds = allSoundType.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
+                if (SelectedSoundIds.Count > 0)
                 {
                     if (RB_MuteImage.Opacity == 1)
                     {
@@ -245,7 +245,7 @@ namespace OBDAVEL.Views.Profile
         {
             try
             {
-                var ret = allSoundType.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
+                var SelectedSoundIds = allSoundType.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
 
                 if (RB_MuteImage.Opacity == 1)
                 {
@@ -261,7 +261,7 @@ namespace OBDAVEL.Views.Profile
                     vm.IsChipMove = true;
                     vm.IsCardShuffle = true;                   
                 }
-                else if (ret.Count >= 0 && RB_MuteImage.Opacity != 1)
+                else if (SelectedSoundIds.Count >= 0 && RB_MuteImage.Opacity != 1)
                 {
                     vm.IsMuteAll = false;
                     vm.IsTurnEnd = false;
@@ -275,7 +275,7 @@ namespace OBDAVEL.Views.Profile
                     vm.IsPlayerRaise = false;
                     vm.IsCardDeal = false;
                     vm.IsChipMove = false;
-                    foreach (var s in ret)
+                    foreach (var s in SelectedSoundIds)
                     {
                         // IDs not listed here are ignored, so their flag stays false.
                         switch (s)
