@@ -126,7 +126,7 @@ namespace OBDAVEL.Views.Profile
             }
         }
 
-        private void BackItemTapped(dynamic ObjTemp)
+        private void BackItemTapped(dynamic TappedItem)
         {
             try
             {
@@ -137,10 +137,10 @@ namespace OBDAVEL.Views.Profile
                     item.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
-                // ObjTemp is dynamic, so a missing BackCardName fails only at run time. That error
+                TappedItem.ImageOpacity2 = 1;
+                // TappedItem is dynamic, so a missing BackCardName fails only at run time. That error
                 // is caught and logged below, after the highlight has already moved.
-                vm.SelectedBackCard = ObjTemp.BackCardName;
+                vm.SelectedBackCard = TappedItem.BackCardName;
             }
             catch (Exception ex)
             {
@@ -148,7 +148,7 @@ namespace OBDAVEL.Views.Profile
             }
         }
 
-        private void FaceItemTapped(dynamic ObjTemp)
+        private void FaceItemTapped(dynamic TappedItem)
         {
             try
             {
@@ -157,8 +157,8 @@ namespace OBDAVEL.Views.Profile
                     item.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
-                vm.SelectedFaceCard = ObjTemp.CardName;
+                TappedItem.ImageOpacity2 = 1;
+                vm.SelectedFaceCard = TappedItem.CardName;
             }
             catch (Exception ex)
             {
@@ -166,7 +166,7 @@ namespace OBDAVEL.Views.Profile
             }
         }
 
-        private void TableItemTapped(dynamic ObjTemp)
+        private void TableItemTapped(dynamic TappedItem)
         {
             try
             {
@@ -175,8 +175,8 @@ namespace OBDAVEL.Views.Profile
                     item.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
-                vm.SelectedTable = ObjTemp.TableName;
+                TappedItem.ImageOpacity2 = 1;
+                vm.SelectedTable = TappedItem.TableName;
             }
             catch (Exception ex)
             {
@@ -258,12 +258,12 @@ namespace OBDAVEL.Views.Profile
         {
             try
             {
-                string StrTemp1 = "GameTable1";
-                SettingsImplementationChanges.TABLENAME = StrTemp1;
+                string DefaultTable = "GameTable1";
+                SettingsImplementationChanges.TABLENAME = DefaultTable;
                 // SaveThemeSetting copies all three vm selections over the settings, so the vm
                 // must hold the default too. Otherwise the previous table name would overwrite the
                 // reset.
-                vm.SelectedTable = StrTemp1;
+                vm.SelectedTable = DefaultTable;
                 // This also saves the current face-card and back-card selections, including taps
                 // that were never saved.
                 SaveThemeSetting();
@@ -283,9 +283,9 @@ namespace OBDAVEL.Views.Profile
         {
             try
             {
-                string StrTemp1 = "facecards1";
-                SettingsImplementationChanges.CARDDECK = StrTemp1;
-                vm.SelectedFaceCard = StrTemp1;
+                string DefaultFaceCard = "facecards1";
+                SettingsImplementationChanges.CARDDECK = DefaultFaceCard;
+                vm.SelectedFaceCard = DefaultFaceCard;
                 SaveThemeSetting();
                 await vm.ShowFaceCardList();
                 this.FaceCardItemList.FlowItemsSource = vm.CardList;
@@ -301,9 +301,9 @@ namespace OBDAVEL.Views.Profile
         {
             try
             {
-                string StrTemp1 = "backcard1";
-                SettingsImplementationChanges.BACKCARDNAME = StrTemp1;
-                vm.SelectedBackCard = StrTemp1;
+                string DefaultBackCard = "backcard1";
+                SettingsImplementationChanges.BACKCARDNAME = DefaultBackCard;
+                vm.SelectedBackCard = DefaultBackCard;
                 SaveThemeSetting();
                 await vm.ShowBackCardList();
                 this.BackCardItemList.FlowItemsSource = vm.BackCardList;
