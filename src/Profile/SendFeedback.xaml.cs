@@ -49,14 +49,14 @@ namespace OBDAVEL.Views.Profile
         }
 
 
-        private void CSTRadioButton_OnCheckedChanged(string arg1, bool arg2)
+        private void CSTRadioButton_OnCheckedChanged(string CheckID, bool IsChecked)
         {
             try
             {
                 // The cases match the CheckID values set on the two radio buttons in the XAML. Any
                 // other ID is ignored. Unchecking the other button keeps exactly one type
                 // selected.
-                switch (arg1)
+                switch (CheckID)
                 {
                     case "Bug":
                         vm.FeedbackType = "B";

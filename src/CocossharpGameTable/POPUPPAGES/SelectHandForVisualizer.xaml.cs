@@ -339,14 +339,14 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
                 ModCommon.TraceLog(string.Format("Hand Replayer OnShowGameTypeList() {0} {1}", Ex.Message, Ex.StackTrace));
             }
         }
-        void ObjGameTypeList_OnSelectGameType(Models.GameList Obj)
+        void ObjGameTypeList_OnSelectGameType(Models.GameList SelectedGame)
         {
             try
             {
                 // The name is set before the id conversion, so a non-numeric GameID leaves the new
                 // name shown with the previous id.
-                vm.SelectedGameName = Obj.DisplayString;
-                vm.SelectedGameId = Convert.ToInt32(Obj.GameID);
+                vm.SelectedGameName = SelectedGame.DisplayString;
+                vm.SelectedGameId = Convert.ToInt32(SelectedGame.GameID);
                 ObjGameTypeList.IsVisible = false;
             }
             catch (Exception Ex)
