@@ -7,7 +7,6 @@ using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using XamForms.Controls;
 using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
@@ -28,7 +27,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
         /// </summary>
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static Color PanelColor
@@ -425,7 +424,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetColumn(HandDetailList, 1);
             Grid.SetColumnSpan(HandDetailList, 4);
             HandDetailList.ItemTapped += Handle_ItemTapped;
-            HandDetailList.ItemTemplate = new DataTemplate(new sm { root = this }.LoadDataTemplate);
+            HandDetailList.ItemTemplate = new DataTemplate(new HandDetailItemTemplate { root = this }.LoadDataTemplate);
             contentGrid.Children.Add(HandDetailList);
 
             ObjGameTypeList = new GameTypeList
