@@ -248,13 +248,13 @@ namespace OBDAVEL.Views.Career {
                 w_7.SetBinding(global::Xamarin.Forms.Label.TextProperty, w_34);
                 // Text colour is opaque white (all RGBA components 1.0). Only the balance label
                 // gets its colour from a binding instead.
-                w_7.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1D, 1D, 1D, 1D));
+                w_7.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
                 // Every label sits in row 0, the grid's only row. Columns 0 to 3 give the order
                 // date, id, hands, balance.
                 w_7.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 w_7.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-                w_7.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-                w_7.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+                w_7.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
+                w_7.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
                 w_7.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, w_8);
                 ((global::System.Collections.Generic.ICollection<global::Xamarin.Forms.View>)w_20.Children).Add(w_7);
                 // Binding paths are matched case-sensitively by reflection. If no property named
@@ -262,11 +262,11 @@ namespace OBDAVEL.Views.Career {
                 w_9.Path = "Sessionid";
                 global::Xamarin.Forms.BindingBase w_35 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.BindingBase>)w_9).ProvideValue(null);
                 w_10.SetBinding(global::Xamarin.Forms.Label.TextProperty, w_35);
-                w_10.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1D, 1D, 1D, 1D));
+                w_10.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
                 w_10.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 w_10.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
-                w_10.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-                w_10.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+                w_10.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
+                w_10.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
                 w_10.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, w_11);
                 ((global::System.Collections.Generic.ICollection<global::Xamarin.Forms.View>)w_20.Children).Add(w_10);
                 // HandsCount is shown with default ToString formatting and no grouping, unlike
@@ -274,11 +274,11 @@ namespace OBDAVEL.Views.Career {
                 w_12.Path = "HandsCount";
                 global::Xamarin.Forms.BindingBase w_37 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.BindingBase>)w_12).ProvideValue(null);
                 w_13.SetBinding(global::Xamarin.Forms.Label.TextProperty, w_37);
-                w_13.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1D, 1D, 1D, 1D));
+                w_13.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
                 w_13.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 w_13.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 2);
-                w_13.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-                w_13.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+                w_13.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
+                w_13.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
                 w_13.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, w_14);
                 ((global::System.Collections.Generic.ICollection<global::Xamarin.Forms.View>)w_20.Children).Add(w_13);
                 // "{0:n0}" rounds to whole numbers and adds group separators in the current
@@ -334,8 +334,8 @@ namespace OBDAVEL.Views.Career {
                 w_18.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, w_51);
                 w_18.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 w_18.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 3);
-                w_18.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-                w_18.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+                w_18.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
+                w_18.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, global::Xamarin.Forms.TextAlignment.Center);
                 w_18.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, w_19);
                 ((global::System.Collections.Generic.ICollection<global::Xamarin.Forms.View>)w_20.Children).Add(w_18);
                 // The grid becomes the cell's only content, and the cell is returned as object for

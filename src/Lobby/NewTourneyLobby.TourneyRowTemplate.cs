@@ -167,7 +167,7 @@ namespace OBDAVEL.Views.Lobby {
 
                 buyInLabel.SetBinding(Label.TextProperty, new Binding("BuyInPts"));
                 buyInLabel.FontSize = App.DefaultFontSize11;
-                buyInLabel.TextColor = new Color(1d, 1d, 1d, 1d);
+                buyInLabel.TextColor = Color.White;
                 buyInLabel.HorizontalTextAlignment = TextAlignment.Start;
                 buyInLabel.VerticalTextAlignment = TextAlignment.Center;
                 buyInStack.Children.Add(buyInLabel);
@@ -213,7 +213,7 @@ namespace OBDAVEL.Views.Lobby {
                 Grid.SetRow(statusLabel, 2);
                 statusLabel.SetBinding(Label.TextProperty, new Binding("Status"));
                 statusLabel.FontSize = App.DefaultFontSize11;
-                statusLabel.TextColor = new Color(1d, 1d, 1d, 1d);
+                statusLabel.TextColor = Color.White;
                 statusLabel.HorizontalTextAlignment = TextAlignment.Center;
                 statusLabel.VerticalTextAlignment = TextAlignment.Center;
                 statusLabel.LineBreakMode = LineBreakMode.NoWrap;

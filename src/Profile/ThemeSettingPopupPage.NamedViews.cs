@@ -108,7 +108,7 @@ namespace OBDAVEL.Views.Profile {
                 view2.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
                 view2.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
                 view2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(0.9686274528503418d, 0.7764706015586853d, 0.2235294133424759d, 1d));
-                view2.SetValue(global::Xamarin.Forms.Label.FontAttributesProperty, new global::Xamarin.Forms.FontAttributesConverter().ConvertFromInvariantString("Bold"));
+                view2.SetValue(global::Xamarin.Forms.Label.FontAttributesProperty, global::Xamarin.Forms.FontAttributes.Bold);
                 view2.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, fontSizeFromValueType);
                 view2.SetBinding(global::Xamarin.Forms.Label.TextProperty, "TableDisplayName");
                 view3.Children.Add(view2);

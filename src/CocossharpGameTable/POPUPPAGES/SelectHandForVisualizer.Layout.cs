@@ -380,7 +380,7 @@ namespace OBDAVEL.Views.CocossharpGameTable.POPUPPAGES
 
             var headerBackground = new BoxView
             {
-                BackgroundColor = Color.FromHex("#000000"),
+                BackgroundColor = Color.Black,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
