@@ -15,10 +15,10 @@ namespace OBDAVEL.Views.Profile
     {
         String message;
         public bool IsPageOpen = false;
-        public SwitchAccountPopup(Object TempObj)
+        public SwitchAccountPopup(Object Message)
         {
             // A non-string argument throws here; null is accepted.
-            this.message = (string)TempObj;
+            this.message = (string)Message;
             InitializeComponent();
         }
         protected override void OnAppearing()
