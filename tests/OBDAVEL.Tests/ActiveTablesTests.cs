@@ -84,8 +84,7 @@ namespace OBDAVEL.Tests
             MessagingCenter.Send(app, "ActiveTableListAndCount");
             h.Phone.Do("tap lblActiveTab");
             Assert.Equal(new[] { "Omaha Four" }, Tables(h));
-            h.Phone.RunUntil(() => false, 4500);
-            Assert.Empty(Tables(h));
+            Assert.True(h.Phone.RunUntil(() => !Tables(h).Any()));
         }
     }
 }
